@@ -1,0 +1,12 @@
+namespace Assets.Scripts.Quests.Model
+{
+    /// <summary>
+    /// Rewards given for daily quests.
+    /// </summary>
+    public enum DailyQuestRewardType
+    {
+        Diamond,
+        Gold,
+        Exp
+    }
+}
