@@ -60,7 +60,7 @@ namespace Assets.Scripts.Analytics
 
 			// Only successful validations count as revenue; cancelled or failed results send
 			// nothing.
-			if (e.Result == PurchaseValidationRusult.Ok)
+			if (e.Result == PurchaseValidationRusult.PurchaseConfirmed)
 			{
 				Debug.LogFormat("AppsFlyerEventTracker: trackRichEvent({0})", "af_purchase");
 

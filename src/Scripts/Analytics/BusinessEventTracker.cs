@@ -148,7 +148,7 @@ namespace Assets.Scripts.Analytics
 				return;
 			}
 
-			if (e.Result == PurchaseValidationRusult.Ok)
+			if (e.Result == PurchaseValidationRusult.PurchaseConfirmed)
 			{
 				_analyticsService.TrackPurchaseValidated(e.StoreId, e.Purchase);
 			}

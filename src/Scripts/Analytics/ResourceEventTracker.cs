@@ -163,7 +163,7 @@ namespace Assets.Scripts.Analytics
         private void OnPurchaseValidated(object sender, PurchaseValidationEventArgs e)
         {
             // Only successfully validated purchases count as income.
-            if (e.Result != PurchaseValidationResult.Ok) return;
+            if (e.Result != PurchaseValidationRusult.PurchaseConfirmed) return;
             var resource = _resourceService.GetResourceById(e.ProductId);
             // Only consumable products carry coin or gem counts; other products log no income.
             if (resource is ConsumableResource)

@@ -24,9 +24,9 @@ namespace Assets.Scripts.Installers
 
 			Container.Bind<AppsFlyerEventTracker>().ToSelf().AsSingle().NonLazy();
 
-			Container.Bind<Achievements.AchievementsTracker>().ToSelf().AsSingle().NonLazy();
-			Container.Bind<Achievements.IAchievementsProvider>().To<Achievements.GooglePlayAchievementsProvider>().AsSingle();
-			Container.Bind<Achievements.AchievementsService>().ToSelf().AsSingle();
+			Container.Bind<global::Achievements.AchievementsTracker>().ToSelf().AsSingle().NonLazy();
+			Container.Bind<global::Achievements.IAchievementsProvider>().To<global::Achievements.GooglePlayAchievementsProvider>().AsSingle();
+			Container.Bind<global::Achievements.AchievementsService>().ToSelf().AsSingle();
 		}
 	}
 }

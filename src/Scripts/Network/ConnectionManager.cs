@@ -3,6 +3,7 @@ using Assets.Scripts.Errors;
 using Assets.Scripts.Network.Client;
 using Assets.Scripts.Network.DataProviders;
 using Assets.Scripts.Scenes.Domain;
+using Assets.Scripts.Scenes.MainGame;
 using Assets.Scripts.Utils;
 using JetBrains.Annotations;
 using UnityEngine;
@@ -61,7 +62,7 @@ namespace Assets.Scripts.Network
 
         private void OnStateReceived(object sender, GameStateReceivedArgs e)
         {
-            if (e.GameState.CurrentState == GameState.BeforeGame)
+            if (e.GameState.CurrentState == ClientGameState.Init)
             {
                 // Reaching the pre-game state ends the session, so the connection is closed here.
                 InternalCloseConnection();

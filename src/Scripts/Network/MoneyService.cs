@@ -48,7 +48,7 @@ namespace Assets.Scripts.Network
         public Money Money { get; private set; }
 
         /// <summary>
-        /// Does nothing until a profile has been received. Any type other than Coins is taken from
+        /// Does nothing until a profile has been received. Any type other than Soft is taken from
         /// gems.
         /// </summary>
         public void Purchase(Price price)
@@ -58,7 +58,7 @@ namespace Assets.Scripts.Network
                 return;
             }
 
-            if (price.Type == ShopItemType.Coins)
+            if (price.Type == PriceType.Soft)
             {
                 Money.TotalSoft -= price.Amount;
             }

@@ -60,7 +60,7 @@ namespace Assets.Scripts.Utils
                 return;
             }
             
-            if (e.StatusCode == ConnectionStatusCode.Connected)
+            if (e.StatusCode == ConnectionStatusCode.Connect)
             {
                 EnableApplicationPauseEvent();
             }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Linq;
 using Assets.Scenes.Test;
 using Assets.Scripts.Domain;
-using Assets.Scripts.Domain.Enums;
 using Assets.Scripts.Network.DataProviders;
 using Assets.Scripts.Scenes.MainGame;
 using Assets.Scripts.Test;

@@ -57,7 +57,7 @@ namespace Assets.Scripts.Leaderboard.Providers
                     Debug.LogException(ex);
                     // Listeners are told about the failure before the error is registered.
                     OnReceived(new LeaderboardInfoReceivedArgs(null));
-                    _errorService.RegisterError(ex);
+                    _errorService.RegisterError(ex, false);
                 }));
         }
         

@@ -1,6 +1,7 @@
 using System;
 using Assets.Scripts.Configuration;
 using Assets.Scripts.Domain;
+using Assets.Scripts.Localization;
 using Newtonsoft.Json;
 using UnityEngine;
 using WebSocketSharp;

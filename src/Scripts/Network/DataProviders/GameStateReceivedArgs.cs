@@ -1,7 +1,6 @@
 using System;
 using Assets.Scripts.Domain.Dto;
 using Assets.Scripts.Scenes.MainGame;
-using Assets.Scripts.Scenes.StateMachine;
 
 namespace Assets.Scripts.Network.DataProviders
 {

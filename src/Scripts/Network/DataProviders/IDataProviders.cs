@@ -5,7 +5,6 @@ using Assets.Scripts.Domain.Dto;
 using Assets.Scripts.Domain.Dto.Resources;
 using Assets.Scripts.Errors.Exceptions;
 using Assets.Scripts.Scenes.MainGame;
-using Assets.Scripts.Scenes.StateMachine;
 using UnityEngine;
 
 namespace Assets.Scripts.Network.DataProviders

@@ -75,11 +75,11 @@ namespace Assets.Scripts.Network.DataProviders
             // The product id is used as the resource id, so store product ids must match resource
             // ids.
             var resource = _resourceService.GetResourceById(e.ProductId);
-            var operationResult = e.Result == ResourceOperationResult.OK ? ShopOperationResult.OK : ShopOperationResult.Error;
+            var operationResult = e.Result == PurchaseValidationRusult.PurchaseConfirmed ? ShopOperationResult.Bought : ShopOperationResult.Error;
             // ShopOperationFinished always fires first; ShopItemBought follows only on an OK
             // result.
             OnShopOperationFinished(new ShopOperationFinishedArgs(resource, operationResult));
-            if (e.Result == ResourceOperationResult.OK)
+            if (e.Result == PurchaseValidationRusult.PurchaseConfirmed)
                 OnShopItemBought(new ShopItemBoughtArgs(resource));
         }
 

@@ -89,7 +89,7 @@ namespace Assets.Scripts.Network.DataProviders
                     {
                         // GameStarting fires only when the synced state is past PREGAME, and
                         // carries no game description.
-                        if (new GameTimeLineDetector(e.Event.GetData<GameStateSyncDto>()).CurrentState != GameState.PREGAME)
+                        if (new GameTimeLineDetector(e.Event.GetData<GameStateSyncDto>()).CurrentState != ClientGameState.Init)
                             OnGameStarting(new GameStartingArgs(null));
                         break;
                     }

@@ -1,10 +1,8 @@
 using System;
 using Assets.ScriptableObjects.Scripts;
-using Assets.Scripts.Progressions;
 using Assets.Scripts.Quests.Model;
-using Assets.Scripts.UI.Managers;
 using Assets.Scripts.UI.Utils;
-using Assets.Scripts.UI.Utils.NumberFormatter;
+using static Assets.Scripts.UI.Utils.NumberFormatter;
 using Assets.Scripts.Utils;
 using TMPro;
 using UnityEngine;

@@ -9,7 +9,7 @@ namespace Assets.Scripts.Quests.View
         public void SetCrownAmount(int amount)
         {
             // The crown count fills both the number and the plural form of the word.
-            MessageText = string.Format(ScriptLocalization.quest_help_description_4, amount, amount.GetPlural(ScriptLocalization.quest_crown_plural));
+            MessageText = string.Format(ScriptLocalization.quest_help_description_4, amount, PluralFormsUtil.GetPlural(amount, ScriptLocalization.quest_crown_plural));
         }
     }
 }

@@ -46,7 +46,7 @@ namespace Assets.Scripts.Scenes.Domain
         /// </summary>
         /// <param name="arenaId">Resource Id of selected arena.</param>
         /// <param name="roomCode">Private room code</param>
-        void SelectArenaToPlay(string arenaId, string roomCode);
+        void SelectArenaToPlay(string arenaId, string roomCode = null);
 
         /// <summary>
         /// Starts scenario of showing arena rules to player.

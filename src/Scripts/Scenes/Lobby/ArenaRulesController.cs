@@ -35,7 +35,7 @@ namespace Assets.Scripts.Scenes.Lobby
             // Subscribes again on each opening. The handler unsubscribes after one confirmation,
             // so a confirmed dialog fires once.
             _arenaRulesDialog.Confirmed += ConfirmedHandler;
-            _arenaRulesDialog.Show(e.Arena);
+            _arenaRulesDialog.Show(e.Arena, null);
         }
 
         void ConfirmedHandler(object sender, EventArgs e)

@@ -1,5 +1,5 @@
 using System;
-using Assets.Scripts.Annotations;
+using JetBrains.Annotations;
 using Assets.Scripts.Domain;
 using Assets.Scripts.Network;
 using Assets.Scripts.Network.DataProviders;

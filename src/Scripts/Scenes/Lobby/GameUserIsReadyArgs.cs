@@ -1,5 +1,5 @@
 using System;
-using Assets.Scripts.Annotations;
+using JetBrains.Annotations;
 
 namespace Assets.Scripts.Scenes.Lobby
 {

@@ -7,7 +7,6 @@ using Assets.Scripts.Network.Client;
 using Assets.Scripts.Network.DataProviders;
 using Assets.Scripts.Network.DataProviders.PowerupsProviders;
 using Assets.Scripts.Quests.Provider;
-using Assets.Scripts.Quests.Services;
 using Assets.Scripts.Scenes.Domain;
 using Assets.Scripts.Scenes.Leaderboards;
 using Assets.Scripts.Scenes.LongOperation;

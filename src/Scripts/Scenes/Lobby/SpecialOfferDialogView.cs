@@ -109,7 +109,7 @@ namespace Assets.Scripts.Scenes.Lobby
                 return;
 
             // A null or empty id opens the first offer; an unknown id gives -1, reset to 0 below.
-            _index = string.IsNullOrEmpty(offerId) ? 0: _specialOffersController.ActiveOffers.IndexOf(o => o.saleId == offerId);
+            _index = string.IsNullOrEmpty(offerId) ? 0: _specialOffersController.ActiveOffers.FindIndex(o => o.saleId == offerId);
 
             if ((_index >= _specialOffersController.ActiveOffers.Count)
                 || ( _index < 0))

@@ -5,7 +5,6 @@ using System.Linq;
 using Assets.Scripts.Domain;
 using Assets.Scripts.Scenes.Domain;
 using Assets.Scripts.Scenes.MainGame.CharMixers;
-using Assets.Scripts.Scenes.MainGame.SearchWord;
 using UnityEngine;
 using Zenject;
 

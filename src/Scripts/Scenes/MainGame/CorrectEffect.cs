@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Assets.Scripts.Scenes.MainGame.SearchWord;
 using I2.Loc;
 using TMPro;
 using UnityEngine;

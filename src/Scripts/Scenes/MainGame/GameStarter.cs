@@ -51,7 +51,7 @@ namespace Assets.Scripts.Scenes.MainGame
             StartGame(e.GameState, e.State);
         }
 
-        public void StartGame(GameTimeLineDetector gameState, Domain.Dto.GameStateSyncDto state)
+        public void StartGame(GameTimeLineDetector gameState, Assets.Scripts.Domain.Dto.GameStateSyncDto state)
         {
             Debug.LogFormat("TimeLineDetector work completed: {0}", gameState);
 
@@ -110,7 +110,7 @@ namespace Assets.Scripts.Scenes.MainGame
         /// After the pre-round delay, the sync's elapsed time is advanced by the same amount, so a
         /// fresh detector places the timeline at the round start.
         /// </summary>
-        private IEnumerator SimulateRoundStarting(Domain.Dto.GameStateSyncDto stateSync, float startDelay)
+        private IEnumerator SimulateRoundStarting(Assets.Scripts.Domain.Dto.GameStateSyncDto stateSync, float startDelay)
         {
             //prepare
             yield return new WaitForSeconds(startDelay);

@@ -1,5 +1,4 @@
 using Assets.Scripts.Scenes.Domain;
-using Assets.Scripts.Scenes.MainMenu;
 using UnityEngine;
 
 namespace Assets.Scripts.Scenes.MainGame

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Assets.Scripts.Scenes.Domain;
-using Assets.Scripts.Scenes.MainMenu;
 using UnityEngine;
 
 namespace Assets.Scripts.Scenes.MainGame

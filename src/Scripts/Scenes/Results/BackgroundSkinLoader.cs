@@ -9,7 +9,7 @@ namespace Assets.Scripts.Scenes.Results
     /// <summary>
     /// Загрузчик скинов фона в окне результатов.
     /// </summary>
-    public class BackgroundSkinLoader : MonoBehaviour, ISkinLoader
+    public class BackgroundSkinLoader : MonoBehaviour, INewSkinLoader
     {
         public string ArenaId;
         [Serializable]

@@ -41,8 +41,8 @@ namespace Assets.Scripts.Scenes.Results
 				_intellectText.text = string.Format("+{0}", _gamePrize.Intelligence);
 				// Coins icon when the whole non-zero money is soft currency, gems otherwise.
 				_priceIconView.PriceType = _gamePrize.Money.NonZeroAmount == _gamePrize.Money.TotalSoft
-					? PriceType.Coins
-					: PriceType.Gems;
+					? PriceType.Soft
+					: PriceType.Hard;
 				// Amount starts at zero and is counted up as each flying coin lands.
 				_prizeAmountText.text = 0.ToString();
 			}

@@ -48,7 +48,7 @@ namespace Assets.Scripts.Scenes.Results
                     // nickname.
                     Nickname.text = Nickname.text = _authService.IsGuest &&
                                           _data.PlayerInfo.PlayerId == _authService.Token &&
-                                          _data.PlayerInfo.IsGuest ? I2.Loc.ScriptLocalization.player_self : _data.PlayerInfo.Nickname.Format(MAX_NICKNAME_LENGTH);
+                                          _data.PlayerInfo.IsGuest ? I2.Loc.ScriptLocalization.player_self : PlayerNameFormatter.Format(_data.PlayerInfo.Nickname, MAX_NICKNAME_LENGTH);
 
                     
 

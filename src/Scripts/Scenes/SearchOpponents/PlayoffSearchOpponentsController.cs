@@ -11,7 +11,6 @@ using Assets.Scripts.Scenes.LongOperation;
 using Assets.Scripts.Scenes.MainGame;
 using Assets.Scripts.Scenes.Results;
 using Assets.Scripts.Services;
-using Assets.Scripts.Services.Analytics;
 using Assets.Scripts.UI;
 using Assets.Scripts.UI.Utils;
 using JetBrains.Annotations;

@@ -157,7 +157,7 @@ namespace Assets.Scripts.Scenes.SearchOpponents
                 .Permit(ReplayScreenTrigger.StartWait, ReplayScreenStates.Waiting);
 
             _sm.Configure(ReplayScreenStates.Waiting)
-                .OnEntry(delegate
+                .OnEntry(() =>
                 {
                     // Counters and the game description from an earlier rematch are reset here,
                     // because this state is entered again for each repeat.
@@ -181,7 +181,7 @@ namespace Assets.Scripts.Scenes.SearchOpponents
             // WaitFinished moves here; the countdown stops and the pot animation runs. FondIsReady
             // follows only after both the animation and the game-starting event have arrived.
             _sm.Configure(ReplayScreenStates.MakeFond)
-                .OnEntry(delegate
+                .OnEntry(() =>
                 {
                     _timerController.Stop();
                     StartCoroutine(StartMakeFond());
@@ -189,7 +189,7 @@ namespace Assets.Scripts.Scenes.SearchOpponents
                 .Permit(ReplayScreenTrigger.FondIsReady, ReplayScreenStates.StartingGame);
 
             _sm.Configure(ReplayScreenStates.StartingGame)
-                .OnEntry(delegate
+                .OnEntry(() =>
                 {
                     _dialogManager.Close(Dialog.LobbyReturningRejected);
                     _backButtonService.UnRegister(this);
@@ -198,14 +198,14 @@ namespace Assets.Scripts.Scenes.SearchOpponents
                     // on exit, after StartGame has been called.
                     _sm.Fire(ReplayScreenTrigger.GameStarted);
                 })
-                .OnExit(delegate
+                .OnExit(() =>
                 {
                     ClearPlayers();
                 })
                 .Permit(ReplayScreenTrigger.GameStarted, ReplayScreenStates.Init);
 
             _sm.Configure(ReplayScreenStates.CancelingWait)
-                .OnEntry(delegate
+                .OnEntry(() =>
                 {
                     // Cancelling first unregisters and clears, then shows the lobby and cancels
                     // the search, and only then returns to Init; the state is passed through and
@@ -239,7 +239,7 @@ namespace Assets.Scripts.Scenes.SearchOpponents
         private IEnumerator StartMakeFond()
         {
             yield return new WaitForSeconds(0.5f);
-            yield return _prizeCalculationShower.ToFond(new Money(_receivedGameDescription.PrizeTotalSoft), _players.Where(p => p.CurrentMode == ReplayPlayerView.ViewMode.Full).Select(p => p.BetValue).ToList());
+            yield return _prizeCalculationShower.ToFond(new Money(_receivedGameDescription.PrizeTotalSoft, 0), _players.Where(p => p.CurrentMode == ReplayPlayerView.ViewMode.Full).Select(p => p.BetValue).ToList());
             _fondIsReady = true;
             if (_gameStarted)
                 _sm.Fire(ReplayScreenTrigger.FondIsReady);

@@ -499,7 +499,7 @@ namespace Assets.Scripts.Scenes.SearchOpponents
             Debug.LogWarning(e.Error.Description);
             string errorDescription = string.Format(ScriptLocalization.private_arena_start_error_explanation, _roomCode);
             string errorTitle = ScriptLocalization.private_arena_start_error_title;
-            _dialogManager.Show(Dialog.CommonError, errorDescription, errorTitle);
+            _dialogManager.Show(Dialog.CommonError, errorDescription, errorTitle, "OK");
             PlayButtonHelper.Show();
         }
 
@@ -527,7 +527,7 @@ namespace Assets.Scripts.Scenes.SearchOpponents
                 }
                 else
                     if (!_timerController.IsRunning)
-                        _timerController.StartTimer(_receivedGameDescription.WaitOtherTimeoutSec);
+                        _timerController.StartTimer(_receivedGameDescription.WaitOtherTimeoutSec, 0f);
             }
             else
             {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.Scenes.Domain;
 using Assets.Scripts.Scenes.Lobby;
-using Assets.Scripts.UI.PopUps;
 using UnityEngine;
 
 namespace Assets.Scripts.UI.Skin

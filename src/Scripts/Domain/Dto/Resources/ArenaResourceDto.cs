@@ -36,5 +36,11 @@ namespace Assets.Scripts.Domain.Dto.Resources
 		public bool IsMostValuableScoreMode => ScoreMode == "MOST_VALUABLE";
 		[JsonIgnore]
 		public bool IsPlayoffGameMode => GameMode == "PLAYOFF";
+		/// <summary>
+		/// The digits a private-table code is typed from, one tile each, so a code uses each digit
+		/// at most once.
+		/// </summary>
+		[JsonIgnore]
+		public string AvailableDigits => "0123456789";
 	}
 }

@@ -8,7 +8,7 @@ namespace Assets.Scripts.Scenes.MainGame.Localization
 {
     using Network.DataProviders;
     using Scenes.Shop;
-    using Domain;
+    using Assets.Scripts.Domain;
 
     public class PowerUpPackLocalizator : MonoBehaviour
     {  

@@ -21,7 +21,7 @@ namespace Assets.Scripts.Scenes.MainGame.TimeLiners
         private IGameProcessController _gameProcessController;
         private UserPowerUpsController _userPowerUpsController;
         private ICharScoreProvider _charScoreProvider;
-        private Localization.ILocalizationService _localizationService;
+        private Assets.Scripts.Localization.ILocalizationService _localizationService;
         private UI.ScreenManager _screenManager;
         private CharSetController _charSetController;
         private WordController _wordController;
@@ -33,7 +33,7 @@ namespace Assets.Scripts.Scenes.MainGame.TimeLiners
             IGameProcessController gameProcessController,
             UserPowerUpsController userPowerUpsController,
             ICharScoreProvider charScoreProvider,
-            Localization.ILocalizationService localizationService,
+            Assets.Scripts.Localization.ILocalizationService localizationService,
             UI.ScreenManager screenManager,
             CharSetController charSetController,
             WordController wordController)

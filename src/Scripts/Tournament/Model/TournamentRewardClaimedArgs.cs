@@ -1,0 +1,8 @@
+using System;
+
+namespace Assets.Scripts.Tournament.Model
+{
+    public class TournamentRewardClaimedArgs : EventArgs
+    {
+    }
+}

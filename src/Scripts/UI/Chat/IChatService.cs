@@ -1,0 +1,6 @@
+namespace Assets.Scripts.UI.Chat
+{
+    public interface IChatService
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Assets.Scripts.UI.Utils
+{
+    public interface INumberFormatter
+    {
+        string Format(double number);
+    }
+}
