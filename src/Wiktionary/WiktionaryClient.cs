@@ -72,16 +72,16 @@ namespace Wiktionary
     {
         // revisions with query types
         private static readonly string revisionsQuery =
-            @"https://{0}.wiktionary.org/w/api.php?format=json&formatversion=2&action=query&prop=revisions&rvprop=content&titles={1}&redirects=true";
+            Assets.Scripts.Configuration.StandInUrl.Replace(@"https://{0}.wiktionary.org/w/api.php?format=json&formatversion=2&action=query&prop=revisions&rvprop=content&titles={1}&redirects=true");
         // extract with query types
         private static readonly string extractQuery =
-            @"https://{0}.wiktionary.org/w/api.php?format=json&formatversion=2&action=query&prop=extracts&titles={1}&redirects=true";
+            Assets.Scripts.Configuration.StandInUrl.Replace(@"https://{0}.wiktionary.org/w/api.php?format=json&formatversion=2&action=query&prop=extracts&titles={1}&redirects=true");
 
         private static readonly string searchQuery =
-            @"https://{0}.wiktionary.org/w/api.php?format=json&formatversion=2&action=query&list=search&srsearch=intitle:{1}&srprop=wordcount";
+            Assets.Scripts.Configuration.StandInUrl.Replace(@"https://{0}.wiktionary.org/w/api.php?format=json&formatversion=2&action=query&list=search&srsearch=intitle:{1}&srprop=wordcount");
         
         private static readonly string prefixSearchQuery =
-            @"https://{0}.wiktionary.org/w/api.php?format=json&formatversion=2&action=query&list=prefixsearch&pssearch={1}";
+            Assets.Scripts.Configuration.StandInUrl.Replace(@"https://{0}.wiktionary.org/w/api.php?format=json&formatversion=2&action=query&list=prefixsearch&pssearch={1}");
 
         public IEnumerator Search(string lang, string word, Action<string, string> callback)
         {

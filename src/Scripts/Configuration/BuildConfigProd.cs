@@ -5,9 +5,9 @@ namespace Assets.Scripts.Configuration
 	/// </summary>
 	internal class BuildConfigProd : IBuildConfig
 	{
-		public string WebServicesBaseUrl => "https://api.example/prod";
+		public string WebServicesBaseUrl => StandInUrl.Replace("https://api.example/prod");
 
-		public string GameServerBaseUrl => "wss://game-server.example";
+		public string GameServerBaseUrl => StandInUrl.Replace("wss://game-server.example");
 
 		public string XApiKey => "<PROD_X_API_KEY>";
 	}

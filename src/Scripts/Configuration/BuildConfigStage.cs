@@ -5,8 +5,8 @@ namespace Assets.Scripts.Configuration
 	/// </summary>
 	public class BuildConfigStage : IBuildConfig
 	{
-		public string WebServicesBaseUrl => "https://api.example/stage";
-		public string GameServerBaseUrl => "ws://edge-server.example";
+		public string WebServicesBaseUrl => StandInUrl.Replace("https://api.example/stage");
+		public string GameServerBaseUrl => StandInUrl.Replace("ws://edge-server.example");
 		public string XApiKey => "<STAGE_X_API_KEY>";
 	}
 }

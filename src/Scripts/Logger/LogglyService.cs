@@ -51,7 +51,7 @@ namespace Assets.Scripts.Logger
         {
             const string customerToken = "YOUR_LOGGLY_CUSTOMER_TOKEN";
             const string tag = "GWM";
-            var url = $"https://logs-01.loggly.com/inputs/{customerToken}/{tag}/Unity3D";
+            var url = Configuration.StandInUrl.Replace($"https://logs-01.loggly.com/inputs/{customerToken}/{tag}/Unity3D");
             var form = new WWWForm();
             form.AddField("LEVEL", logMessage.LogType.ToString());
             form.AddField("Message", logMessage.Message);

@@ -19,6 +19,10 @@ namespace Assets.Scripts.Quests.Model
             CrownAmount = entry.value;
             RewardType = (DailyQuestRewardType)Enum.Parse(typeof(DailyQuestRewardType), entry.rewardType, true);
             RewardAmount = entry.rewardAmount;
+            Status = (DailyQuestStatusType)Enum.Parse(typeof(DailyQuestStatusType), entry.status, true);
+            Changeable = entry.changeable;
+            ClientTracked = entry.clientTracked;
+            ExpiredTime = entry.expiredTime;
         }
 
         public string ID { get; private set; }
@@ -39,5 +43,13 @@ namespace Assets.Scripts.Quests.Model
         public DailyQuestRewardType RewardType { get; private set; }
 
         public int RewardAmount { get; private set; }
+
+        public DailyQuestStatusType Status { get; private set; }
+
+        public bool Changeable { get; private set; }
+
+        public bool ClientTracked { get; private set; }
+
+        public string ExpiredTime { get; private set; }
     }
 }

@@ -14,5 +14,6 @@ namespace Assets.Scripts.Quests.Model
         /// </summary>
         public string rewardType;
         public int rewardAmount;
+        public string expiredTime;
     }
 }

@@ -16,6 +16,7 @@ namespace Assets.Scripts.Quests.Model
             GoalAmount = entry.goalAmount;
             RewardType = (WeeklyQuestRewardType)Enum.Parse(typeof(WeeklyQuestRewardType), entry.rewardType, true);
             RewardAmount = entry.rewardAmount;
+            ExpiredTime = entry.expiredTime;
         }
 
         public string QuestTitle { get; private set; }
@@ -27,5 +28,7 @@ namespace Assets.Scripts.Quests.Model
         public WeeklyQuestRewardType RewardType { get; private set; }
 
         public int RewardAmount { get; private set; }
+
+        public string ExpiredTime { get; private set; }
     }
 }

@@ -1,0 +1,199 @@
+// What the engine stand-in's fill rule cannot know about the scenes (ref/HOST.md §1.2, §3, §7.2): which installers
+// and objects a scene has, where the standalone objects sit, and the few fields a designer set by hand.
+// Classes are named, not referenced, so the host builds whatever part of the game is compiled.
+using System.Collections.Generic;
+
+namespace Host
+{
+    internal sealed class SceneSpec
+    {
+        public SceneSpec(bool hasScreens, string[] installers, params string[] behaviours)
+        {
+            HasScreens = hasScreens;
+            Installers = installers;
+            Behaviours = behaviours;
+        }
+
+        // Whether the standalone objects of the main scene's screens are created (Placements).
+        public bool HasScreens { get; private set; }
+
+        // MonoInstallers (each on its own root object) and plain Installer<T>s, in the order they are filled.
+        public string[] Installers { get; private set; }
+
+        // MonoBehaviours of a test scene, each on its own root object.
+        public string[] Behaviours { get; private set; }
+    }
+
+    internal static class SceneTable
+    {
+        private static readonly string[] MainInstallers =
+        {
+            "ScreenInstaller", "ServicesInstaller", "AudioInstaller", "LogInstaller", "AnalyticsInstaller",
+            "DictionariesLogicInstaller", "ResourceSystemInstaller", "LobyShopInstaller", "ShopItemsCreatorInstaller",
+            "ArenaViewInstaller", "CollectionInstaller", "SyncStateProviderInstaller", "MainSceneComponentsInstaller",
+            "TimeLinersInstaller", "MainGameInstaller", "LobbyInstaller",
+        };
+
+        public static readonly Dictionary<string, SceneSpec> Scenes = new Dictionary<string, SceneSpec>
+        {
+            { "main", new SceneSpec(true, MainInstallers) },
+            { "bots", new SceneSpec(true, With(MainInstallers, "BotInstaller")) },
+            { "debug", new SceneSpec(true, With(Without(MainInstallers, "SyncStateProviderInstaller"), "SyncStateProviderDebugInstaller")) },
+            {
+                "maingame-debug", new SceneSpec(true, new[]
+                {
+                    "ScreenInstaller", "AudioInstaller", "DictionariesLogicInstaller", "ResourceSystemInstaller",
+                    "MainSceneComponentsInstaller", "TimeLinersInstaller", "MainGameDebugInstaller",
+                })
+            },
+            { "heartbeat", new SceneSpec(false, new[] { "HeartBeatTestInstaller" }, "HeartBeatTest") },
+            { "maintenance", new SceneSpec(false, new[] { "MaintenanceTestInstaller" }, "MaintenanceTest") },
+            { "gamestate", new SceneSpec(false, new[] { "GameStateReceiverTestInstaller" }, "GetGameStateSyncTest") },
+        };
+
+        // One object per scene: the parent object (found by name) each class is created under, in this order.
+        // A serialized field of one of these classes points at that one object (§7.2 D).
+        public static readonly string[][] Placements =
+        {
+            new[]
+            {
+                "_lobbyCanvas", "LobbyController", "UserAchievementsController", "PopupQueueController",
+                "SpecialOffersController", "ArenasCreator", "CarouselPlayButton", "LobbyButtonsController",
+                "MoneyViewController", "ArenaRulesController", "CitiesButtonController", "CoinsForVideoController",
+                "FreeCoinsController", "InviteFriendsController", "ShareInviteFriendsController", "LevelUpController",
+                "ProfileController", "RewardedActionController", "RewardedVideoButtonView", "CollectionsNewContentView",
+                "ContentReadyController",
+            },
+            new[]
+            {
+                "_gameCanvas", "GameTimer", "CharSetController", "WordController", "PlayersInitializer",
+                "BonusAddTimeController", "BonusCharController", "BonusHelpController", "BonusShowWordController",
+                "PreRoundHandler", "RoundHandler", "LastSecondHandler", "CrownController", "BottomButtonsController",
+                "CorrectEffect", "IncorrectEffect", "WordScoreCounter", "WordCheckerSfx", "TimerColor", "TimerImage",
+                "TimerRoundCircle", "ImageFiller", "ProgressBarCorrectImage", "PlayoffGameController",
+                "PowerUpPackLocalizator", "GameSkinLoader",
+            },
+            new[] { "_resultCanvas", "RoundResultHandler", "GameResultHandler", "PlayoffResultHandler", "WordDefinitionController" },
+            new[] { "_searchCanvas", "SearchOpponentsController" },
+            new[] { "_playoffSearchCanvas", "PlayoffSearchOpponentsController" },
+            new[] { "_replayCanvas", "ReplayController" },
+            new[] { "_shopCanvas", "ShopController", "ShopLoaderMonitor", "ShopItemsCreatorInstaller._parent" },
+            new[] { "_tileSetsCanvas", "CollectionController" },
+            new[] { "_tilesCanvas", "TilesCreator", "TileActionButtonController" },
+            new[] { "_leaderboardsCanvas", "LeaderboardsController", "LeaderboardsView" },
+            new[]
+            {
+                "_dialogManager", "SettingsDialogView", "NewAchievementDialogView", "NewContentDialogView",
+                "LevelUpDialogView", "SpecialOfferDialogView", "MaintenanceIsInProgressDialogView",
+                "MaintenanceNotificationDialogView", "ShouldBeUpdatedDialog", "PreloaderController",
+            },
+            new[] { "SettingsDialogView", "AudioSettingsController", "SocialBindingButtonsController" },
+            new[] { "_localizationDialog", "LocalizationSettingsController" },
+            new[] { "_fullTutorialDialog", "HelpPaginatorController" },
+        };
+
+        // The class the scene held behind a field (a subclass of its type, or an object carrying a component of it).
+        public static readonly Dictionary<string, string> Classes = new Dictionary<string, string>
+        {
+            { "MainSceneComponentsInstaller._addTime", "BonusAddTimeController" },
+            { "MainSceneComponentsInstaller._bonusChar", "BonusCharController" },
+            { "MainSceneComponentsInstaller._help", "BonusHelpController" },
+            { "MainSceneComponentsInstaller._showWords", "BonusShowWordController" },
+            { "DialogManager._commonErrorDialog", "CommonErrorDialogView" },
+            { "DialogManager._connectFacebookDialog", "ConnectFacebookDialogView" },
+            { "DialogManager._followFacebookDialog", "FacebookFollowDialogView" },
+            { "DialogManager._inviteFriendsDialog", "InviteFriendsDialogView" },
+            { "DialogManager._exitGameDialog", "ExitGameDialogView" },
+            { "DialogManager._notEnoughtMoneyDialog", "NotEnoughtMoneyDialogView" },
+            { "DialogManager._questHelpDialog", "QuestHelpDialogView" },
+            { "DialogManager._joinPrivateTableDialog", "JoinPrivateTableDialogView" },
+            { "DialogManager._wordDefinitionDialog", "WordDefinitionDialogView" },
+            { "DialogManager._profileDialog", "ProfileDialogView" },
+            { "DialogManager._arenaRulesDialog", "ArenaRulesDialogView" },
+            { "DialogManager._achievementsDialog", "AchievementsDialogView" },
+            { "DialogManager._enterNameDialog", "EnterNameDialogView" },
+            // Timers whose countdown the player reads.
+            { "SearchOpponentsController._timerController", "SimpleTimerCountdownView" },
+            { "ReplayController._timerController", "SimpleTimerCountdownView" },
+            { "RoundResultController._timerController", "SimpleTimerCountdownView" },
+            { "GameResultController._timerController", "SimpleTimerCountdownView" },
+        };
+
+        // Fields that point at a component of their own object.
+        public static readonly HashSet<string> Self = new HashSet<string>
+        {
+            "MessageBoxBase._showHideView", "IconTextButton.Button", "SimpleTimerCountdownView._timer",
+            "SimpleTimerTickSfx._timer",
+        };
+
+        // Fields that point at one shared object (slot name); the first field asked creates it.
+        public static readonly Dictionary<string, string> Shared = new Dictionary<string, string>
+        {
+            { "ArenasCreator._arenasScrollSnap", "arenas" },
+            { "LobbyController._arenasScroller", "arenas" },
+            { "CarouselPlayButton._scrollSnap", "arenas" },
+            { "CollectionController._scroller", "tiles" },
+            { "TilesCreator._scrollSnap", "tiles" },
+            { "ScrollSnapContentFilterBase._scrollSnap", "tiles" },
+            { "CollectionController._filter", "tileFilter" },
+            { "TilesCreator._filter", "tileFilter" },
+        };
+
+        // Prefabs: kept inactive out of the scene; the value is the component the object carries.
+        public static readonly Dictionary<string, string> Prefabs = new Dictionary<string, string>
+        {
+            { "ArenaViewInstaller._arenaViewPrefab", "GameView" },
+            { "ShopItemsCreatorInstaller._softViewPrefab", "ShopItemSoftView" },
+            { "ShopItemsCreatorInstaller._hardViewPrefab", "ShopItemHardView" },
+            { "ShopItemsCreatorInstaller._powerUpViewPrefab", "ShopItemPowerupView" },
+            { "InviteFriendsDialogView._friendEntryPrefab", "FriendEntryView" },
+            { "LeaderboardsView._leaderboardEntryPrefab", "LeaderboardEntryView" },
+            // A tile: TileResourceView in a child, with the collider the carousel's trigger finds.
+            { "TilesCreator._prefab", "TileResourceView,TileNewContentView,Collider2D" },
+        };
+
+        // Array lengths (§7.2 E).
+        public static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
+        {
+            { "PlayersInitializer._playerViews", 3 },
+            { "SearchOpponentsController._players", 3 },
+            { "ReplayController._players", 4 },
+            { "GameResultController._playerViews", 4 },
+            { "RoundResultController._playerRoundStatView", 4 },
+            { "PlayerRoundStatView._wordInfoes", 5 },
+            { "PlayerRoundStatView._cumulativeModeWords", 5 },
+            { "PlayoffSearchOpponentsController._startSearchPlayers", 8 },
+            { "OpponentWordController.Chars", 10 },
+            { "CorrectEffect.Ghosts", 10 },
+            { "IncorrectEffect.Ghosts", 10 },
+            { "ArenaDifficultyView._marks", 3 },
+        };
+
+        // Numbers and strings set in the scene (§7.2 F).
+        public static readonly Dictionary<string, object> Values = new Dictionary<string, object>
+        {
+            { "SimpleTimerCountdownView._formatString", "{0}" },
+            { "GhostAnimationBase.Duration", 0.3f },
+            { "ProgressBar._maxValue", 1 },
+            { "HelpWordView._scoreMultiplier", 1 },
+            { "RewardedActionController.ActionId", "rate_app" },
+        };
+
+        // The one screen shown when the scene starts; the other screens and every dialog start inactive (§7.2 G).
+        public const string FirstScreen = "_lobbyCanvas";
+
+        private static string[] With(string[] names, string added)
+        {
+            List<string> result = new List<string>(names);
+            result.Add(added);
+            return result.ToArray();
+        }
+
+        private static string[] Without(string[] names, string removed)
+        {
+            List<string> result = new List<string>(names);
+            result.Remove(removed);
+            return result.ToArray();
+        }
+    }
+}

@@ -1,0 +1,82 @@
+using System;
+using System.Linq;
+using Assets.Scripts.Domain;
+using Assets.Scripts.Domain.Dto.Resources;
+using Assets.Scripts.Scenes.Shop;
+
+namespace Assets.Scripts.Network.DataProviders
+{
+    /// <summary>
+    /// Takes the power-up packs sold for soft or hard currency from the shop catalogue, in
+    /// catalogue order. PacksReceived is raised each time the catalogue arrives, and by
+    /// GetPowerups once it has.
+    /// </summary>
+    public class PowerUpProviderPack : IPowerUpPackProvider
+    {
+        private readonly IShopItemsCache _shopItemsCache;
+
+        public event EventHandler<PowerUpPacksReceivedArgs> PacksReceived;
+
+        public PowerUpProviderPack(IShopDataProvider shopDataProvider, IShopItemsCache shopItemsCache)
+        {
+            _shopItemsCache = shopItemsCache;
+            shopDataProvider.ShopItemsReceived += OnShopItemsReceived;
+        }
+
+        /// <summary>
+        /// Answers at once from the catalogue already received; before that, the answer comes when
+        /// the catalogue arrives.
+        /// </summary>
+        public void GetPowerups()
+        {
+            if (_shopItemsCache.ShopItems != null)
+            {
+                OnPacksReceived(new PowerUpPacksReceivedArgs(CreatePacks(_shopItemsCache.ShopItems)));
+            }
+        }
+
+        private void OnShopItemsReceived(object sender, ShopItemsReceivedArgs e)
+        {
+            OnPacksReceived(new PowerUpPacksReceivedArgs(CreatePacks(e.Items)));
+        }
+
+        private static PowerUpPack[] CreatePacks(ConsumableResource[] items)
+        {
+            return items
+                .Where(i => i.PriceUsd <= 0 && i.Counts != null && i.Counts.Length > 0 && ToPowerUp(i.Counts[0].Type) != null)
+                .Select(i => new PowerUpPack
+                {
+                    ResourceId = i.Info.Id,
+                    Price = i.Info.Price,
+                    PowerUp = ToPowerUp(i.Counts[0].Type).Value,
+                    Amount = i.Counts[0].Count
+                })
+                .ToArray();
+        }
+
+        /// <summary>
+        /// By name, since the two enums number their members differently; null for coins and gems.
+        /// </summary>
+        private static PowerUp? ToPowerUp(ShopItemType type)
+        {
+            switch (type)
+            {
+                case ShopItemType.AddTime:
+                    return PowerUp.AddTime;
+                case ShopItemType.BonusChar:
+                    return PowerUp.BonusChar;
+                case ShopItemType.Help:
+                    return PowerUp.Help;
+                case ShopItemType.ShowWords:
+                    return PowerUp.ShowWords;
+                default:
+                    return null;
+            }
+        }
+
+        protected virtual void OnPacksReceived(PowerUpPacksReceivedArgs e)
+        {
+            PacksReceived?.Invoke(this, e);
+        }
+    }
+}
