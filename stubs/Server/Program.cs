@@ -1,0 +1,149 @@
+// Stand-in for the game's server (not available here): web API, game websocket, Wiktionary queries and remote log, in memory.
+// Start: dotnet run --project stubs/Server -- --urls http://127.0.0.1:5080 [--data src/Data]
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Logging;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public static class Program
+    {
+        private static readonly (string From, string To)[] _hosts =
+        {
+            ("/api.example/prod/", "/api/"),
+            ("/api.example/stage/", "/api/"),
+            ("/game-server.example/", "/"),
+            ("/edge-server.example/", "/"),
+            ("/logs-01.loggly.com/", "/loggly/")
+        };
+
+        private static readonly byte[] _avatar = Convert.FromBase64String(
+            "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
+
+        public static void Log(string text)
+        {
+            Console.WriteLine($"{DateTime.UtcNow:HH:mm:ss.fff} {text}");
+        }
+
+        public static void Main(string[] args)
+        {
+            var builder = WebApplication.CreateBuilder(args);
+            builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
+            var app = builder.Build();
+            Data.Load(Path.Combine(AppContext.BaseDirectory, "Data"), builder.Configuration["data"] ?? FindGameData());
+            Store.AddBots();
+
+            app.UseWebSockets();
+            app.Use(async (context, next) =>
+            {
+                Store.BaseUrl = $"{context.Request.Scheme}://{context.Request.Host}";
+                context.Request.Path = Alias(context.Request.Path.Value);
+                await next();
+            });
+            app.UseRouting();
+            app.Map("/gwm", GameSocket.Handle);
+            WebApi.Map(app);
+            app.MapGet("/wiktionary/{lang}/w/api.php", (string lang, HttpRequest request) => Wiktionary(lang, request));
+            app.MapPost("/loggly/inputs/{**rest}", async (HttpRequest request) =>
+            {
+                var form = request.HasFormContentType ? await request.ReadFormAsync() : null;
+                Log($"remote log {request.Path}: {(form == null ? "" : string.Join(" | ", form.Select(f => $"{f.Key}={f.Value}")))}");
+                return Results.Text("ok");
+            });
+            app.MapGet("/avatar/{name}", () => Results.Bytes(_avatar, "image/png"));
+            app.MapPost("/admin/maintenance", async (HttpRequest request) =>
+            {
+                var body = await WebApi.Body(request);
+                lock (Store.Lock)
+                {
+                    var maintenance = Data.Seed.Maintenance;
+                    maintenance.Version = WebApi.Str(body, "Version") ?? maintenance.Version;
+                    if (body.GetValue("StartInSec", StringComparison.OrdinalIgnoreCase) is JToken seconds)
+                    {
+                        maintenance.MaintenanceStart = DateTime.UtcNow.AddSeconds((double)seconds);
+                    }
+                    if (body.GetValue("MaintenanceStart", StringComparison.OrdinalIgnoreCase) is JToken start)
+                    {
+                        maintenance.MaintenanceStart = start.Type == JTokenType.Null ? null : start.ToObject<DateTime>().ToUniversalTime();
+                    }
+                    Log($"maintenance now {maintenance.Version} {maintenance.MaintenanceStart:O}");
+                    return WebApi.Json(maintenance);
+                }
+            });
+            app.Run();
+        }
+
+        // The same paths behind the client's own host names, as {GAME_STANDIN_URL}/{host}{path} reaches them.
+        private static string Alias(string path)
+        {
+            foreach (var (from, to) in _hosts)
+            {
+                if (path.StartsWith(from, StringComparison.Ordinal))
+                {
+                    return to + path.Substring(from.Length);
+                }
+            }
+            return Regex.Replace(path, @"^/([a-z]+)\.wiktionary\.org/", "/wiktionary/$1/");
+        }
+
+        // src/Data of the repository this program sits in (found upwards from here), for the game's dictionaries.
+        private static string FindGameData()
+        {
+            foreach (var start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+            {
+                for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+                {
+                    if (File.Exists(Path.Combine(dir.FullName, "Game.sln")))
+                    {
+                        return Path.Combine(dir.FullName, "src", "Data");
+                    }
+                }
+            }
+            return null;
+        }
+
+        // The MediaWiki query forms the game's Wiktionary client sends, answered from Data/definitions.json.
+        private static IResult Wiktionary(string lang, HttpRequest request)
+        {
+            var pages = Data.Definitions.TryGetValue(lang, out var found) ? found.Keys.ToList() : new System.Collections.Generic.List<string>();
+            int Id(string title) => pages.IndexOf(title) + 1;
+            string Find(string word) => pages.FirstOrDefault(t => string.Equals(t, word, StringComparison.OrdinalIgnoreCase));
+            if (request.Query["list"] == "prefixsearch")
+            {
+                var word = ((string)request.Query["pssearch"] ?? "").ToLowerInvariant();
+                var titles = pages.Where(t => t.StartsWith(word, StringComparison.OrdinalIgnoreCase));
+                return WebApi.Json(new { batchcomplete = true, query = new { prefixsearch = titles.Select(t => new { ns = 0, title = t, pageid = Id(t) }) } });
+            }
+            if (request.Query["list"] == "search")
+            {
+                var word = ((string)request.Query["srsearch"] ?? "").Replace("intitle:", "");
+                var titles = pages.Where(t => t.Contains(word, StringComparison.OrdinalIgnoreCase)).ToList();
+                return WebApi.Json(new
+                {
+                    batchcomplete = true,
+                    query = new
+                    {
+                        searchinfo = new { totalhits = titles.Count },
+                        search = titles.Select(t => new { ns = 0, title = t, pageid = Id(t), wordcount = found[t].Length })
+                    }
+                });
+            }
+            var title = Find((string)request.Query["titles"] ?? "");
+            if (title == null)
+            {
+                return WebApi.Json(new { batchcomplete = true, query = new { pages = new[] { new { ns = 0, title = (string)request.Query["titles"], missing = true } } } });
+            }
+            if (request.Query["prop"] == "extracts")
+            {
+                return WebApi.Json(new { batchcomplete = true, query = new { pages = new[] { new { pageid = Id(title), ns = 0, title, extract = found[title] } } } });
+            }
+            var revision = new { contentformat = "text/x-wiki", contentmodel = "wikitext", content = found[title] };
+            return WebApi.Json(new { batchcomplete = true, query = new { pages = new[] { new { pageid = Id(title), ns = 0, title, revisions = new[] { revision } } } } });
+        }
+    }
+}
