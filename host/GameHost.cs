@@ -148,7 +148,7 @@ namespace Host
             catch (Exception e)
             {
                 Exception inner = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
-                return "error: " + inner.GetType().Name + ": " + inner.Message;
+                return "error: " + (inner is ArgumentException ? "" : inner.GetType().Name + ": ") + inner.Message;
             }
         }
 

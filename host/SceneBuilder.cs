@@ -174,7 +174,9 @@ namespace Host
                 object value;
                 if (!_shared.TryGetValue(slot, out value))
                 {
-                    value = Pick(SceneFiller.CreateChild(component.transform, field.Name, ComponentType(fieldType)), fieldType);
+                    string shelf;
+                    Transform parent = _placeOf.TryGetValue(key, out shelf) ? Parent(shelf) : component.transform;
+                    value = Pick(SceneFiller.CreateChild(parent, field.Name, ComponentType(fieldType)), fieldType);
                     _shared[slot] = value;
                 }
                 return value;

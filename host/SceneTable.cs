@@ -55,14 +55,19 @@ namespace Host
         // A serialized field of one of these classes points at that one object (§7.2 D).
         public static readonly string[][] Placements =
         {
+            // Always active, out of the screens: the app's start, the tiles' creator and the store of the tiles that the
+            // collection's filter does not show (TilesCreator finds the tiles' views there while their screen is hidden).
+            new[] { "Boot", "AppStarter", "TilesCreator", "TilesCreator._contentRoot", "ScrollSnapContentFilterBase._contentRoot" },
             new[]
             {
                 "_lobbyCanvas", "LobbyController", "UserAchievementsController", "PopupQueueController",
-                "SpecialOffersController", "ArenasCreator", "CarouselPlayButton", "LobbyButtonsController",
+                "SpecialOffersController", "CarouselPlayButton", "LobbyButtonsController",
                 "MoneyViewController", "ArenaRulesController", "CitiesButtonController", "CoinsForVideoController",
                 "FreeCoinsController", "InviteFriendsController", "ShareInviteFriendsController", "LevelUpController",
                 "ProfileController", "RewardedActionController", "RewardedVideoButtonView", "CollectionsNewContentView",
                 "ContentReadyController",
+                // After LevelUpController, whose injection makes the resource availability service listen first.
+                "ArenasCreator",
             },
             new[]
             {
@@ -79,7 +84,11 @@ namespace Host
             new[] { "_replayCanvas", "ReplayController" },
             new[] { "_shopCanvas", "ShopController", "ShopLoaderMonitor", "ShopItemsCreatorInstaller._parent" },
             new[] { "_tileSetsCanvas", "CollectionController" },
-            new[] { "_tilesCanvas", "TilesCreator", "TileActionButtonController" },
+            new[]
+            {
+                "_tilesCanvas", "TileActionButtonController", "CollectionController._scroller", "TilesCreator._scrollSnap",
+                "ScrollSnapContentFilterBase._scrollSnap",
+            },
             new[] { "_leaderboardsCanvas", "LeaderboardsController", "LeaderboardsView" },
             new[]
             {
@@ -137,6 +146,8 @@ namespace Host
             { "ScrollSnapContentFilterBase._scrollSnap", "tiles" },
             { "CollectionController._filter", "tileFilter" },
             { "TilesCreator._filter", "tileFilter" },
+            { "TilesCreator._contentRoot", "tileContent" },
+            { "ScrollSnapContentFilterBase._contentRoot", "tileContent" },
         };
 
         // Prefabs: kept inactive out of the scene; the value is the component the object carries.

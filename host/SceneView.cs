@@ -60,10 +60,12 @@ namespace Host
         {
             StringBuilder header = new StringBuilder();
             StringBuilder items = new StringBuilder();
+            // With screens, only what is under the screens' root is on show.
+            Transform screens = _nodes.Select(n => n.Value.transform).FirstOrDefault(t => t.GetComponents<Component>().Any(c => c.GetType().Name == "ScreenManager"));
             foreach (KeyValuePair<string, GameObject> node in _nodes)
             {
                 GameObject gameObject = node.Value;
-                if (!gameObject.activeInHierarchy)
+                if (!gameObject.activeInHierarchy || (screens != null && gameObject.transform.root != screens.root))
                 {
                     continue;
                 }

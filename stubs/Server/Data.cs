@@ -22,7 +22,6 @@ namespace GameServer
         public double PlayoffStageDelaySec { get; set; }
         public double BotWordMinSec { get; set; }
         public double BotWordMaxSec { get; set; }
-        public int RoundWordLength { get; set; }
     }
 
     public class NewPlayerSeed
@@ -86,15 +85,13 @@ namespace GameServer
         public static void Load(string ownDir, string gameDataDir)
         {
             _ownDir = ownDir;
-            _dictionaryDir = gameDataDir == null ? null : Path.Combine(gameDataDir, "dictionaries");
+            _dictionaryDir = Path.Combine(gameDataDir, "dictionaries");
             Seed = Read<Seed>("seed.json");
-            // The client scores with src/Data/letter-scores.json; this folder's copy stands when that one is absent.
-            var scores = gameDataDir == null ? null : Path.Combine(gameDataDir, "letter-scores.json");
-            LetterScores = scores != null && File.Exists(scores)
-                ? JsonConvert.DeserializeObject<Dictionary<string, Dictionary<char, int>>>(File.ReadAllText(scores))
-                : Read<Dictionary<string, Dictionary<char, int>>>("letter-scores.json");
+            // The client scores with the same src/Data/letter-scores.json.
+            LetterScores = JsonConvert.DeserializeObject<Dictionary<string, Dictionary<char, int>>>(
+                File.ReadAllText(Path.Combine(gameDataDir, "letter-scores.json")));
             Definitions = Read<Dictionary<string, Dictionary<string, string>>>("definitions.json");
-            Program.Log($"data: own {ownDir}, game data {gameDataDir ?? "(none)"}");
+            Program.Log($"data: own {ownDir}, game data {gameDataDir}");
             foreach (var lang in LetterScores.Keys)
             {
                 Words(lang);
@@ -112,34 +109,21 @@ namespace GameServer
             return LetterScores.ContainsKey(lang) ? lang : "en";
         }
 
-        // The game's dictionary src/Data/dictionaries/{lang}.txt (one line, upper case, comma-separated),
-        // else the small list of the same form in Data/dictionaries.
+        // The game's dictionary src/Data/dictionaries/{lang}.txt (one line, upper case, comma-separated).
+        // Round words: the language's pages in Data/definitions.json that are in the dictionary.
         public static HashSet<string> Words(string lang)
         {
             if (_words.TryGetValue(lang, out var words))
             {
                 return words;
             }
-            var path = _dictionaryDir == null ? null : Path.Combine(_dictionaryDir, lang + ".txt");
-            if (path == null || !File.Exists(path))
-            {
-                path = Path.Combine(_ownDir, "dictionaries", lang + ".txt");
-            }
-            if (!File.Exists(path))
-            {
-                path = Path.Combine(_ownDir, "dictionaries", "en.txt");
-            }
+            var path = Path.Combine(_dictionaryDir, lang + ".txt");
             words = new HashSet<string>(File.ReadAllText(path)
-                .Split(new[] { ',', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries)
+                .Split(',', StringSplitOptions.RemoveEmptyEntries)
                 .Select(w => w.Trim().ToUpperInvariant())
                 .Where(w => w.Length >= 3), StringComparer.Ordinal);
-            var length = Seed.Timing.RoundWordLength;
-            var round = words.Where(w => w.Length == length).ToArray();
-            if (round.Length == 0)
-            {
-                var longest = words.Max(x => x.Length);
-                round = words.Where(w => w.Length == longest).ToArray();
-            }
+            var pages = Definitions.TryGetValue(lang, out var found) ? found.Keys : Enumerable.Empty<string>();
+            var round = pages.Select(t => t.ToUpperInvariant()).Where(words.Contains).ToArray();
             _words[lang] = words;
             _roundWords[lang] = round;
             Program.Log($"dictionary {lang}: {words.Count} words, {round.Length} round words, from {path}");
