@@ -101,9 +101,15 @@ namespace Host
             }
         }
 
+        // Runs frames for the given real time.
         public void Wait(float seconds)
         {
-            RunFrames(Math.Max(1, (int)Math.Round(seconds / FrameSeconds)));
+            double end = _clock.Elapsed.TotalSeconds + seconds;
+            do
+            {
+                RunFrames(1);
+            }
+            while (_clock.Elapsed.TotalSeconds < end && !Finished);
         }
 
         // Runs one command line and returns what it prints.
@@ -148,16 +154,20 @@ namespace Host
             catch (Exception e)
             {
                 Exception inner = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+                if (!(inner is ArgumentException))
+                {
+                    Debug.LogException(inner);
+                }
                 return "error: " + (inner is ArgumentException ? "" : inner.GetType().Name + ": ") + inner.Message;
             }
         }
 
         private void BuildScene()
         {
+            SceneBuilder builder = new SceneBuilder(_types);
             EngineRuntime.BeginSceneLoad();
             try
             {
-                SceneBuilder builder = new SceneBuilder(_types);
                 builder.Build(_spec);
                 _scene = new SceneContext();
                 _scene.Run(builder.MonoInstallers, builder.Installers, builder.Behaviours);
@@ -169,6 +179,10 @@ namespace Host
             finally
             {
                 EngineRuntime.EndSceneLoad();
+            }
+            foreach (GameObject screen in builder.HiddenScreens)
+            {
+                screen.SetActive(false);
             }
         }
 
@@ -269,19 +283,19 @@ namespace Host
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             foreach (Component component in Find(parts[0]).GetComponents<Component>())
             {
-                MethodInfo method = component.GetType().GetMethods(flags)
-                    .FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length == args.Length);
+                MethodInfo method = component.GetType().GetMethods(flags).FirstOrDefault(m => m.Name == parts[1]
+                    && m.GetParameters().Length >= args.Length && m.GetParameters().Skip(args.Length).All(p => p.IsOptional));
                 if (method == null)
                 {
                     continue;
                 }
                 ParameterInfo[] parameters = method.GetParameters();
-                object[] values = new object[args.Length];
-                for (int i = 0; i < args.Length; i++)
+                object[] values = new object[parameters.Length];
+                for (int i = 0; i < parameters.Length; i++)
                 {
                     Type type = parameters[i].ParameterType;
-                    values[i] = type.IsEnum
-                        ? Enum.Parse(type, args[i], true)
+                    values[i] = i >= args.Length ? parameters[i].DefaultValue
+                        : type.IsEnum ? Enum.Parse(type, args[i], true)
                         : Convert.ChangeType(args[i], type, CultureInfo.InvariantCulture);
                 }
                 object result = method.Invoke(component, values);

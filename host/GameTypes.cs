@@ -31,10 +31,11 @@ namespace Host
             }
         }
 
+        // A game class by name, else an engine class of UnityEngine (e.g. Collider2D).
         public Type Find(string name)
         {
             Type type;
-            return _byName.TryGetValue(name, out type) ? type : null;
+            return _byName.TryGetValue(name, out type) ? type : typeof(GameObject).Assembly.GetType("UnityEngine." + name);
         }
 
         public static bool IsA(Type type, string className)

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using TMPro;
 using UnityEngine;
 using Zenject;
 using Object = UnityEngine.Object;
@@ -40,6 +41,9 @@ namespace Host
 
         // Everything the scene context injects, children before parents (prefabs stay out).
         public List<MonoBehaviour> Behaviours { get; } = new List<MonoBehaviour>();
+
+        // The screens to hide once the scene has loaded.
+        public List<GameObject> HiddenScreens { get; } = new List<GameObject>();
 
         public void Build(SceneSpec spec)
         {
@@ -181,6 +185,13 @@ namespace Host
                 }
                 return value;
             }
+            string label;
+            if (SceneTable.Labels.TryGetValue(key, out label))
+            {
+                TMP_Text text = (TMP_Text)SceneFiller.CreateChild(component.transform, field.Name, typeof(TextMeshProUGUI));
+                text.text = label;
+                return Pick(text, fieldType);
+            }
             if (SceneTable.Prefabs.TryGetValue(key, out prefab))
             {
                 return MakePrefab(field, prefab);
@@ -233,7 +244,7 @@ namespace Host
             return fieldType.IsInstanceOfType(component) ? component : component.GetComponent(fieldType);
         }
 
-        // A template out of the scene: its first class on a child of the prefab root, the others beside it.
+        // A template out of the scene, named after its class; with more classes, they sit on a child of it.
         private object MakePrefab(FieldInfo field, string classes)
         {
             string[] names = classes.Split(',');
@@ -242,13 +253,13 @@ namespace Host
             {
                 return null;
             }
-            if (typeof(Component).IsAssignableFrom(field.FieldType))
+            if (names.Length == 1)
             {
-                return Pick(SceneFiller.CreateChild(_prefabs.transform, field.Name, type), field.FieldType);
+                return Pick(SceneFiller.CreateChild(_prefabs.transform, names[0], type), field.FieldType);
             }
-            GameObject prefab = new GameObject(field.Name, typeof(RectTransform));
+            GameObject prefab = new GameObject(names[0], typeof(RectTransform));
             prefab.transform.SetParent(_prefabs.transform, false);
-            Component main = SceneFiller.CreateChild(prefab.transform, names[0], type);
+            Component main = SceneFiller.CreateChild(prefab.transform, "View", type);
             foreach (string name in names.Skip(1))
             {
                 Type extra = _types.Find(name);
@@ -257,7 +268,7 @@ namespace Host
                     SceneFiller.Fill(main.gameObject.AddComponent(extra));
                 }
             }
-            return names.Length == 1 ? main.gameObject : prefab;
+            return prefab;
         }
 
         private static Array MakeArray(Transform parent, string name, Type elementType, int length)
@@ -366,7 +377,7 @@ namespace Host
                         Component screen = field.GetValue(component) as Component;
                         if (screen != null && field.Name != SceneTable.FirstScreen)
                         {
-                            screen.gameObject.SetActive(false);
+                            HiddenScreens.Add(screen.gameObject);
                         }
                     }
                 }

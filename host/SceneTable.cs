@@ -39,13 +39,6 @@ namespace Host
             { "main", new SceneSpec(true, MainInstallers) },
             { "bots", new SceneSpec(true, With(MainInstallers, "BotInstaller")) },
             { "debug", new SceneSpec(true, With(Without(MainInstallers, "SyncStateProviderInstaller"), "SyncStateProviderDebugInstaller")) },
-            {
-                "maingame-debug", new SceneSpec(true, new[]
-                {
-                    "ScreenInstaller", "AudioInstaller", "DictionariesLogicInstaller", "ResourceSystemInstaller",
-                    "MainSceneComponentsInstaller", "TimeLinersInstaller", "MainGameDebugInstaller",
-                })
-            },
             { "heartbeat", new SceneSpec(false, new[] { "HeartBeatTestInstaller" }, "HeartBeatTest") },
             { "maintenance", new SceneSpec(false, new[] { "MaintenanceTestInstaller" }, "MaintenanceTest") },
             { "gamestate", new SceneSpec(false, new[] { "GameStateReceiverTestInstaller" }, "GetGameStateSyncTest") },
@@ -73,12 +66,13 @@ namespace Host
             {
                 "_gameCanvas", "GameTimer", "CharSetController", "WordController", "PlayersInitializer",
                 "BonusAddTimeController", "BonusCharController", "BonusHelpController", "BonusShowWordController",
-                "PreRoundHandler", "RoundHandler", "LastSecondHandler", "CrownController", "BottomButtonsController",
-                "CorrectEffect", "IncorrectEffect", "WordScoreCounter", "WordCheckerSfx", "TimerColor", "TimerImage",
-                "TimerRoundCircle", "ImageFiller", "ProgressBarCorrectImage", "PlayoffGameController",
-                "PowerUpPackLocalizator", "GameSkinLoader",
+                "CrownController", "BottomButtonsController", "CorrectEffect", "IncorrectEffect", "WordScoreCounter",
+                "WordCheckerSfx", "TimerColor", "TimerImage", "TimerRoundCircle", "ImageFiller", "PlayoffGameController",
+                "PowerUpPackLocalizator", "GameSkinLoader", "PreRoundHandler._roundNum",
             },
-            new[] { "_resultCanvas", "RoundResultHandler", "GameResultHandler", "PlayoffResultHandler", "WordDefinitionController" },
+            // The round's stages (TimeLinersInstaller's handlers) stay on their installer's object, always active: they
+            // start coroutines before their screen shows.
+            new[] { "_resultCanvas", "RoundResultController", "GameResultController", "PlayoffResultController", "WordDefinitionController" },
             new[] { "_searchCanvas", "SearchOpponentsController" },
             new[] { "_playoffSearchCanvas", "PlayoffSearchOpponentsController" },
             new[] { "_replayCanvas", "ReplayController" },
@@ -146,6 +140,8 @@ namespace Host
             { "ScrollSnapContentFilterBase._scrollSnap", "tiles" },
             { "CollectionController._filter", "tileFilter" },
             { "TilesCreator._filter", "tileFilter" },
+            { "CharSetController._bonusChar", "bonusChar" },
+            { "PreRoundHandler._bonusCharController", "bonusChar" },
             { "TilesCreator._contentRoot", "tileContent" },
             { "ScrollSnapContentFilterBase._contentRoot", "tileContent" },
         };
@@ -154,6 +150,7 @@ namespace Host
         public static readonly Dictionary<string, string> Prefabs = new Dictionary<string, string>
         {
             { "ArenaViewInstaller._arenaViewPrefab", "GameView" },
+            { "CharFactory._charPrefab", "CharController" },
             { "ShopItemsCreatorInstaller._softViewPrefab", "ShopItemSoftView" },
             { "ShopItemsCreatorInstaller._hardViewPrefab", "ShopItemHardView" },
             { "ShopItemsCreatorInstaller._powerUpViewPrefab", "ShopItemPowerupView" },
@@ -190,7 +187,15 @@ namespace Host
             { "RewardedActionController.ActionId", "rate_app" },
         };
 
-        // The one screen shown when the scene starts; the other screens and every dialog start inactive (§7.2 G).
+        // Static labels of the scene (marks drawn as pictures), so `show` can tell them.
+        public static readonly Dictionary<string, string> Labels = new Dictionary<string, string>
+        {
+            { "CharController._enterMark", "ENTER" },
+            { "CharController._lockMark", "LOCKED" },
+        };
+
+        // The one screen shown when the scene starts (§7.2 G). The other screens are hidden once their objects have
+        // awoken (ReplayController builds its state machine in Awake, and hears every search); dialogs start inactive.
         public const string FirstScreen = "_lobbyCanvas";
 
         private static string[] With(string[] names, string added)

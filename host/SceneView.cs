@@ -60,8 +60,9 @@ namespace Host
         {
             StringBuilder header = new StringBuilder();
             StringBuilder items = new StringBuilder();
-            // With screens, only what is under the screens' root is on show.
-            Transform screens = _nodes.Select(n => n.Value.transform).FirstOrDefault(t => t.GetComponents<Component>().Any(c => c.GetType().Name == "ScreenManager"));
+            // The screen manager's object holds the screens; with screens, only what is under their root is on show.
+            Transform screens = _nodes.Select(n => n.Value.transform)
+                .FirstOrDefault(t => t.GetComponents<Component>().Any(c => c.GetType().Name == "ScreenManager"));
             foreach (KeyValuePair<string, GameObject> node in _nodes)
             {
                 GameObject gameObject = node.Value;
@@ -70,8 +71,7 @@ namespace Host
                     continue;
                 }
                 string path = ShortPath(node.Key);
-                Transform parent = gameObject.transform.parent;
-                if (parent != null && parent.GetComponents<Component>().Any(c => c.GetType().Name == "ScreenManager"))
+                if (screens != null && gameObject.transform.parent == screens)
                 {
                     header.AppendLine("screen " + path);
                 }

@@ -1,0 +1,51 @@
+using System;
+using Host;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("server")]
+    public class StartTests
+    {
+        private readonly StandInServer _server;
+
+        public StartTests(StandInServer server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void TheAppLogsInAsAGuestAndShowsTheLobby()
+        {
+            var host = new GameHost();
+            try
+            {
+                host.Start();
+                string shown = WaitFor(host, "_nameText \"Guest", 30);
+
+                Assert.Contains("screen _lobbyCanvas", shown);
+                Assert.Matches("_levelText \"1\"", shown);
+                Assert.Contains("_softValueController/_text \"1000\"", shown);
+                Assert.Contains("_hardValueController/_text \"20\"", shown);
+                Assert.Contains("GameView(Clone)/_bet \"100\"", shown);
+                Assert.Contains("/user/auth", _server.Log);
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        internal static string WaitFor(GameHost host, string text, float seconds)
+        {
+            string shown = "";
+            for (float waited = 0; waited < seconds && !shown.Contains(text); waited += 0.5f)
+            {
+                host.Wait(0.5f);
+                shown = host.Execute("show");
+            }
+            Assert.True(shown.Contains(text), "not shown: " + text + "\n" + shown);
+            return shown;
+        }
+    }
+}
