@@ -8,7 +8,6 @@ using System.Reflection;
 using TMPro;
 using UnityEngine;
 using Zenject;
-using Object = UnityEngine.Object;
 
 namespace Host
 {
@@ -80,7 +79,7 @@ namespace Host
                 }
             }
             SetValues();
-            SetStartInactive();
+            SetStartState();
             foreach (GameObject root in _roots)
             {
                 Behaviours.AddRange(SceneContext.GetInjectableMonoBehaviours(root));
@@ -362,7 +361,7 @@ namespace Host
             }
         }
 
-        private void SetStartInactive()
+        private void SetStartState()
         {
             foreach (Component component in AllComponents())
             {
