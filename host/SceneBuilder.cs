@@ -8,6 +8,7 @@ using System.Reflection;
 using TMPro;
 using UnityEngine;
 using Zenject;
+using Object = UnityEngine.Object;
 
 namespace Host
 {
@@ -275,8 +276,16 @@ namespace Host
             Array array = Array.CreateInstance(elementType, length);
             for (int i = 0; i < length; i++)
             {
-                Component element = SceneFiller.CreateChild(parent, name + i, ComponentType(elementType));
-                array.SetValue(Pick(element, elementType), i);
+                if (typeof(Component).IsAssignableFrom(elementType) || elementType == typeof(GameObject))
+                {
+                    array.SetValue(Pick(SceneFiller.CreateChild(parent, name + i, ComponentType(elementType)), elementType), i);
+                }
+                else
+                {
+                    Object asset = (Object)Activator.CreateInstance(elementType);
+                    asset.name = name + i;
+                    array.SetValue(asset, i);
+                }
             }
             return array;
         }

@@ -58,7 +58,7 @@ namespace Host
                 "MoneyViewController", "ArenaRulesController", "CitiesButtonController", "CoinsForVideoController",
                 "FreeCoinsController", "InviteFriendsController", "ShareInviteFriendsController", "LevelUpController",
                 "ProfileController", "RewardedActionController", "RewardedVideoButtonView", "CollectionsNewContentView",
-                "ContentReadyController",
+                "ContentReadyController", "PlayWithFriendsController", "QuestsController._openButton",
                 // After LevelUpController, whose injection makes the resource availability service listen first.
                 "ArenasCreator",
             },
@@ -84,6 +84,7 @@ namespace Host
                 "ScrollSnapContentFilterBase._scrollSnap",
             },
             new[] { "_leaderboardsCanvas", "LeaderboardsController", "LeaderboardsView" },
+            new[] { "_canvasQuests", "QuestsController" },
             new[]
             {
                 "_dialogManager", "SettingsDialogView", "NewAchievementDialogView", "NewContentDialogView",
@@ -115,6 +116,7 @@ namespace Host
             { "DialogManager._arenaRulesDialog", "ArenaRulesDialogView" },
             { "DialogManager._achievementsDialog", "AchievementsDialogView" },
             { "DialogManager._enterNameDialog", "EnterNameDialogView" },
+            { "DialogManager._playWithFriendsDialog", "PlayWithFriendsDialogView" },
             // Timers whose countdown the player reads.
             { "SearchOpponentsController._timerController", "SimpleTimerCountdownView" },
             { "ReplayController._timerController", "SimpleTimerCountdownView" },
@@ -175,6 +177,15 @@ namespace Host
             { "CorrectEffect.Ghosts", 10 },
             { "IncorrectEffect.Ghosts", 10 },
             { "ArenaDifficultyView._marks", 3 },
+            // Indexed by SpecialOfferType (3) or ShopItemType (6).
+            { "SpecialOfferButtonView._panelSprites", 3 },
+            { "SpecialOfferButtonView._iconSprites", 3 },
+            { "OfferBackgroundView._backgroundTextures", 3 },
+            { "OfferBackgroundView._headerTextures", 3 },
+            { "OfferBackgroundView._cornerSprites", 3 },
+            { "OfferBonusView._sprites", 6 },
+            { "SpecialOfferView._offerItemViews", 3 },
+            { "QuestsController._dailyQuestCards", 3 },
         };
 
         // Numbers and strings set in the scene (§7.2 F).
