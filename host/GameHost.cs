@@ -30,6 +30,12 @@ namespace Host
         private double _lastFrame;
         private bool _quit;
 
+        // The main scene's container, for tests that reach the game's services as the scene joins them.
+        public DiContainer SceneContainer
+        {
+            get { return _scene == null ? null : _scene.Container; }
+        }
+
         // True after `quit` or Application.Quit.
         public bool Finished
         {
