@@ -59,6 +59,8 @@ namespace Host
                 "FreeCoinsController", "InviteFriendsController", "ShareInviteFriendsController", "LevelUpController",
                 "ProfileController", "RewardedActionController", "RewardedVideoButtonView", "CollectionsNewContentView",
                 "ContentReadyController", "PlayWithFriendsController", "QuestsController._openButton",
+                // The lobby's buttons that open the shop on its coins or gems section.
+                "ShopController._showOnSoftButton", "ShopController._showOnHardButton",
                 // After LevelUpController, whose injection makes the resource availability service listen first.
                 "ArenasCreator",
             },
@@ -146,6 +148,8 @@ namespace Host
             { "PreRoundHandler._bonusCharController", "bonusChar" },
             { "TilesCreator._contentRoot", "tileContent" },
             { "ScrollSnapContentFilterBase._contentRoot", "tileContent" },
+            { "JoinPrivateTableDialogView._tableNumberController", "tableNumber" },
+            { "DigitsController._tableNumerController", "tableNumber" },
         };
 
         // Prefabs: kept inactive out of the scene; the value is the component the object carries.

@@ -1,4 +1,8 @@
 // Stand-in for the game's server (not available here): its data: the seed (Data/seed.json), word lists, letter scores, Wiktionary definitions.
+using Assets.Scripts.Domain;
+using Assets.Scripts.Domain.Dto;
+using Assets.Scripts.Domain.Dto.Resources;
+using Assets.Scripts.Quests.Model;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -65,8 +69,8 @@ namespace GameServer
         public List<SpecialOfferItemInfo> SpecialOffers { get; set; }
         public List<RewardedActionEntry> RewardedActions { get; set; }
         public List<AchievementInfo> Achievements { get; set; }
-        public List<QuestEntry> DailyQuests { get; set; }
-        public QuestEntry WeeklyQuest { get; set; }
+        public List<DailyQuestEntry> DailyQuests { get; set; }
+        public DailyQuestEntry WeeklyQuest { get; set; }
         public List<ChatMessageDescription> Chat { get; set; }
         public List<BotSeed> Bots { get; set; }
     }

@@ -1,4 +1,5 @@
-// Stand-in for the game's server (not available here): the websocket /gwm?x-identity-id={token}, its {code, data} envelope, session and dispatch.
+// Stand-in for the game's server (not available here): the websocket {game server host}/gwm?x-identity-id={token}, its {code, data} envelope, session and dispatch.
+using Assets.Scripts.Domain;
 using System;
 using System.IO;
 using System.Net.WebSockets;

@@ -1,4 +1,7 @@
 // Stand-in for the game's server (not available here): running games: GameStateSync timeline, words, power-ups, stand-in opponents, results.
+using Assets.Scripts.Domain;
+using Assets.Scripts.Domain.Dto;
+using Assets.Scripts.Domain.Dto.Resources;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -227,7 +230,8 @@ namespace GameServer
                     Word = word,
                     BonusChar = Data.RandomBonusChar(g.Lang),
                     TimeSec = g.Arena.Duration,
-                    PreRoundTime = Data.Seed.Timing.PreRoundTime
+                    PreRoundTime = Data.Seed.Timing.PreRoundTime,
+                    UsedPowerUps = new PowerUpUsage[0]
                 }
             };
             var candidates = Data.WordsFrom(g.Lang, word);
@@ -326,7 +330,7 @@ namespace GameServer
             Store.Count(p, "use_powerup", 1, g.Arena.Info.Id);
             Store.Count(p, _counters[(int)powerUp], 1, g.Arena.Info.Id);
             var time = (float)g.Now;
-            r.Description.UsedPowerUps.Add(new PowerUpUsage { PlayerId = p.Id, TimeSec = time, PowerUp = powerUp });
+            r.Description.UsedPowerUps = r.Description.UsedPowerUps.Append(new PowerUpUsage { PlayerId = p.Id, TimeSec = time, PowerUp = powerUp }).ToArray();
             var ack = new UsedPowerUpResult { PowerUp = powerUp, UseTimeSec = time, BonusCharacter = r.Description.BonusChar };
             switch (powerUp)
             {

@@ -1,4 +1,7 @@
 // Stand-in for the game's server (not available here): players kept in memory: money, power-ups, level, tiles, counters, quests.
+using Assets.Scripts.Domain;
+using Assets.Scripts.Domain.Dto.Resources;
+using Assets.Scripts.Quests.Model;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -33,8 +36,8 @@ namespace GameServer
         public int WinInARow;
         public int WinInARowCurrent;
         public List<(DateTime At, int Intelligence, int Soft)> Results = new List<(DateTime, int, int)>();
-        public List<QuestEntry> Daily;
-        public QuestEntry Weekly;
+        public List<DailyQuestEntry> Daily;
+        public DailyQuestEntry Weekly;
         public DateTime QuestDay;
 
         public Connection Connection;
@@ -188,7 +191,7 @@ namespace GameServer
                     NewLevel = p.Level,
                     Reward = new ConsumableResource
                     {
-                        Info = new ResourceInfoDto { Id = "level_up_" + p.Level },
+                        Info = new ResourceInfoDto { Id = "level_up_" + p.Level, Meta = new Dictionary<string, string>() },
                         Counts = new[]
                         {
                             new StackCount { Type = ShopItemType.Gems, Count = Data.Seed.LevelUpGems },
@@ -222,7 +225,7 @@ namespace GameServer
         }
 
         // Today's three daily quests (drawn anew each UTC day) and the week's quest.
-        public static List<QuestEntry> Quests(Player p)
+        public static List<DailyQuestEntry> Quests(Player p)
         {
             var today = DateTime.UtcNow.Date;
             if (p.Daily == null || p.QuestDay != today)
@@ -238,9 +241,9 @@ namespace GameServer
             return p.Daily;
         }
 
-        public static QuestEntry NewQuest(QuestEntry seed, DateTime expires)
+        public static DailyQuestEntry NewQuest(DailyQuestEntry seed, DateTime expires)
         {
-            return new QuestEntry
+            return new DailyQuestEntry
             {
                 id = seed.id,
                 action = seed.action,

@@ -1,27 +1,21 @@
 // Stand-in for the game's server (not available here): web API, game websocket, Wiktionary queries and remote log, in memory.
 // Start: dotnet run --project stubs/Server -- --urls http://127.0.0.1:5080 [--data src/Data]
+using Assets.Scripts.Domain;
 using System;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
+using System.Reflection;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Logging;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
 
 namespace GameServer
 {
     public static class Program
     {
-        private static readonly (string From, string To)[] _hosts =
-        {
-            ("/api.example/prod/", "/api/"),
-            ("/api.example/stage/", "/api/"),
-            ("/game-server.example/", "/"),
-            ("/edge-server.example/", "/"),
-            ("/logs-01.loggly.com/", "/loggly/")
-        };
-
         private static readonly byte[] _avatar = Convert.FromBase64String(
             "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
 
@@ -32,6 +26,7 @@ namespace GameServer
 
         public static void Main(string[] args)
         {
+            JsonConvert.DefaultSettings = () => new JsonSerializerSettings { ContractResolver = new WireContractResolver() };
             var builder = WebApplication.CreateBuilder(args);
             builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
             var app = builder.Build();
@@ -42,14 +37,14 @@ namespace GameServer
             app.Use(async (context, next) =>
             {
                 Store.BaseUrl = $"{context.Request.Scheme}://{context.Request.Host}";
-                context.Request.Path = Alias(context.Request.Path.Value);
                 await next();
             });
             app.UseRouting();
-            app.Map("/gwm", GameSocket.Handle);
+            app.Map("/game-server.example/gwm", GameSocket.Handle);
+            app.Map("/edge-server.example/gwm", GameSocket.Handle);
             WebApi.Map(app);
-            app.MapGet("/wiktionary/{lang}/w/api.php", (string lang, HttpRequest request) => Wiktionary(lang, request));
-            app.MapPost("/loggly/inputs/{**rest}", async (HttpRequest request) =>
+            app.MapGet("/{lang}.wiktionary.org/w/api.php", (string lang, HttpRequest request) => Wiktionary(lang, request));
+            app.MapPost("/logs-01.loggly.com/inputs/{**rest}", async (HttpRequest request) =>
             {
                 var form = request.HasFormContentType ? await request.ReadFormAsync() : null;
                 Log($"remote log {request.Path}: {(form == null ? "" : string.Join(" | ", form.Select(f => $"{f.Key}={f.Value}")))}");
@@ -76,19 +71,6 @@ namespace GameServer
                 }
             });
             app.Run();
-        }
-
-        // The same paths behind the client's own host names, as {GAME_STANDIN_URL}/{host}{path} reaches them.
-        private static string Alias(string path)
-        {
-            foreach (var (from, to) in _hosts)
-            {
-                if (path.StartsWith(from, StringComparison.Ordinal))
-                {
-                    return to + path.Substring(from.Length);
-                }
-            }
-            return Regex.Replace(path, @"^/([a-z]+)\.wiktionary\.org/", "/wiktionary/$1/");
         }
 
         // src/Data of the repository this program sits in (found upwards from here), for the game's dictionaries.
@@ -144,6 +126,18 @@ namespace GameServer
             }
             var revision = new { contentformat = "text/x-wiki", contentmodel = "wikitext", content = found[title] };
             return WebApi.Json(new { batchcomplete = true, query = new { pages = new[] { new { pageid = Id(title), ns = 0, title, revisions = new[] { revision } } } } });
+        }
+    }
+
+    // Writes the game's DTOs as the client reads them back: their settable members, not their computed getters
+    // (IsGuest, Price, TimeToBonus, NonZeroAmount...).
+    public class WireContractResolver : DefaultContractResolver
+    {
+        protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+        {
+            var property = base.CreateProperty(member, memberSerialization);
+            property.Ignored |= !property.Writable && member.DeclaringType.Assembly == typeof(UserInfo).Assembly;
+            return property;
         }
     }
 }

@@ -1,4 +1,6 @@
 // Stand-in for the game's server (not available here): waiting rooms: public search with stand-in opponents, private rooms, revenge, leaving, restore, chat.
+using Assets.Scripts.Domain;
+using Assets.Scripts.Domain.Dto.Resources;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,8 +23,8 @@ namespace GameServer
         public bool Started;
         public bool Waiting;
 
-        public int BetSoft => Arena.IsPlayoff ? 0 : Arena.Info.PriceSC;
-        public int BetHard => Arena.IsPlayoff ? Arena.Info.PriceHC : 0;
+        public int BetSoft => Arena.IsPlayoffGameMode ? 0 : Arena.Info.PriceSC;
+        public int BetHard => Arena.IsPlayoffGameMode ? Arena.Info.PriceHC : 0;
 
         public GameDescription Description()
         {
@@ -98,12 +100,12 @@ namespace GameServer
             {
                 room = new Room
                 {
-                    Id = NewId(arena.IsPlayoff ? "t" : "g"),
+                    Id = NewId(arena.IsPlayoffGameMode ? "t" : "g"),
                     Arena = arena,
                     Lang = p.Locale,
-                    Min = arena.IsPlayoff ? 8 : arena.MinPlayers,
-                    Max = arena.IsPlayoff ? 8 : arena.MaxPlayers,
-                    WaitSec = arena.IsPlayoff ? 0 : Data.Seed.Timing.WaitOtherTimeoutSec
+                    Min = arena.IsPlayoffGameMode ? 8 : arena.MinPlayers,
+                    Max = arena.IsPlayoffGameMode ? 8 : arena.MaxPlayers,
+                    WaitSec = arena.IsPlayoffGameMode ? 0 : Data.Seed.Timing.WaitOtherTimeoutSec
                 };
                 Rooms.Add(room);
                 Later(Data.Seed.Timing.BotFillDelaySec, () => Fill(room));
@@ -190,7 +192,7 @@ namespace GameServer
             {
                 room.Revenge.RevengeRoom = null;
             }
-            if (room.Arena.IsPlayoff)
+            if (room.Arena.IsPlayoffGameMode)
             {
                 Tournaments.Start(room);
             }

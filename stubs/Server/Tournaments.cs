@@ -1,4 +1,7 @@
 // Stand-in for the game's server (not available here): playoffs of 8 seats in three stages of 2-player games, with PlayoffStateSync.
+using Assets.Scripts.Domain;
+using Assets.Scripts.Domain.Dto;
+using Assets.Scripts.Domain.Dto.Resources;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,4 +1,8 @@
-// Stand-in for the game's server (not available here): the web API under /api: profile, collections, bonuses, shop, achievements, leaderboard, chat, quests.
+// Stand-in for the game's server (not available here): the web API under {GAME_STANDIN_URL}/api.example/{prod,stage}: profile, collections, bonuses, shop, achievements, leaderboard, chat, quests.
+using Assets.Scripts.Domain;
+using Assets.Scripts.Domain.Dto;
+using Assets.Scripts.Domain.Dto.Resources;
+using Assets.Scripts.Leaderboard.Model;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -49,7 +53,7 @@ namespace GameServer
         // Every handler runs under the store's lock, with the request's JSON body read first.
         private static void Get(WebApplication app, string path, Func<HttpRequest, IResult> handler)
         {
-            app.MapGet("/api" + path, (HttpRequest request) =>
+            app.MapGet("/api.example/{env}" + path, (HttpRequest request) =>
             {
                 lock (Store.Lock)
                 {
@@ -60,7 +64,7 @@ namespace GameServer
 
         private static void Post(WebApplication app, string path, Func<HttpRequest, JObject, IResult> handler)
         {
-            app.MapPost("/api" + path, async (HttpRequest request) =>
+            app.MapPost("/api.example/{env}" + path, async (HttpRequest request) =>
             {
                 var body = await Body(request);
                 Program.Log($"POST {request.Path} {body.ToString(Formatting.None)}");
@@ -250,7 +254,7 @@ namespace GameServer
                 var now = DateTime.UtcNow;
                 if (p.HourlyNext > now)
                 {
-                    return Json(new BonusClaimDto { Bonus = new ConsumableResource { Info = new ResourceInfoDto { Id = "hourly" } }, NextTime = p.HourlyNext, CurrentTime = now });
+                    return Json(new BonusClaimDto { Bonus = new ConsumableResource { Info = new ResourceInfoDto { Id = "hourly", Meta = new Dictionary<string, string>() }, Counts = new StackCount[0] }, NextTime = p.HourlyNext, CurrentTime = now });
                 }
                 p.HourlyNext = now.AddSeconds(Data.Seed.HourlyBonusIntervalSec);
                 Store.Credit(p, Data.Seed.HourlyBonus);
@@ -375,7 +379,8 @@ namespace GameServer
             Get(app, "/quest/daily/{id}", r =>
             {
                 var p = Store.Get((string)r.RouteValues["id"]);
-                return Json(new DailyQuestResponse { daily = Store.Quests(p), weekly = p.Weekly });
+                // The weekly quest goes out in the daily quests' shape (the game's WeeklyQuestEntry lacks id and status).
+                return Json(new { daily = Store.Quests(p), weekly = p.Weekly });
             });
             Post(app, "/quest/daily/change", (r, body) =>
             {

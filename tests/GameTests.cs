@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Assets.Scripts.Scenes.MainGame;
+using Host;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("server")]
+    public class GameTests
+    {
+        private const string Tile = "_charSetController/_parent/Char";
+
+        private readonly StandInServer _server;
+        private readonly HashSet<string> _dictionary;
+
+        public GameTests(StandInServer server)
+        {
+            _server = server;
+            string path = Path.Combine(AppContext.BaseDirectory, "Data/dictionaries/en.txt");
+            _dictionary = new HashSet<string>(File.ReadAllText(path).Trim().Split(','));
+        }
+
+        // The player picks the first arena, reads its rules, searches, meets a stand-in opponent, plays three rounds
+        // (a right, a wrong and a repeated word in the first), sees each round's result and the game's result with
+        // the prize, and returns to the lobby with the bet paid and the prize won.
+        [Fact]
+        public void ThePlayerPlaysAWholeGameFromTheLobbyAndWinsThePrize()
+        {
+            var host = new GameHost();
+            try
+            {
+                host.Start();
+                string shown = StartTests.WaitFor(host, "_softValueController/_text \"1000\"", 30);
+                if (shown.Contains("dialog _firstTutorialDialog"))
+                {
+                    host.Execute("click _firstTutorialDialog/CloseButton");
+                }
+
+                Assert.Equal("clicked GameView(Clone)/_pressHandler", host.Execute("click GameView(Clone)/_pressHandler"));
+                shown = host.Execute("show");
+                Assert.Contains("dialog _arenaRulesDialog", shown);
+                Assert.Contains("_infoRoundsText \"3 rounds of 30 seconds\"", shown);
+                Assert.Contains("_betAmountText \"100\"", shown);
+
+                host.Execute("click _arenaRulesDialog/ConfirmButton");
+                shown = StartTests.WaitFor(host, "_players0/_nickname \"", 20);
+                Assert.Contains("screen _searchCanvas", shown);
+                string opponent = Regex.Match(shown, "_players0/_nickname \"(.+)\"").Groups[1].Value;
+                string player = Regex.Matches(_server.Log, @"<- (\w+) SearchPlayersRequest \{""ArenaId"":""minsk""").Last().Groups[1].Value;
+
+                var timer = host.SceneContainer.Resolve<GameTimer>();
+                int total = 0;
+                for (int round = 1; round <= 3; round++)
+                {
+                    // The letters are tapped once the round's clock runs (the pre-round's countdown shows them already).
+                    shown = WaitMatch(host, Tile + @"\d+ ""[A-Z]""", 30, () => timer.IsRunning);
+                    Assert.Contains("_roundNum \"" + round + "\"", shown);
+                    Assert.Contains("_playersInitializer/_playerViews0/Nickname \"" + opponent + "\"", shown);
+                    string letters = string.Concat(Regex.Matches(shown, Tile + @"\d+ ""([A-Z])""").Select(m => m.Groups[1].Value));
+
+                    // The longest word of the tiles (the round's word) beats whatever the opponent finds.
+                    string right = _dictionary.Where(w => Fits(w, letters)).OrderByDescending(w => w.Length).First();
+                    shown = Submit(host, right);
+                    Assert.Contains("CorrectEffect/Ghosts0/_text \"" + right[0] + "\"", shown);
+                    Assert.Matches("CorrectEffect/EffectText \".+\"", shown);
+                    Match accepted = WaitLogged("-> " + player + @" WordAccepted \{""GameId"":""\w+"",""PlayerId"":""" + player
+                        + @""",""Word"":""" + right + @""",""CurrentScore"":(\d+),""TotalScore"":(\d+)");
+                    Assert.Equal(total + int.Parse(accepted.Groups[1].Value), int.Parse(accepted.Groups[2].Value));
+                    total = int.Parse(accepted.Groups[2].Value);
+                    StartTests.WaitFor(host, "_currentPlayer/ScoreUpdater/_total \"" + total + "\"", 5);
+
+                    if (round == 1)
+                    {
+                        string wrong = Enumerable.Range(3, letters.Length - 2).Select(n => letters.Substring(0, n))
+                            .Concat(Enumerable.Range(3, letters.Length - 2).Select(n => new string(letters.Reverse().Take(n).ToArray())))
+                            .First(w => !_dictionary.Contains(w));
+                        shown = Submit(host, wrong);
+                        Assert.Matches("IncorrectEffect/EffectText \"(Wrong!|No such word!|Try again!)\"", shown);
+                        Assert.Contains("IncorrectEffect/Ghosts0/_text \"" + wrong[0] + "\"", shown);
+                        WaitLogged("-> " + player + @" WordRejected \{[^}]*""Word"":""" + wrong + @"""");
+
+                        Submit(host, right);
+                        Assert.Equal(2, Regex.Matches(_server.Log, "<- " + player + @" SubmitWord \{[^}]*""Word"":""" + right + @"""").Count);
+                        WaitLogged("-> " + player + @" WordRejected \{[^}]*""Word"":""" + right + @"""");
+                        Assert.Contains("_currentPlayer/ScoreUpdater/_total \"" + total + "\"", host.Execute("show"));
+
+                        // The opponent's progress: its last word's letters and its score.
+                        WaitMatch(host, @"_playerViews0/ScoreUpdater/_total ""[1-9]\d*""", 20);
+                        Assert.Contains("_playerViews0/WordController/Chars0/_charText", host.Execute("show"));
+                    }
+
+                    shown = StartTests.WaitFor(host, "_roundNumText \"Round " + round + " of 3\"", 40);
+                    Assert.Contains("screen _resultCanvas", shown);
+                    Assert.Contains("_wordInfoes" + (round - 1) + "/_wordText \"" + right + "\"", shown);
+                    Assert.Contains("_totalScoreText \"" + total + "\"", shown);
+                }
+
+                // The game's result: the winner's prize is the pool of both bets, counted up as the coins land.
+                shown = StartTests.WaitFor(host, "_playerViews0/PrizeView/_prizeAmountText \"200\"", 30);
+                Assert.Contains("_gameResultController/_playerViews0/Nickname \"You\"", shown);
+                Assert.Contains("_gameResultController/_playerViews1/Nickname \"" + opponent + "\"", shown);
+                Assert.Contains("_playerViews1/PrizeView/_prizeAmountText \"0\"", shown);
+
+                Assert.Equal("clicked _gameResultController/_backButton", host.Execute("click _gameResultController/_backButton"));
+                shown = StartTests.WaitFor(host, "screen _lobbyCanvas", 10);
+                Assert.Contains("_softValueController/_text \"1100\"", shown);
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        // Taps the word's letters, then the tile that has become ENTER, and returns what `show` prints after.
+        private static string Submit(GameHost host, string word)
+        {
+            string shown = host.Execute("show");
+            var used = new HashSet<int>();
+            foreach (char letter in word)
+            {
+                int tile = Regex.Matches(shown, Tile + @"(\d+) """ + letter + @"""").Select(m => int.Parse(m.Groups[1].Value))
+                    .First(i => !used.Contains(i));
+                used.Add(tile);
+                host.Execute("tap " + Tile + tile);
+            }
+            shown = host.Execute("show");
+            for (int i = 0; i < word.Length; i++)
+            {
+                Assert.Contains("_wordController/_parent/Char" + i + " \"" + word[i] + "\"", shown);
+            }
+            string enter = Regex.Match(shown, Tile + @"(\d+) ""ENTER""").Groups[1].Value;
+            Assert.Equal("tapped " + Tile + enter, host.Execute("tap " + Tile + enter));
+            host.Wait(1);
+            return host.Execute("show");
+        }
+
+        private static bool Fits(string word, string letters)
+        {
+            string left = letters;
+            foreach (char c in word)
+            {
+                int i = left.IndexOf(c);
+                if (i < 0)
+                {
+                    return false;
+                }
+                left = left.Remove(i, 1);
+            }
+            return true;
+        }
+
+        private static string WaitMatch(GameHost host, string pattern, float seconds, Func<bool> ready = null)
+        {
+            Func<string, bool> done = text => Regex.IsMatch(text, pattern) && (ready == null || ready());
+            string shown = host.Execute("show");
+            for (float waited = 0; waited < seconds && !done(shown); waited += 0.5f)
+            {
+                host.Wait(0.5f);
+                shown = host.Execute("show");
+            }
+            Assert.True(done(shown), "not shown: " + pattern + "\n" + shown);
+            return shown;
+        }
+
+        private Match WaitLogged(string pattern)
+        {
+            Match match = Regex.Match(_server.Log, pattern);
+            for (int waited = 0; waited < 50 && !match.Success; waited++)
+            {
+                Thread.Sleep(100);
+                match = Regex.Match(_server.Log, pattern);
+            }
+            Assert.True(match.Success, "the server did not log: " + pattern + "\n" + _server.Log);
+            return match;
+        }
+    }
+}

@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Assets.Scripts.Domain;
+using Assets.Scripts.Domain.Dto.Resources;
+using Assets.Scripts.Network;
+using Assets.Scripts.Scenes.Lobby;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("server")]
+    public class LobbyFeatureTests
+    {
+        private readonly StandInServer _server;
+
+        public LobbyFeatureTests(StandInServer server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void ThePopupQueueShowsOneDialogAtATimeInOrder()
+        {
+            var host = StartInLobby();
+            try
+            {
+                var queue = host.SceneContainer.Resolve<PopupQueueController>();
+                queue.EnqueueLevelUp(new LevelUpDto
+                {
+                    PrevLevel = 1,
+                    NewLevel = 2,
+                    Reward = new ConsumableResource { Counts = new[] { new StackCount { Type = ShopItemType.Coins, Count = 100 } } }
+                });
+                queue.EnqueueAchievement(new UserAchievement { Id = "achievement_game_s", TitleId = "achievement_game_s", GoalAmount = 1, CurrentAmount = 1, Completed = true });
+                host.Wait(1);
+
+                string shown = host.Execute("show");
+                Assert.Contains("dialog _levelUpDialog", shown);
+                Assert.DoesNotContain("dialog _newAchievementDialog", shown);
+
+                Assert.StartsWith("clicked", host.Execute("click _levelUpDialog/ConfirmButton"));
+                shown = StartTests.WaitFor(host, "dialog _newAchievementDialog", 5);
+                Assert.DoesNotContain("dialog _levelUpDialog", shown);
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        [Fact]
+        public void AQuestRewardIsTakenOnce()
+        {
+            GameHost host = null;
+            int card = -1;
+            // The stand-in draws three of its ten daily quests at random: a new guest and the change buttons are
+            // tried until the quest done by the cheapest real action (watching a video) is on a card.
+            for (int guest = 0; guest < 6 && card < 0; guest++)
+            {
+                host?.Stop();
+                host = StartInLobby();
+                host.Execute("click _lobbyCanvas/_openButton");
+                string shown = StartTests.WaitFor(host, "_dailyQuestCards2/_inProgressView/_titleText", 10);
+                card = FindCard(shown, "Watch videos");
+                for (int i = 0; i < 3 && card < 0; i++)
+                {
+                    host.Execute($"click _dailyQuestCards{i}/_changeButton");
+                    host.Wait(1);
+                    card = FindCard(host.Execute("show"), "Watch videos");
+                }
+            }
+            try
+            {
+                Assert.True(card >= 0, "no video quest drawn");
+                host.Execute("click QuestsController/_closeButton");
+                Assert.StartsWith("clicked", host.Execute("click CoinsForVideoController/_claimButton"));
+                StartTests.WaitFor(host, "_softValueController/_text \"1200\"", 10);
+
+                host.Execute("click _lobbyCanvas/_openButton");
+                string take = $"_dailyQuestCards{card}/_completeView/_takeRewardButton";
+                StartTests.WaitFor(host, take, 10);
+                // A second press before the answer asks for nothing more.
+                Assert.StartsWith("clicked", host.Execute("click " + take));
+                Assert.StartsWith("clicked", host.Execute("click " + take));
+                StartTests.WaitFor(host, $"_dailyQuestCards{card}/_rewardTakenView", 10);
+                host.Execute("click QuestsController/_closeButton");
+                StartTests.WaitFor(host, "_softValueController/_text \"1400\"", 10);
+
+                // Opened again, the card comes back as taken from the server, with nothing to press.
+                host.Execute("click _lobbyCanvas/_openButton");
+                host.Wait(2);
+                string shown = host.Execute("show");
+                Assert.Contains($"_dailyQuestCards{card}/_rewardTakenView", shown);
+                Assert.DoesNotContain(take, shown);
+
+                string token = host.SceneContainer.Resolve<IAuthService>().Token;
+                string[] takes = _server.Log.Split('\n').Where(l => l.Contains("quest/daily/take")).ToArray();
+                Assert.True(takes.Count(l => l.Contains(token)) == 1, token + "\n" + string.Join("\n", takes));
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        [Fact]
+        public void SwitchingTheLeaderboardPeriodAsksForThatPeriod()
+        {
+            var host = StartInLobby();
+            var requests = new List<string>();
+            Application.LogCallback log = (text, stack, type) =>
+            {
+                if (text.StartsWith("Full Url") && text.Contains("/leaderboard?"))
+                {
+                    requests.Add(Regex.Match(text, "period=(\\w+)").Groups[1].Value);
+                }
+            };
+            Application.logMessageReceived += log;
+            try
+            {
+                host.Execute("click _leaderboardsButton");
+                StartTests.WaitFor(host, "_playerEntryView/_nameText \"You\"", 10);
+                Assert.StartsWith("clicked", host.Execute("click _dayButton"));
+                // The period buttons stay locked until the day's board has come.
+                Assert.StartsWith("not clickable", host.Execute("click _weekButton"));
+                host.Wait(2);
+                Assert.StartsWith("clicked", host.Execute("click _weekButton"));
+                host.Wait(2);
+
+                Assert.Equal(new[] { "all", "day", "week" }, requests);
+                Assert.Contains("button _allButton", host.Execute("show"));
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+                host.Stop();
+            }
+        }
+
+        // A new guest in the lobby, with the first-run tutorial closed.
+        private static GameHost StartInLobby()
+        {
+            var host = new GameHost();
+            host.Start();
+            StartTests.WaitFor(host, "_firstTutorialDialog/CloseButton", 30);
+            host.Execute("click _firstTutorialDialog/CloseButton");
+            host.Wait(1);
+            return host;
+        }
+
+        private static int FindCard(string shown, string title)
+        {
+            Match m = Regex.Match(shown, $"_dailyQuestCards(\\d)/_inProgressView/_titleText \"{title}\"");
+            return m.Success ? int.Parse(m.Groups[1].Value) : -1;
+        }
+    }
+}
