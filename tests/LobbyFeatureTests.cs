@@ -98,7 +98,13 @@ namespace Tests
                 Assert.DoesNotContain(take, shown);
 
                 string token = host.SceneContainer.Resolve<IAuthService>().Token;
-                string[] takes = _server.Log.Split('\n').Where(l => l.Contains("quest/daily/take")).ToArray();
+                // The server's log reaches the test through its output pipe, a moment after the request.
+                string[] takes = new string[0];
+                for (int i = 0; i < 20 && takes.Count(l => l.Contains(token)) == 0; i++)
+                {
+                    host.Wait(0.25f);
+                    takes = _server.Log.Split('\n').Where(l => l.Contains("quest/daily/take")).ToArray();
+                }
                 Assert.True(takes.Count(l => l.Contains(token)) == 1, token + "\n" + string.Join("\n", takes));
             }
             finally
