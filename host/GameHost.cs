@@ -145,6 +145,10 @@ namespace Host
                         return "back";
                     case "gui":
                         return Gui(rest);
+                    case "pause":
+                        EngineRuntime.SendApplicationPause(bool.Parse(rest));
+                        RunFrames(1);
+                        return "pause " + rest;
                     case "wait":
                         Wait(float.Parse(rest, CultureInfo.InvariantCulture));
                         return "";
@@ -154,7 +158,7 @@ namespace Host
                         _quit = true;
                         return "";
                     default:
-                        return "unknown command: " + words[0] + " (click, call, type, tap, back, gui, wait, show, quit)";
+                        return "unknown command: " + words[0] + " (click, call, type, tap, back, gui, pause, wait, show, quit)";
                 }
             }
             catch (Exception e)
@@ -302,6 +306,7 @@ namespace Host
                     Type type = parameters[i].ParameterType;
                     values[i] = i >= args.Length ? parameters[i].DefaultValue
                         : type.IsEnum ? Enum.Parse(type, args[i], true)
+                        : typeof(Component).IsAssignableFrom(type) ? Find(args[i]).GetComponent(type)
                         : Convert.ChangeType(args[i], type, CultureInfo.InvariantCulture);
                 }
                 object result = method.Invoke(component, values);

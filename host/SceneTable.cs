@@ -41,7 +41,15 @@ namespace Host
             { "debug", new SceneSpec(true, With(Without(MainInstallers, "SyncStateProviderInstaller"), "SyncStateProviderDebugInstaller")) },
             { "heartbeat", new SceneSpec(false, new[] { "HeartBeatTestInstaller" }, "HeartBeatTest") },
             { "maintenance", new SceneSpec(false, new[] { "MaintenanceTestInstaller" }, "MaintenanceTest") },
-            { "gamestate", new SceneSpec(false, new[] { "GameStateReceiverTestInstaller" }, "GetGameStateSyncTest") },
+            // GameStateReceiverTestInstaller binds no IAuthService, IConnectionManager or IGameController; only LobbyInstaller
+            // binds IConnectionManager, and it binds the test installer's other contracts too, so the scene is the main one.
+            { "gamestate", new SceneSpec(true, MainInstallers, "GetGameStateSyncTest") },
+            // The other harness components of src/Scenes/Test, on the main scene whose services they call.
+            {
+                "harness", new SceneSpec(true, MainInstallers, "CharButtonTest", "FbServiceTest", "GameWebRequestTest",
+                    "HelpBonusTest", "LevelUpMessageBoxTest", "LongOperationServiceTest", "MixerTest", "ShopItemsUpdater",
+                    "SimpleTimerTest", "StatisticTest", "TimeLineDetectorTest", "UserInfoUpdater")
+            },
         };
 
         // One object per scene: the parent object (found by name) each class is created under, in this order.
@@ -58,6 +66,8 @@ namespace Host
                 "MoneyViewController", "ArenaRulesController", "CitiesButtonController", "CoinsForVideoController",
                 "FreeCoinsController", "InviteFriendsController", "ShareInviteFriendsController", "LevelUpController",
                 "ProfileController", "RewardedActionController", "RewardedVideoButtonView", "CollectionsNewContentView",
+                // The header's count of one power-up (its _powerUp left at the first, extra time).
+                "PowerupsAmountView",
                 "ContentReadyController", "PlayWithFriendsController", "QuestsController._openButton",
                 // The lobby's buttons that open the shop on its coins or gems section.
                 "ShopController._showOnSoftButton", "ShopController._showOnHardButton",
@@ -83,7 +93,7 @@ namespace Host
             new[]
             {
                 "_tilesCanvas", "TileActionButtonController", "CollectionController._scroller", "TilesCreator._scrollSnap",
-                "ScrollSnapContentFilterBase._scrollSnap",
+                "ScrollSnapContentFilterBase._scrollSnap", "CollectionController._closeTilesButton",
             },
             new[] { "_leaderboardsCanvas", "LeaderboardsController", "LeaderboardsView" },
             new[] { "_canvasQuests", "QuestsController" },
@@ -190,6 +200,10 @@ namespace Host
             { "OfferBonusView._sprites", 6 },
             { "SpecialOfferView._offerItemViews", 3 },
             { "QuestsController._dailyQuestCards", 3 },
+            // Achievement slots: the profile's latest ones, and the dialog's views indexed by the server's order.
+            { "ProfileDialogView._achievementViews", 3 },
+            { "AchievementsDialogView._gradedAchievementViews", 20 },
+            { "AchievementsDialogView._regularAchievementViews", 28 },
         };
 
         // Numbers and strings set in the scene (§7.2 F).
@@ -199,7 +213,14 @@ namespace Host
             { "GhostAnimationBase.Duration", 0.3f },
             { "ProgressBar._maxValue", 1 },
             { "HelpWordView._scoreMultiplier", 1 },
-            { "RewardedActionController.ActionId", "rate_app" },
+            // The harness scene's inspector values: the words to check and mix, and a game state to parse.
+            { "HelpBonusTest._wordToCheck", "STONE" },
+            { "MixerTest.Word", "STONE" },
+            { "TimeLineDetectorTest.JsonState", TestGameStateJson() },
+            // The lobby's rewarded action opens the follow-us dialog (Dialog.FollowFacebook).
+            { "RewardedActionController.ActionId", "facebook_follow" },
+            // The power-ups' icons, one per PowerUp value, in its order.
+            { "PowerUpView.PowerUps", OnePerValue("Assets.Scripts.UI.Utils.PowerUpDescription, Game", "PowerUp", 4) },
         };
 
         // Static labels of the scene (marks drawn as pictures), so `show` can tell them.
@@ -212,6 +233,27 @@ namespace Host
         // The one screen shown when the scene starts (§7.2 G). The other screens are hidden once their objects have
         // awoken (ReplayController builds its state machine in Awake, and hears every search); dialogs start inactive.
         public const string FirstScreen = "_lobbyCanvas";
+
+        // TestUtils' game state as JSON.
+        private static string TestGameStateJson()
+        {
+            System.Type utils = System.Type.GetType("Assets.Scripts.Test.TestUtils, Game");
+            return Newtonsoft.Json.JsonConvert.SerializeObject(utils.GetProperty("GameState").GetValue(null));
+        }
+
+        // An array of plain scene data whose enum field holds each element's index.
+        private static object OnePerValue(string className, string field, int count)
+        {
+            System.Type type = System.Type.GetType(className);
+            System.Array array = System.Array.CreateInstance(type, count);
+            for (int i = 0; i < count; i++)
+            {
+                object item = System.Activator.CreateInstance(type);
+                type.GetField(field).SetValue(item, System.Enum.ToObject(type.GetField(field).FieldType, i));
+                array.SetValue(item, i);
+            }
+            return array;
+        }
 
         private static string[] With(string[] names, string added)
         {

@@ -100,8 +100,8 @@ namespace Assets.Scripts.Scenes.Results
         private void OnWordDefinitionReceived(object sender, WordDefinitionReceivedArgs e)
         {
             // A reply for an older word can arrive late; the button shows only when the reply
-            // matches the current word and has at least one definition.
-            _wordDefinitionButton.gameObject.SetActive(e.Word == _word && e.Definition != null && e.Definition.definitions.Count > 0);
+            // matches the current word (the provider holds it lower-cased) and has at least one definition.
+            _wordDefinitionButton.gameObject.SetActive(string.Equals(e.Word, _word, System.StringComparison.OrdinalIgnoreCase) && e.Definition != null && e.Definition.definitions.Count > 0);
             _wordDefinitionDialog = _dialogManager.Get<WordDefinitionDialogView>(Dialog.WordDefinition);
             // CurrentRoundNum is zero-based, so the title shows it plus one, e.g. index 2 of 5
             // rounds reads as round 3 of 5.

@@ -1,0 +1,289 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
+using Assets.Scripts.Network;
+using Assets.Scripts.Network.Client;
+using Assets.Scripts.Network.DataProviders;
+using Assets.Scripts.Scenes;
+using Assets.Scripts.Scenes.Lobby;
+using Assets.Scripts.Scenes.LongOperation;
+using Assets.Scripts.Scenes.Maintenance;
+using GooglePlayGames;
+using Host;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Zenject;
+
+namespace Tests
+{
+    /// <summary>
+    /// The background services from the app's own start: the game socket's heartbeat and its closing, the loading
+    /// overlay, a lost server, restores after a restart, the reload on resume, the maintenance monitor, the back
+    /// button, the preloader, pushes, analytics, the remote log and the Google achievements.
+    /// </summary>
+    [Collection("server")]
+    public class BackgroundTests
+    {
+        private const string Lobby = "screen _lobbyCanvas";
+
+        private readonly StandInServer _server;
+
+        public BackgroundTests(StandInServer server)
+        {
+            _server = server;
+        }
+
+        // The loading overlay covers the start and the login and is gone in the lobby; an open game socket beats every
+        // PingIntervalSec and closes on a pause, which shows the overlay; the resume reloads the app back to the lobby.
+        [Fact]
+        public void TheGameSocketBeatsWhileOpenAndClosesOnPauseWhoseResumeReloads()
+        {
+            var host = new GameHost();
+            var beats = new List<string>();
+            Application.LogCallback onLog = (text, trace, type) =>
+            {
+                if (text.Contains("event = HeartBeat"))
+                {
+                    beats.Add(text);
+                }
+            };
+            try
+            {
+                host.Start();
+                DiContainer first = host.SceneContainer;
+                host.RunFrames(3);
+                Assert.Contains("dialog _loadingDialog", host.Execute("show"));
+                WaitUntil(host, () => host.SceneContainer != first && !string.IsNullOrEmpty(host.SceneContainer.Resolve<IAuthService>().Token)
+                    && !host.Execute("show").Contains("_loadingDialog"), 30);
+                string player = host.SceneContainer.Resolve<IAuthService>().Token;
+                Application.logMessageReceived += onLog;
+                var statuses = new List<ConnectionStatusCode>();
+                host.SceneContainer.Resolve<IGameEventDispatcher>().ConnectionStatusChanged += (s, e) => statuses.Add(e.StatusCode);
+
+                host.SceneContainer.Resolve<IConnectionManager>().GetConnection();
+                WaitUntil(host, () => beats.Count == 1, 15);
+                Assert.Equal(ConnectionStatusCode.SessionStarted, statuses.Last());
+                DiContainer before = host.SceneContainer;
+                host.Execute("pause true");
+                Assert.Contains("dialog _loadingDialog", host.Execute("show"));
+                WaitUntil(host, () => SocketsClosed(player) == 1, 5);
+                Assert.Equal(ConnectionStatusCode.Disconnect, statuses.Last());
+
+                host.Execute("pause false");
+                Assert.NotSame(before, host.SceneContainer);
+                StartTests.WaitFor(host, "_nameText \"Guest", 30);
+            }
+            finally
+            {
+                Application.logMessageReceived -= onLog;
+                host.Stop();
+            }
+        }
+
+        // The game socket breaks off when the server stops: the error dialog shows, and its restart rebuilds the scene,
+        // which logs in again once a server is back.
+        [Fact]
+        public void AStoppedServerShowsTheErrorDialogWhoseRestartRebuildsTheScene()
+        {
+            var host = new GameHost();
+            var own = new StandInServer();
+            try
+            {
+                StartInLobby(host);
+                bool lost = false;
+                host.SceneContainer.Resolve<ConnectionLostHandler>().ConnectionLost += (s, e) => lost = true;
+                host.SceneContainer.Resolve<IConnectionManager>().GetConnection();
+                WaitUntil(host, () => own.Log.Contains("socket open"), 10);
+
+                own.Dispose();
+                own = null;
+                Environment.SetEnvironmentVariable("GAME_STANDIN_URL", _server.Url);
+                StartTests.WaitFor(host, "dialog _commonErrorDialog", 10);
+                Assert.True(lost, "ConnectionLost was not raised");
+
+                DiContainer before = host.SceneContainer;
+                host.Execute("click _commonErrorDialog/ConfirmButton");
+                host.Wait(0.5f);
+                Assert.NotSame(before, host.SceneContainer);
+                Assert.DoesNotContain("_commonErrorDialog", StartTests.WaitFor(host, "_nameText \"Guest", 30));
+            }
+            finally
+            {
+                own?.Dispose();
+                Environment.SetEnvironmentVariable("GAME_STANDIN_URL", _server.Url);
+                host.Stop();
+            }
+        }
+
+        // The monitor's check (at the start and every 600 s; started again here) shows the coming-maintenance notice,
+        // then the maintenance in progress, and for a client older than the server's version the update dialog whose
+        // button opens the store page.
+        [Fact]
+        public void TheMaintenanceMonitorShowsTheComingAndRunningMaintenanceAndTheForcedUpdate()
+        {
+            var host = new GameHost();
+            try
+            {
+                StartInLobby(host);
+                var monitor = host.SceneContainer.Resolve<MaintenanceMonitor>();
+
+                SetMaintenance("{\"StartInSec\":120}");
+                monitor.StartMonitoring();
+                StartTests.WaitFor(host, "dialog MaintenanceNotificationDialogView", 5);
+                Assert.True(monitor.IsMaintenanceCommingSoon);
+
+                SetMaintenance("{\"StartInSec\":0}");
+                monitor.StartMonitoring();
+                string shown = StartTests.WaitFor(host, "dialog MaintenanceIsInProgressDialogView", 5);
+                Assert.DoesNotContain("dialog MaintenanceNotificationDialogView", shown);
+                Assert.True(monitor.IsMaintenanceInProgress);
+
+                SetMaintenance("{\"MaintenanceStart\":null,\"Version\":\"2.0\"}");
+                monitor.StartMonitoring();
+                StartTests.WaitFor(host, "dialog ShouldBeUpdatedDialog", 5);
+                Assert.True(monitor.IsClientDeprecated);
+                host.Execute("click ShouldBeUpdatedDialog/ConfirmButton");
+                Assert.Contains("play.google.com/store/apps", EngineRuntime.LastOpenedUrl);
+            }
+            finally
+            {
+                SetMaintenance("{\"MaintenanceStart\":null,\"Version\":\"0.0\"}");
+                host.Stop();
+            }
+        }
+
+        // The back button closes the top dialog first, leaves the shop, the leaderboards and the quests for the lobby,
+        // and in the lobby asks to exit; the preloader shows for a long operation until it is finished.
+        [Fact]
+        public void TheBackButtonLeavesEachScreenAndThePreloaderCoversALongOperation()
+        {
+            var host = new GameHost();
+            try
+            {
+                StartInLobby(host);
+                if (host.Execute("show").Contains("dialog _firstTutorialDialog"))
+                {
+                    host.Execute("back");
+                    Assert.DoesNotContain("_firstTutorialDialog", host.Execute("show"));
+                }
+                foreach (var (button, screen) in new[]
+                {
+                    ("_showOnSoftButton", "screen _shopCanvas"), ("_leaderboardsButton", "screen _leaderboardsCanvas"),
+                    ("_lobbyCanvas/_openButton", "screen _canvasQuests"), ("_playWithFriendsButton", "dialog _playWithFriendsDialog")
+                })
+                {
+                    host.Execute("click " + button);
+                    StartTests.WaitFor(host, screen, 5);
+                    host.Execute("back");
+                    host.Wait(0.5f);
+                    string shown = host.Execute("show");
+                    Assert.StartsWith(Lobby, shown);
+                    Assert.DoesNotContain(screen, shown);
+                }
+                host.Execute("back");
+                StartTests.WaitFor(host, "dialog _exitGameDialog", 2);
+                host.Execute("back");
+                host.Wait(0.5f);
+                Assert.DoesNotContain("_exitGameDialog", host.Execute("show"));
+
+                var operations = host.SceneContainer.Resolve<ILongOperationService>();
+                operations.StartLongOperationImmediately(LongOperationType.LobbyRestRequest);
+                StartTests.WaitFor(host, "dialog _preloaderDialog", 2);
+                operations.FinishLongOperation(LongOperationType.LobbyRestRequest);
+                host.Wait(0.5f);
+                Assert.DoesNotContain("_preloaderDialog", host.Execute("show"));
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        // Signed in to Google, a watched video is reported as an achievement step; the push id went to the server at
+        // login. A restart while searching restores the search, and one in the middle of the game restores the game,
+        // whose result is reported to Google (games played, and the intelligence score from the statistic fetched
+        // after it); the result's back button brings the lobby back, which closes the game socket.
+        [Fact]
+        public void ARestartRestoresTheSearchAndTheGameWhoseResultIsReportedToGoogle()
+        {
+            var host = new GameHost();
+            try
+            {
+                string player = StartInLobby(host);
+                WaitUntil(host, () => _server.Log.Contains("POST /api.example/prod/onesignal {\"identityId\":\"" + player + "\",\"oneSignalId\":\"" + OneSignal.GetPermissionSubscriptionState().subscriptionStatus.userId + "\"}"), 5);
+                host.SceneContainer.Resolve<ProfileManager>().LoginWithGoogle();
+                WaitUntil(host, () => GooglePlaySdk.IsAuthenticated, 5);
+                GooglePlaySdk.AchievementSteps.Clear();
+                GooglePlaySdk.Scores.Clear();
+                Assert.StartsWith("clicked", host.Execute("click CoinsForVideoController/_claimButton"));
+                WaitUntil(host, () => GooglePlaySdk.AchievementSteps.Count > 0, 10);
+                var video = GooglePlaySdk.AchievementSteps.Keys.ToList();
+
+                host.Execute("click CarouselPlayButton/_button");
+                WaitUntil(host, () => _server.Log.Contains("-> " + player + " StartSearchPlayers"), 10);
+                bool searchRestored = false;
+                SceneManager.LoadSceneAsync(0);
+                host.RunFrames(1);
+                host.SceneContainer.Resolve<IGameStateSyncProvider>().PlayerSearchRestoring += (s, e) => searchRestored = true;
+                WaitUntil(host, () => searchRestored, 20);
+                StartTests.WaitFor(host, "screen _gameCanvas", 20);
+
+                bool gameRestored = false;
+                SceneManager.LoadSceneAsync(0);
+                host.RunFrames(1);
+                host.SceneContainer.Resolve<IGameStateSyncProvider>().GameProcessRestoring += (s, e) => gameRestored = true;
+                WaitUntil(host, () => gameRestored, 20);
+                StartTests.WaitFor(host, "screen _gameCanvas", 10);
+
+                WaitUntil(host, () => GooglePlaySdk.Scores.Count > 0, 150);
+                Assert.True(GooglePlaySdk.AchievementSteps.Keys.Except(video).Any());
+                StartTests.WaitFor(host, "_gameResultController/_backButton", 10);
+                int closed = SocketsClosed(player);
+                host.Execute("click _gameResultController/_backButton");
+                StartTests.WaitFor(host, Lobby, 10);
+                WaitUntil(host, () => SocketsClosed(player) == closed + 1, 5);
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        private void SetMaintenance(string json)
+        {
+            using (var client = new HttpClient())
+            {
+                client.PostAsync(_server.Url + "/admin/maintenance", new StringContent(json, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
+            }
+        }
+
+        // Starts the app and waits for the lobby of the logged-in player, its overlay gone; returns the player's id.
+        private static string StartInLobby(GameHost host)
+        {
+            host.Start();
+            // The first run loads the scene again once (the language is stored).
+            DiContainer first = host.SceneContainer;
+            WaitUntil(host, () => host.SceneContainer != first && !string.IsNullOrEmpty(host.SceneContainer.Resolve<IAuthService>().Token)
+                && host.Execute("show").StartsWith(Lobby) && !host.Execute("show").Contains("_loadingDialog"), 30);
+            return host.SceneContainer.Resolve<IAuthService>().Token;
+        }
+
+        internal static void WaitUntil(GameHost host, Func<bool> condition, float seconds)
+        {
+            for (float waited = 0; waited < seconds && !condition(); waited += 0.1f)
+            {
+                host.Wait(0.1f);
+            }
+            Assert.True(condition(), "not reached in " + seconds + " s");
+        }
+
+        private int SocketsClosed(string player)
+        {
+            return Regex.Matches(_server.Log, "socket closed " + player).Count;
+        }
+    }
+}

@@ -1,0 +1,336 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using Assets.Scripts.Domain;
+using Assets.Scripts.Domain.Dto.Resources;
+using Assets.Scripts.Network.DataProviders;
+using Assets.Scripts.Scenes;
+using Assets.Scripts.Scenes.Shop;
+using Host;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    // The lobby's jobs as a player runs them from the start: the shop's sections, special offers, collections, free
+    // coins, rewarded video and action, the post-game popups and the header's counts.
+    [Collection("server")]
+    public class LobbyJobsTests
+    {
+        private readonly StandInServer _server;
+
+        public LobbyJobsTests(StandInServer server)
+        {
+            _server = server;
+        }
+
+        // The lobby's coins and gems buttons open the shop scrolled to their section; the not-enough-money dialog's
+        // confirm opens the shop on the section of the missing currency.
+        [Fact]
+        public void TheShopOpensOnTheCoinsOrGemsSectionAlsoFromTheNotEnoughMoneyDialog()
+        {
+            var host = StartInLobby();
+            try
+            {
+                ScrollRect scroll = (ScrollRect)typeof(ShopController).GetField("_scrollRect", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .GetValue(host.SceneContainer.Resolve<ShopController>());
+                host.Execute("click _showOnSoftButton");
+                StartTests.WaitFor(host, "screen _shopCanvas", 5);
+                Assert.Equal(0.56f, scroll.horizontalNormalizedPosition);
+                host.Execute("click _shopController/_closeButton");
+                StartTests.WaitFor(host, "screen _lobbyCanvas", 5);
+                host.Execute("click _showOnHardButton");
+                StartTests.WaitFor(host, "screen _shopCanvas", 5);
+                Assert.Equal(0f, scroll.horizontalNormalizedPosition);
+
+                host.Execute("click _shopController/_closeButton");
+                host.Execute("click _showOnSoftButton");
+                // 12 000 coins for 100 gems, with 20 gems.
+                host.Execute("call ShopItemSoftView(Clone)#3/_shopButtonView SendBuy");
+                StartTests.WaitFor(host, "dialog _notEnoughtMoneyDialog", 5);
+                Assert.StartsWith("clicked", host.Execute("click _notEnoughtMoneyDialog/ConfirmButton"));
+                host.Wait(1);
+                string shown = host.Execute("show");
+                Assert.Contains("screen _shopCanvas", shown);
+                Assert.DoesNotContain("dialog _notEnoughtMoneyDialog", shown);
+                Assert.Equal(0f, scroll.horizontalNormalizedPosition);
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        // The lobby's offer button turns to the next offer every 10 s and opens the dialog on the offer it shows; next
+        // and previous page through the offers, wrapping around.
+        [Fact]
+        public void TheOfferButtonRotatesAndTheDialogPagesThroughTheOffers()
+        {
+            var host = StartInLobby();
+            try
+            {
+                string first = Title(StartTests.WaitFor(host, "_specialOfferButtonView/_titleText", 10), "_specialOfferButtonView/_titleText");
+                string second = first == "Best Friend" ? "Bank Robbery" : "Best Friend";
+                string shown = StartTests.WaitFor(host, "_specialOfferButtonView/_titleText \"" + second + "\"", 13);
+                Assert.Contains("_specialOfferButtonView/_durationText", shown);
+
+                Assert.StartsWith("clicked", host.Execute("click _specialOfferButtonView/_button"));
+                shown = host.Execute("show");
+                Assert.Contains("dialog _specialOfferDialog", shown);
+                Assert.Contains("_specialOfferView/_titleText \"" + second + "\"", shown);
+
+                host.Execute("click _buttonNext");
+                Assert.Contains("_specialOfferView/_titleText \"" + first + "\"", host.Execute("show"));
+                host.Execute("click _buttonPrevious");
+                Assert.Contains("_specialOfferView/_titleText \"" + second + "\"", host.Execute("show"));
+                host.Execute("click _buttonPrevious");
+                shown = host.Execute("show");
+                Assert.Contains("_specialOfferView/_titleText \"" + first + "\"", shown);
+                Assert.Matches("_priceText \"\\$\\d+\\.\\d\\d\"", shown);
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        // Collections: the help opens by itself on the first visit only; a set shows its tiles; the tile the scroll
+        // brings under the anchor gets the buy button, and once bought the select button, which makes it the skin.
+        [Fact]
+        public void ATileOfASetIsBoughtAndSelectedAsTheSkin()
+        {
+            var host = StartInLobby();
+            try
+            {
+                host.Execute("click _collectionButton");
+                StartTests.WaitFor(host, "dialog _tilesHelpDialog", 5);
+                host.Execute("click _tilesHelpDialog/CloseButton");
+                host.Execute("click _closeTileSetButton");
+                host.Execute("click _collectionButton");
+                host.Wait(1);
+                string shown = host.Execute("show");
+                Assert.Contains("screen _tileSetsCanvas", shown);
+                Assert.DoesNotContain("dialog _tilesHelpDialog", shown);
+
+                // A tap on the basic set's card.
+                host.Execute("call _collectionController SelectSet base");
+                shown = StartTests.WaitFor(host, "screen _tilesCanvas", 5);
+                Assert.Contains("_scrollSnap/TileResourceView(Clone)/View/_titleText \"White\"", shown);
+                Assert.Contains("_scrollSnap/TileResourceView(Clone)#2/View/_titleText \"Black\"", shown);
+
+                // The first page's tile (owned and active) under the anchor: nothing to buy or select.
+                host.Execute("call TileActionButtonController OnTriggerEnter2D _scrollSnap/TileResourceView(Clone)/View");
+                shown = host.Execute("show");
+                Assert.DoesNotContain("_buyButton", shown);
+                Assert.DoesNotContain("_selectButton", shown);
+
+                // Scrolled to the second page, the black tile (200 coins) comes under the anchor.
+                host.Execute("call _scrollSnap GoToScreen 1");
+                host.Execute("call TileActionButtonController OnTriggerEnter2D _scrollSnap/TileResourceView(Clone)#2/View");
+                Assert.Contains("button TileActionButtonController/_buyButton \"200\"", host.Execute("show"));
+                host.Execute("call TileActionButtonController OnBuy");
+                shown = StartTests.WaitFor(host, "button _selectButton", 5);
+                Assert.DoesNotContain("_buyButton", shown);
+
+                host.Execute("call TileActionButtonController Select");
+                var storage = host.SceneContainer.Resolve<ISelectedTileStorage>();
+                for (int i = 0; i < 20 && storage.SelectedTile.Info.Id != "tile_base_black"; i++)
+                {
+                    host.Wait(0.25f);
+                }
+                Assert.Equal("tile_base_black", storage.SelectedTile.Info.Id);
+                Assert.DoesNotContain("_selectButton", host.Execute("show"));
+
+                host.Execute("back");
+                host.Execute("click _closeTileSetButton");
+                StartTests.WaitFor(host, "_softValueController/_text \"800\"", 5);
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        // After a game the lobby asks the server for level-ups; a 1 -> 2 answer queues the level-up popup, then one
+        // new-content popup per tile unlocked at level 2, and the collections button shows their count. (The answer
+        // is given to the provider: reaching 100 points of experience takes several whole games on the server.)
+        [Fact]
+        public void ALevelUpShowsItsPopupsAndTheNewContentBadge()
+        {
+            var host = StartInLobby();
+            try
+            {
+                var provider = host.SceneContainer.Resolve<ILevelInfoDataProvider>();
+                var answer = new LevelUpInfoReceivedArgs(new[]
+                {
+                    new LevelUpDto
+                    {
+                        PrevLevel = 1,
+                        NewLevel = 2,
+                        Reward = new ConsumableResource { Counts = new[] { new StackCount { Type = ShopItemType.Gems, Count = 0 }, new StackCount { Type = ShopItemType.Coins, Count = 0 } } }
+                    }
+                });
+                provider.GetType().GetMethod("OnLevelUpInfoReceived", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(provider, new object[] { answer });
+
+                string shown = StartTests.WaitFor(host, "dialog _levelUpDialog", 5);
+                Assert.DoesNotContain("dialog _newContentDialog", shown);
+                Assert.Contains("_countText \"2\"", shown);
+                host.Execute("click _levelUpDialog/ConfirmButton");
+                StartTests.WaitFor(host, "dialog _newContentDialog", 5);
+                host.Execute("click _newContentDialog/ConfirmButton");
+                host.Wait(1);
+                Assert.Contains("dialog _newContentDialog", host.Execute("show"));
+                host.Execute("click _newContentDialog/ConfirmButton");
+                host.Wait(1);
+                Assert.DoesNotContain("dialog _", host.Execute("show"));
+                Assert.True(FindObject("CollectionsNewContentView/_newContentObject").activeSelf);
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        // The hourly bonus: ready, it is paid and said so; claimed again, the not-ready dialog counts down to the next.
+        // (The claim button is hidden by design; the test calls what it would call.)
+        [Fact]
+        public void TheHourlyBonusIsPaidOnceThenCountsDown()
+        {
+            var host = StartInLobby();
+            try
+            {
+                host.Execute("call FreeCoinsController GetInfo");
+                StartTests.WaitFor(host, "dialog _freeCoinsIsReadyDialog", 5);
+                StartTests.WaitFor(host, "_softValueController/_text \"1100\"", 5);
+                host.Execute("click _freeCoinsIsReadyDialog/ConfirmButton");
+
+                host.Execute("call FreeCoinsController GetInfo");
+                string shown = StartTests.WaitFor(host, "dialog _freeCoinsNotReadyDialog", 5);
+                int first = Seconds(shown);
+                Assert.InRange(first, 3540, 3600);
+                host.Wait(2.2f);
+                Assert.InRange(Seconds(host.Execute("show")), first - 3, first - 1);
+                host.Execute("click _freeCoinsNotReadyDialog/CloseButton");
+                Assert.DoesNotContain("_freeCoinsNotReadyDialog", host.Execute("show"));
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        // A rewarded video watched to its end pays its coins; the follow-us action pays its gems once, opens the page
+        // and hides its badge.
+        [Fact]
+        public void ARewardedVideoAndTheFollowUsActionPayTheirReward()
+        {
+            var host = StartInLobby();
+            try
+            {
+                Assert.StartsWith("clicked", host.Execute("click CoinsForVideoController/_claimButton"));
+                StartTests.WaitFor(host, "_softValueController/_text \"1200\"", 10);
+
+                GameObject badge = FindObject("RewardedActionController/_actionObject");
+                Assert.True(badge.activeSelf);
+                host.Execute("click RewardedActionController/_claimButton");
+                StartTests.WaitFor(host, "dialog _followFacebookDialog", 5);
+                host.Execute("click _followFacebookDialog/ConfirmButton");
+                StartTests.WaitFor(host, "_hardValueController/_text \"25\"", 10);
+                Assert.Contains("facebook", EngineRuntime.LastOpenedUrl);
+                Assert.False(badge.activeSelf);
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        // The header shows the money and the count of a power-up, and follows a power-up pack bought in the shop.
+        [Fact]
+        public void TheHeaderShowsMoneyAndPowerUpCounts()
+        {
+            var host = StartInLobby();
+            try
+            {
+                string shown = StartTests.WaitFor(host, "_amountText/_text \"3\"", 5);
+                Assert.Contains("_softValueController/_text \"1000\"", shown);
+                host.Execute("click _showOnSoftButton");
+                StartTests.WaitFor(host, "screen _shopCanvas", 5);
+                // 3 extra-time power-ups for 300 coins.
+                host.Execute("call ShopItemPowerupView(Clone)/_shopButtonView SendBuy");
+                host.Execute("click _shopController/_closeButton");
+                shown = StartTests.WaitFor(host, "_amountText/_text \"6\"", 10);
+                Assert.Contains("_softValueController/_text \"700\"", shown);
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        // A new guest in the lobby, with the first-run tutorial closed.
+        private static GameHost StartInLobby()
+        {
+            var host = new GameHost();
+            host.Start();
+            StartTests.WaitFor(host, "_firstTutorialDialog/CloseButton", 30);
+            host.Execute("click _firstTutorialDialog/CloseButton");
+            host.Wait(1);
+            return host;
+        }
+
+        private static string Title(string shown, string path)
+        {
+            return Regex.Match(shown, Regex.Escape(path) + " \"([^\"]*)\"").Groups[1].Value;
+        }
+
+        // The free-coins countdown (mm:ss) in seconds.
+        private static int Seconds(string shown)
+        {
+            Match m = Regex.Match(shown, "_countdownText \"(\\d\\d):(\\d\\d)\"");
+            Assert.True(m.Success, shown);
+            return int.Parse(m.Groups[1].Value) * 60 + int.Parse(m.Groups[2].Value);
+        }
+
+        // A scene object by the end of its path of names (inactive ones too).
+        private static GameObject FindObject(string path)
+        {
+            string[] names = path.Split('/');
+            foreach (GameObject root in EngineRuntime.GetRootGameObjects())
+            {
+                GameObject found = Find(root.transform, names);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            throw new ArgumentException("no object " + path);
+        }
+
+        private static GameObject Find(Transform node, string[] names)
+        {
+            Transform up = node;
+            int i = names.Length - 1;
+            while (i >= 0 && up != null && up.name == names[i])
+            {
+                up = up.parent;
+                i--;
+            }
+            if (i < 0)
+            {
+                return node.gameObject;
+            }
+            for (int c = 0; c < node.childCount; c++)
+            {
+                GameObject found = Find(node.GetChild(c), names);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,336 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Assets.Scripts.Network.DataProviders;
+using Facebook.Unity;
+using Host;
+using I2.Loc;
+using UnityEngine;
+using UnityEngine.Audio;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("server")]
+    public class ProfileJobsTests
+    {
+        private readonly StandInServer _server;
+
+        public ProfileJobsTests(StandInServer server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void APlayerWithoutANicknameEntersOneAndAShortNameIsRefused()
+        {
+            var host = StartInLobby();
+            try
+            {
+                // The stand-in names every guest, so the profile answer is given here without a nickname.
+                var provider = (UserInfoProvider)host.SceneContainer.Resolve<IAsyncUserInfoProvider>();
+                provider.UserInfo.NickName = "";
+                typeof(UserInfoProvider).GetMethod("OnReceived", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(provider, new object[] { new UserInfoReceivedArgs(provider.UserInfo) });
+                host.Wait(1);
+                string shown = host.Execute("show");
+                Assert.Contains("dialog _enterNameDialog", shown);
+                Assert.DoesNotContain("button _enterNameDialog/ConfirmButton", shown);
+                host.Execute("type _enterNameDialog/_inputField ab");
+                host.Wait(0.5f);
+                Assert.DoesNotContain("button _enterNameDialog/ConfirmButton", host.Execute("show"));
+
+                host.Execute("type _enterNameDialog/_inputField Bobby");
+                host.Wait(0.5f);
+                Assert.StartsWith("clicked", host.Execute("click _enterNameDialog/ConfirmButton"));
+                StartTests.WaitFor(host, "_lobbyController/_avatar/_nameText \"Bobby\"", 10);
+                Assert.Contains("\"nickname\":\"Bobby\"", _server.Log);
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        [Fact]
+        public void TheProfileShowsStatisticsAndTheLatestAchievement()
+        {
+            var host = StartInLobby();
+            try
+            {
+                // Watching a video earns the first video achievement.
+                host.Execute("click CoinsForVideoController/_claimButton");
+                StartTests.WaitFor(host, "_softValueController/_text \"1200\"", 10);
+                host.Execute("click ProfileController/_getButton");
+                string shown = StartTests.WaitFor(host, "dialog _profileDialog", 10);
+                Assert.Contains("text TotalWins \"0\"", shown);
+                Assert.Contains("_achievementViews0/_titleText \"Viewer\"", shown);
+                Assert.DoesNotContain("_achievementViews1/_titleText", shown);
+
+                // Closing it offers to connect an account.
+                host.Execute("click _profileDialog/CloseButton");
+                StartTests.WaitFor(host, "dialog _connectFacebookDialog", 5);
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        [Fact]
+        public void TheAchievementsDialogShowsATooltipAndSharesAScreenshot()
+        {
+            var host = StartInLobby();
+            var lines = new List<string>();
+            Application.LogCallback log = (text, stack, type) => lines.Add(text);
+            Application.logMessageReceived += log;
+            try
+            {
+                host.Execute("click _userAchievementsController/_openButton");
+                string shown = StartTests.WaitFor(host, "dialog _achievementsDialog", 10);
+                Assert.Contains("_gradedAchievementViews0/_titleText \"Newcomer\"", shown);
+                Assert.Contains("_titleText \"Big Word\"", shown);
+                Assert.DoesNotContain("_tooltipView/_text", shown);
+                Assert.StartsWith("clicked", host.Execute("click _gradedAchievementViews0/_button"));
+                host.Wait(1);
+                Assert.Contains("_tooltipView/_text \"<size=50><color=#0000C2>Newcomer", host.Execute("show"));
+                host.Execute("click _achievementsDialog/_shareButton");
+                host.Wait(1);
+                Assert.Contains(lines, l => l.StartsWith("ShareSheet.ShareScreenshot"));
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+                host.Stop();
+            }
+        }
+
+        [Fact]
+        public void SwitchingTheLeaderboardTypeAsksForCoins()
+        {
+            var host = StartInLobby();
+            var types = new List<string>();
+            Application.LogCallback log = (text, stack, type) =>
+            {
+                if (text.StartsWith("Full Url") && text.Contains("/leaderboard?"))
+                {
+                    types.Add(text.Contains("type=coin") ? "coin" : "intel");
+                }
+            };
+            Application.logMessageReceived += log;
+            try
+            {
+                host.Execute("click _leaderboardsButton");
+                StartTests.WaitFor(host, "_playerEntryView/_nameText \"You\"", 10);
+                Assert.StartsWith("clicked", host.Execute("click _statisticTypeSwitch/_clickArea"));
+                host.Wait(2);
+                Assert.Equal(new[] { "intel", "coin" }, types);
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+                host.Stop();
+            }
+        }
+
+        [Fact]
+        public void AQuestIsChangedOnceAndTheHelpOpens()
+        {
+            var host = StartInLobby();
+            try
+            {
+                host.Execute("click _lobbyCanvas/_openButton");
+                string shown = StartTests.WaitFor(host, "_dailyQuestCards2/_inProgressView/_titleText", 10);
+                Assert.Contains("_weeklyQuestView/_progressStatusText \"0 / 10\"", shown);
+                string title = Title(shown, 1);
+                host.Execute("click _dailyQuestCards1/_changeButton");
+                host.Wait(2);
+                shown = host.Execute("show");
+                Assert.NotEqual(title, Title(shown, 1));
+                Assert.DoesNotContain("_dailyQuestCards1/_changeButton", shown);
+                Assert.Contains("_dailyQuestCards0/_changeButton", shown);
+
+                host.Execute("click QuestsController/_helpButton");
+                StartTests.WaitFor(host, "dialog _questHelpDialog", 5);
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        [Fact]
+        public void FacebookAndGoogleConnectAndDisconnectFromTheButtons()
+        {
+            var host = StartInLobby();
+            try
+            {
+                // A cancelled login asks the server nothing and leaves the connect button.
+                FacebookSdk.CancelNextLogin = true;
+                host.Execute("call SettingsDialogView Show");
+                host.Wait(1);
+                host.Execute("click SocialBindingButtonsController/_buttonBindFacebook");
+                host.Wait(2);
+                Assert.DoesNotContain("\"authNetwork\":\"Facebook\"", _server.Log);
+                Assert.Contains("button SocialBindingButtonsController/_buttonBindFacebook", host.Execute("show"));
+
+                host.Execute("click SocialBindingButtonsController/_buttonBindFacebook");
+                WaitForLog("\"authNetwork\":\"Facebook\"", host);
+                host.Execute("call SettingsDialogView Show");
+                StartTests.WaitFor(host, "_buttonUnbindFacebook", 5);
+                // Each login and logout closes the settings dialog.
+                host.Execute("click SocialBindingButtonsController/_buttonUnbindFacebook");
+                host.Wait(1);
+                host.Execute("call SettingsDialogView Show");
+                StartTests.WaitFor(host, "_buttonBindFacebook", 5);
+
+                host.Execute("call SettingsDialogView Show");
+                host.Wait(1);
+                host.Execute("click SocialBindingButtonsController/_buttonBindGoogle");
+                WaitForLog("\"authNetwork\":\"Google\"", host);
+                host.Execute("call SettingsDialogView Show");
+                StartTests.WaitFor(host, "_buttonUnbindGoogle", 5);
+                host.Execute("click SocialBindingButtonsController/_buttonUnbindGoogle");
+                host.Wait(1);
+                host.Execute("call SettingsDialogView Show");
+                StartTests.WaitFor(host, "_buttonBindGoogle", 5);
+            }
+            finally
+            {
+                FacebookSdk.CancelNextLogin = false;
+                host.Stop();
+            }
+        }
+
+        [Fact]
+        public void AnInviteIsShared()
+        {
+            var host = StartInLobby();
+            var lines = new List<string>();
+            Application.LogCallback log = (text, stack, type) => lines.Add(text);
+            Application.logMessageReceived += log;
+            try
+            {
+                host.Execute("click ShareInviteFriendsController/_showInviteDialogButton");
+                host.Wait(1);
+                Assert.Contains(lines, l => l.StartsWith("ShareSheet.ShareText") && l.Contains("Let's play"));
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+                host.Stop();
+            }
+        }
+
+        [Fact]
+        public void TheSettingsDialogCopiesTheIdAndOpensLinksAndHelp()
+        {
+            var host = StartInLobby();
+            try
+            {
+                host.Execute("call SettingsDialogView Show");
+                string shown = StartTests.WaitFor(host, "text _versionText", 5);
+                host.Execute("click SettingsDialogView/_copyIdButton");
+                Assert.Equal(host.SceneContainer.Resolve<Assets.Scripts.Network.IAuthService>().Token, UniClipboard.GetText());
+                host.Execute("click SettingsDialogView/_privacyPolicyButton");
+                Assert.Equal("http://privacy.example/privacy-policy", EngineRuntime.LastOpenedUrl);
+                host.Execute("click SettingsDialogView/_bugReportButton");
+                Assert.NotEqual("http://privacy.example/privacy-policy", EngineRuntime.LastOpenedUrl);
+                host.Execute("click SettingsDialogView/_helpButton");
+                StartTests.WaitFor(host, "dialog _fullTutorialDialog", 5);
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        [Fact]
+        public void AnotherLanguageReloadsTheAppAndTheGameSessionUsesIt()
+        {
+            var host = StartInLobby();
+            try
+            {
+                host.Execute("call LocalizationSettingsController SetUserDictionary ru");
+                StartTests.WaitFor(host, "button CarouselPlayButton/_button", 30);
+                Assert.Equal("ru", LocalizationManager.CurrentLanguageCode);
+                host.Execute("click CarouselPlayButton/_button");
+                WaitForLog("RequestStartSession {\"Locale\":\"ru\"}", host);
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        [Fact]
+        public void MusicAndSoundTurnOffAndOn()
+        {
+            var host = StartInLobby();
+            try
+            {
+                var mixer = host.SceneContainer.Resolve<AudioMixer>();
+                float volume;
+                host.Execute("call AudioSettingsController set_MusicEnabled false");
+                mixer.GetFloat("musicVolume", out volume);
+                Assert.Equal(-80, volume);
+                host.Execute("call AudioSettingsController set_SfxEnabled false");
+                mixer.GetFloat("sfxVolume", out volume);
+                Assert.Equal(-80, volume);
+                host.Execute("call AudioSettingsController set_MusicEnabled true");
+                mixer.GetFloat("musicVolume", out volume);
+                Assert.NotEqual(-80, volume);
+            }
+            finally
+            {
+                host.Execute("call AudioSettingsController set_MusicEnabled true");
+                host.Execute("call AudioSettingsController set_SfxEnabled true");
+                host.Stop();
+            }
+        }
+
+        [Fact]
+        public void TheArenaRulesDialogOpensFromTheArena()
+        {
+            var host = StartInLobby();
+            try
+            {
+                host.Execute("click GameView(Clone)/_pressHandler");
+                string shown = StartTests.WaitFor(host, "dialog _arenaRulesDialog", 5);
+                Assert.Contains("_infoRoundsText \"3 rounds of 30 seconds\"", shown);
+                Assert.Contains("_betAmountText \"100\"", shown);
+                host.Execute("click _arenaRulesDialog/ConfirmButton");
+                StartTests.WaitFor(host, "screen _searchCanvas", 5);
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        private void WaitForLog(string text, GameHost host)
+        {
+            for (int i = 0; i < 40 && !_server.Log.Contains(text); i++)
+            {
+                host.Wait(0.25f);
+            }
+            Assert.Contains(text, _server.Log);
+        }
+
+        private static string Title(string shown, int card)
+        {
+            string start = $"_dailyQuestCards{card}/_inProgressView/_titleText";
+            return shown.Split('\n').FirstOrDefault(l => l.Contains(start));
+        }
+
+        private static GameHost StartInLobby()
+        {
+            var host = new GameHost();
+            host.Start();
+            StartTests.WaitFor(host, "_firstTutorialDialog/CloseButton", 30);
+            host.Execute("click _firstTutorialDialog/CloseButton");
+            host.Wait(1);
+            return host;
+        }
+    }
+}
