@@ -64,9 +64,16 @@ namespace Tests
             {
                 host.Start();
                 StartTests.WaitFor(host, "_hardValueController/_text \"20\"", 30);
+                // The first run reloads the scene once: take the services of the scene whose resources have all arrived.
                 var container = host.SceneContainer;
-                var shop = container.Resolve<IShopOperationService>();
                 var resources = container.Resolve<IResourceService>();
+                for (int i = 0; i < 40 && resources.GetResourceById("tile_base_black") == null; i++)
+                {
+                    host.Wait(0.25f);
+                    container = host.SceneContainer;
+                    resources = container.Resolve<IResourceService>();
+                }
+                var shop = container.Resolve<IShopOperationService>();
                 string player = container.Resolve<IAuthService>().Token;
                 var started = new List<string>();
                 container.Resolve<IGameCurrencyOperationProvider>().StartingBuyOperation += (s, e) => started.Add("currency " + e.Resource.Info.Id);

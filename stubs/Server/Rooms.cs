@@ -378,7 +378,7 @@ namespace GameServer
             do
             {
                 var digits = Data.Seed.RoomCodeDigits;
-                code = new string(Enumerable.Range(0, Data.Seed.RoomCodeLength).Select(_ => digits[Random.Shared.Next(digits.Length)]).ToArray());
+                code = new string(digits.OrderBy(_ => Random.Shared.Next()).Take(Data.Seed.RoomCodeLength).ToArray());
             }
             while (Rooms.Any(r => r.Code == code));
             var room = new Room

@@ -254,7 +254,7 @@ namespace GameServer
                 var now = DateTime.UtcNow;
                 if (p.HourlyNext > now)
                 {
-                    return Json(new BonusClaimDto { Bonus = Data.Seed.HourlyBonus, NextTime = p.HourlyNext, CurrentTime = now });
+                    return Json(new BonusClaimDto { Bonus = new ConsumableResource { Info = Data.Seed.HourlyBonus.Info, Counts = new StackCount[0] }, NextTime = p.HourlyNext, CurrentTime = now });
                 }
                 p.HourlyNext = now.AddSeconds(Data.Seed.HourlyBonusIntervalSec);
                 Store.Credit(p, Data.Seed.HourlyBonus);
