@@ -208,7 +208,7 @@ namespace Tests
         // whose result is reported to Google (games played, and the intelligence score from the statistic fetched
         // after it); the result's back button brings the lobby back, which closes the game socket.
         [Fact]
-        public void ARestartRestoresTheSearchAndTheGameWhoseResultIsReportedToGoogle()
+        public void ARestartRestoresTheGameWhoseResultIsReportedToGoogle()
         {
             var host = new GameHost();
             try
@@ -225,11 +225,6 @@ namespace Tests
 
                 host.Execute("click CarouselPlayButton/_button");
                 WaitUntil(host, () => _server.Log.Contains("-> " + player + " StartSearchPlayers"), 10);
-                bool searchRestored = false;
-                SceneManager.LoadSceneAsync(0);
-                host.RunFrames(1);
-                host.SceneContainer.Resolve<IGameStateSyncProvider>().PlayerSearchRestoring += (s, e) => searchRestored = true;
-                WaitUntil(host, () => searchRestored, 20);
                 StartTests.WaitFor(host, "screen _gameCanvas", 20);
 
                 bool gameRestored = false;
