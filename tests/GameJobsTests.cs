@@ -74,6 +74,11 @@ namespace Tests
                 host.Execute("click _showWords/IconTextButton");
                 host.Wait(1);
                 Assert.Equal(2, monitor.GetInfo(PowerUp.ShowWords));
+                // The stand-in opponents send their first word some seconds into the round.
+                for (int i = 0; i < 40 && !OpponentChars(host).Any(c => c.State == OpponentCharController.CharState.Opened); i++)
+                {
+                    host.Wait(0.25f);
+                }
                 Assert.Contains(OpponentChars(host), c => c.State == OpponentCharController.CharState.Opened);
 
                 // The last two hints, then the empty button offers the pack, which the coins buy.
