@@ -204,11 +204,11 @@ namespace Tests
         }
 
         // Signed in to Google, a watched video is reported as an achievement step; the push id went to the server at
-        // login. A restart while searching restores the search, and one in the middle of the game restores the game,
-        // whose result is reported to Google (games played, and the intelligence score from the statistic fetched
-        // after it); the result's back button brings the lobby back, which closes the game socket.
-        [Fact(Skip = "flaky in the full suite: the play click can land in the scene the first run reloads; to mend next")]
-        public void ARestartRestoresTheGameWhoseResultIsReportedToGoogle()
+        // login. A restart while waiting in a private room restores the search, and one in the middle of the game
+        // restores the game, whose result is reported to Google (games played, and the intelligence score from the
+        // statistic fetched after it); the result's back button brings the lobby back, which closes the game socket.
+        [Fact]
+        public void ARestartRestoresTheSearchAndTheGameWhoseResultIsReportedToGoogle()
         {
             var host = new GameHost();
             try
@@ -222,6 +222,18 @@ namespace Tests
                 Assert.StartsWith("clicked", host.Execute("click CoinsForVideoController/_claimButton"));
                 WaitUntil(host, () => GooglePlaySdk.AchievementSteps.Count > 0, 10);
                 var video = GooglePlaySdk.AchievementSteps.Keys.ToList();
+
+                host.Execute("click _playWithFriendsButton");
+                host.Execute("click _playWithFriendsDialog/_createButton");
+                string table = Regex.Match(StartTests.WaitFor(host, "_privateRoomNumber \"Table #", 5), "Table #\\d+").Value;
+                bool searchRestored = false;
+                SceneManager.LoadSceneAsync(0);
+                host.RunFrames(1);
+                host.SceneContainer.Resolve<IGameStateSyncProvider>().PlayerSearchRestoring += (s, e) => searchRestored = true;
+                WaitUntil(host, () => searchRestored, 20);
+                StartTests.WaitFor(host, "_privateRoomNumber \"" + table + "\"", 10);
+                host.Execute("click SearchOpponentsController/_backButton");
+                StartTests.WaitFor(host, Lobby, 10);
 
                 host.Execute("click CarouselPlayButton/_button");
                 WaitUntil(host, () => _server.Log.Contains("-> " + player + " StartSearchPlayers"), 10);
