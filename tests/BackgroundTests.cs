@@ -206,7 +206,8 @@ namespace Tests
         // Signed in to Google, a watched video is reported as an achievement step; the push id went to the server at
         // login. A restart while waiting in a private room restores the search, and one in the middle of the game
         // restores the game, whose result is reported to Google (games played, and the intelligence score from the
-        // statistic fetched after it); the result's back button brings the lobby back, which closes the game socket.
+        // statistic fetched after it); the result's back button brings the lobby back with the bet paid, which closes the
+        // game socket.
         [Fact]
         public void ARestartRestoresTheSearchAndTheGameWhoseResultIsReportedToGoogle()
         {
@@ -233,7 +234,7 @@ namespace Tests
                 WaitUntil(host, () => searchRestored, 20);
                 StartTests.WaitFor(host, "_privateRoomNumber \"" + table + "\"", 10);
                 host.Execute("click SearchOpponentsController/_backButton");
-                StartTests.WaitFor(host, Lobby, 10);
+                int coins = int.Parse(Regex.Match(StartTests.WaitFor(host, Lobby, 10), "_softValueController/_text \"(\\d+)\"").Groups[1].Value);
 
                 host.Execute("click CarouselPlayButton/_button");
                 WaitUntil(host, () => _server.Log.Contains("-> " + player + " StartSearchPlayers"), 10);
@@ -251,7 +252,8 @@ namespace Tests
                 StartTests.WaitFor(host, "_gameResultController/_backButton", 10);
                 int closed = SocketsClosed(player);
                 host.Execute("click _gameResultController/_backButton");
-                StartTests.WaitFor(host, Lobby, 10);
+                // The player, who found no word, lost the bet.
+                StartTests.WaitFor(host, "_softValueController/_text \"" + (coins - 100) + "\"", 10);
                 WaitUntil(host, () => SocketsClosed(player) == closed + 1, 5);
             }
             finally

@@ -27,9 +27,9 @@ namespace Tests
 
         // The player picks the first arena, reads its rules, searches, meets a stand-in opponent, plays three rounds
         // (a right, a wrong and a repeated word in the first), sees each round's result and the game's result with
-        // the prize, and returns to the lobby with the bet paid and the prize won.
+        // the prize, and asks the same opponent for revenge, which starts a new game with it.
         [Fact]
-        public void ThePlayerPlaysAWholeGameFromTheLobbyAndWinsThePrize()
+        public void ThePlayerPlaysAWholeGameFromTheLobbyWinsThePrizeAndTakesRevenge()
         {
             var host = new GameHost();
             try
@@ -106,9 +106,15 @@ namespace Tests
                 Assert.Contains("_gameResultController/_playerViews1/Nickname \"" + opponent + "\"", shown);
                 Assert.Contains("_playerViews1/PrizeView/_prizeAmountText \"0\"", shown);
 
-                Assert.Equal("clicked _gameResultController/_backButton", host.Execute("click _gameResultController/_backButton"));
-                shown = StartTests.WaitFor(host, "screen _lobbyCanvas", 10);
-                Assert.Contains("_softValueController/_text \"1100\"", shown);
+                // Revenge: the same opponent is asked for and met again in a new game.
+                string game = Regex.Matches(_server.Log, "-> " + player + @" WordAccepted \{""GameId"":""(\w+)""").Last().Groups[1].Value;
+                Assert.Equal("clicked _repeatButton", host.Execute("click _repeatButton"));
+                shown = StartTests.WaitFor(host, "screen _replayCanvas", 5);
+                Assert.Contains("_players1/_nicknameText \"" + opponent + "\"", shown);
+                WaitLogged("<- " + player + @" SearchPlayersRequest \{[^}]*""GameId"":""" + game + @"""");
+                shown = WaitMatch(host, Tile + @"\d+ ""[A-Z]""", 40, () => timer.IsRunning);
+                Assert.Contains("_roundNum \"1\"", shown);
+                Assert.Contains("_playersInitializer/_playerViews0/Nickname \"" + opponent + "\"", shown);
             }
             finally
             {
