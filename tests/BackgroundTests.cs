@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
+using Amazon.MobileAnalytics.MobileAnalyticsManager;
 using Assets.Scripts.Network;
 using Assets.Scripts.Network.Client;
 using Assets.Scripts.Network.DataProviders;
@@ -13,6 +14,7 @@ using Assets.Scripts.Scenes.LongOperation;
 using Assets.Scripts.Scenes.Maintenance;
 using GooglePlayGames;
 using Host;
+using InAppBilling;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -35,6 +37,91 @@ namespace Tests
         public BackgroundTests(StandInServer server)
         {
             _server = server;
+        }
+
+        // A player who is no tester: analytics record the launch; a paid gems pack records its start, the monetization
+        // event and AppsFlyer's af_purchase; a game's start records start_match and the bet spent. Power-up packs
+        // bought mid-game that leave too few coins for any arena set the out_of_money push tag (and out_of_coins);
+        // coins bought with gems delete the tag.
+        [Fact]
+        public void ANonTesterRecordsAnalyticsAttributionAndTheOutOfMoneyPushTag()
+        {
+            var host = new GameHost();
+            try
+            {
+                SetProfiles("{\"Tester\":false}");
+                MobileAnalyticsManager.RecordedEvents.Clear();
+                AppsFlyer.TrackedEvents.Clear();
+                OneSignal.Tags.Remove("out_of_money");
+                StartInLobby(host);
+                var shop = host.SceneContainer.Resolve<IShopOperationService>();
+                var resources = host.SceneContainer.Resolve<IResourceService>();
+                int finished = 0;
+                shop.ShopOperationFinished += (s, e) => finished++;
+                Func<string> recorded = () => string.Join("\n", MobileAnalyticsManager.RecordedEvents.Select(e => e.ToString()));
+                Assert.Contains("launch {level=1, gems=20, coins=1000}", recorded());
+
+                BillingStore.AnswerPaid("google", "receipt-" + Guid.NewGuid().ToString("N"));
+                shop.Buy(resources.GetResourceById("gems_pack_1"));
+                WaitUntil(host, () => finished == 1 && recorded().Contains("purchase_start {sku=gems_pack_1"), 10);
+                Assert.Contains("monetization_purchase {store=google", recorded());
+                Assert.Equal("af_purchase", AppsFlyer.TrackedEvents.Single().EventName);
+                Assert.Equal("1", AppsFlyer.TrackedEvents.Single().Values["af_quantity"]);
+
+                host.Execute("click CarouselPlayButton/_button");
+                StartTests.WaitFor(host, "screen _gameCanvas", 20);
+                Assert.Contains("start_match {arena=minsk}", recorded());
+                Assert.Contains("coins_spending {bet=minsk, item_buyed_after_purchase=False, amount=100}", recorded());
+
+                // 900 coins after the bet; three packs of 300 leave none.
+                for (int i = 2; i <= 4; i++)
+                {
+                    shop.Buy(resources.GetResourceById("addtime_pack_1"));
+                    WaitUntil(host, () => finished == i, 10);
+                }
+                WaitUntil(host, () => OneSignal.Tags.GetValueOrDefault("out_of_money") == "true", 10);
+                Assert.Contains("out_of_coins", recorded());
+                shop.Buy(resources.GetResourceById("coins_pack_1"));
+                WaitUntil(host, () => !OneSignal.Tags.ContainsKey("out_of_money"), 10);
+            }
+            finally
+            {
+                SetProfiles("{\"Tester\":true}");
+                BillingStore.AnswerUnpaid();
+                host.Stop();
+            }
+        }
+
+        // The remote log ships the app's log lines with the player's id only once a profile enables it (the flag is
+        // read from every profile, so a refreshed one turns the shipping on).
+        [Fact]
+        public void TheLogIsShippedRemotelyOnceTheProfileEnablesIt()
+        {
+            var host = new GameHost();
+            try
+            {
+                string player = StartInLobby(host);
+                Debug.Log("not shipped " + player);
+                SetProfiles("{\"LogEnabled\":true}");
+                host.SceneContainer.Resolve<IMoneyService>().GetMoney();
+                host.Wait(1);
+                Debug.Log("shipped " + player);
+                WaitUntil(host, () => Regex.IsMatch(_server.Log, "remote log /logs-01.loggly.com/inputs/[^ ]+/GWM/Unity3D: LEVEL=Log \\| Message=shipped " + player + " .*PlayerId=" + player), 10);
+                Assert.DoesNotContain("not shipped " + player, _server.Log);
+            }
+            finally
+            {
+                SetProfiles("{\"LogEnabled\":false}");
+                host.Stop();
+            }
+        }
+
+        private void SetProfiles(string json)
+        {
+            using (var client = new HttpClient())
+            {
+                client.PostAsync(_server.Url + "/admin/profile", new StringContent(json, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
+            }
         }
 
         // The loading overlay covers the start and the login and is gone in the lobby; an open game socket beats every

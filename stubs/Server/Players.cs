@@ -59,6 +59,10 @@ namespace GameServer
         public static string BaseUrl = "http://127.0.0.1";
         public static readonly Dictionary<string, Player> Players = new Dictionary<string, Player>();
         public static readonly Dictionary<string, string> SocialTokens = new Dictionary<string, string>();
+        // What every profile answers for the analytics switch (testers are left out) and the remote log; the players
+        // of this stand-in are test accounts until POST /admin/profile says otherwise.
+        public static bool Tester = true;
+        public static bool LogEnabled;
 
         public static void AddBots()
         {
@@ -116,8 +120,8 @@ namespace GameServer
                 PowerUps = new Dictionary<PowerUp, int>(p.PowerUps),
                 Region = "EU",
                 Badges = new List<BadgeInfo>(),
-                LogEnabled = false,
-                Tester = true,
+                LogEnabled = LogEnabled,
+                Tester = Tester,
                 Purchaser = p.Purchaser,
                 CheaterStatus = null
             };

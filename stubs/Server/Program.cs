@@ -70,6 +70,17 @@ namespace GameServer
                     return WebApi.Json(maintenance);
                 }
             });
+            app.MapPost("/admin/profile", async (HttpRequest request) =>
+            {
+                var body = await WebApi.Body(request);
+                lock (Store.Lock)
+                {
+                    Store.Tester = (bool?)body.GetValue("Tester", StringComparison.OrdinalIgnoreCase) ?? Store.Tester;
+                    Store.LogEnabled = (bool?)body.GetValue("LogEnabled", StringComparison.OrdinalIgnoreCase) ?? Store.LogEnabled;
+                    Log($"profiles now Tester={Store.Tester} LogEnabled={Store.LogEnabled}");
+                    return WebApi.Json(new { Store.Tester, Store.LogEnabled });
+                }
+            });
             app.Run();
         }
 
