@@ -49,7 +49,7 @@ namespace Tests
             var host = new GameHost();
             try
             {
-                SetProfiles("{\"Tester\":false}");
+                Admin("profile", "{\"Tester\":false}");
                 MobileAnalyticsManager.RecordedEvents.Clear();
                 AppsFlyer.TrackedEvents.Clear();
                 OneSignal.Tags.Remove("out_of_money");
@@ -86,7 +86,7 @@ namespace Tests
             }
             finally
             {
-                SetProfiles("{\"Tester\":true}");
+                Admin("profile", "{\"Tester\":true}");
                 BillingStore.AnswerUnpaid();
                 host.Stop();
             }
@@ -102,7 +102,7 @@ namespace Tests
             {
                 string player = StartInLobby(host);
                 Debug.Log("not shipped " + player);
-                SetProfiles("{\"LogEnabled\":true}");
+                Admin("profile", "{\"LogEnabled\":true}");
                 host.SceneContainer.Resolve<IMoneyService>().GetMoney();
                 host.Wait(1);
                 Debug.Log("shipped " + player);
@@ -111,16 +111,8 @@ namespace Tests
             }
             finally
             {
-                SetProfiles("{\"LogEnabled\":false}");
+                Admin("profile", "{\"LogEnabled\":false}");
                 host.Stop();
-            }
-        }
-
-        private void SetProfiles(string json)
-        {
-            using (var client = new HttpClient())
-            {
-                client.PostAsync(_server.Url + "/admin/profile", new StringContent(json, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
             }
         }
 
@@ -218,18 +210,18 @@ namespace Tests
                 StartInLobby(host);
                 var monitor = host.SceneContainer.Resolve<MaintenanceMonitor>();
 
-                SetMaintenance("{\"StartInSec\":120}");
+                Admin("maintenance", "{\"StartInSec\":120}");
                 monitor.StartMonitoring();
                 StartTests.WaitFor(host, "dialog MaintenanceNotificationDialogView", 5);
                 Assert.True(monitor.IsMaintenanceCommingSoon);
 
-                SetMaintenance("{\"StartInSec\":0}");
+                Admin("maintenance", "{\"StartInSec\":0}");
                 monitor.StartMonitoring();
                 string shown = StartTests.WaitFor(host, "dialog MaintenanceIsInProgressDialogView", 5);
                 Assert.DoesNotContain("dialog MaintenanceNotificationDialogView", shown);
                 Assert.True(monitor.IsMaintenanceInProgress);
 
-                SetMaintenance("{\"MaintenanceStart\":null,\"Version\":\"2.0\"}");
+                Admin("maintenance", "{\"MaintenanceStart\":null,\"Version\":\"2.0\"}");
                 monitor.StartMonitoring();
                 StartTests.WaitFor(host, "dialog ShouldBeUpdatedDialog", 5);
                 Assert.True(monitor.IsClientDeprecated);
@@ -238,7 +230,7 @@ namespace Tests
             }
             finally
             {
-                SetMaintenance("{\"MaintenanceStart\":null,\"Version\":\"0.0\"}");
+                Admin("maintenance", "{\"MaintenanceStart\":null,\"Version\":\"0.0\"}");
                 host.Stop();
             }
         }
@@ -349,11 +341,12 @@ namespace Tests
             }
         }
 
-        private void SetMaintenance(string json)
+        // The server stand-in's switches for tests (README).
+        private void Admin(string what, string json)
         {
             using (var client = new HttpClient())
             {
-                client.PostAsync(_server.Url + "/admin/maintenance", new StringContent(json, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
+                client.PostAsync(_server.Url + "/admin/" + what, new StringContent(json, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Assets.Scripts.Domain;
 using Assets.Scripts.Domain.Dto.Resources;
+using Assets.Scripts.Scenes.MainGame.PowerUps;
 using Assets.Scripts.Scenes.Shop;
 
 namespace Assets.Scripts.Network.DataProviders
@@ -13,6 +14,8 @@ namespace Assets.Scripts.Network.DataProviders
     /// </summary>
     public class PowerUpProviderPack : IPowerUpPackProvider
     {
+        private static readonly ShopItemType[] PowerUpTypes = { ShopItemType.AddTime, ShopItemType.BonusChar, ShopItemType.Help, ShopItemType.ShowWords };
+
         private readonly IShopItemsCache _shopItemsCache;
 
         public event EventHandler<PowerUpPacksReceivedArgs> PacksReceived;
@@ -43,35 +46,15 @@ namespace Assets.Scripts.Network.DataProviders
         private static PowerUpPack[] CreatePacks(ConsumableResource[] items)
         {
             return items
-                .Where(i => i.PriceUsd <= 0 && i.Counts != null && i.Counts.Length > 0 && ToPowerUp(i.Counts[0].Type) != null)
+                .Where(i => i.PriceUsd <= 0 && i.Counts != null && i.Counts.Length > 0 && PowerUpTypes.Contains(i.Counts[0].Type))
                 .Select(i => new PowerUpPack
                 {
                     ResourceId = i.Info.Id,
                     Price = i.Info.Price,
-                    PowerUp = ToPowerUp(i.Counts[0].Type).Value,
+                    PowerUp = PowerUpsMonitor.GetPowerUpByShopItemType(i.Counts[0].Type),
                     Amount = i.Counts[0].Count
                 })
                 .ToArray();
-        }
-
-        /// <summary>
-        /// By name, since the two enums number their members differently; null for coins and gems.
-        /// </summary>
-        private static PowerUp? ToPowerUp(ShopItemType type)
-        {
-            switch (type)
-            {
-                case ShopItemType.AddTime:
-                    return PowerUp.AddTime;
-                case ShopItemType.BonusChar:
-                    return PowerUp.BonusChar;
-                case ShopItemType.Help:
-                    return PowerUp.Help;
-                case ShopItemType.ShowWords:
-                    return PowerUp.ShowWords;
-                default:
-                    return null;
-            }
         }
 
         protected virtual void OnPacksReceived(PowerUpPacksReceivedArgs e)

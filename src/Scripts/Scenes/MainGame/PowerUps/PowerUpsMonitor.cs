@@ -91,7 +91,7 @@ namespace Assets.Scripts.Scenes.MainGame.PowerUps
             _pendingRequests.Clear();
         }
 
-        private PowerUp GetPowerUpByShopItemType(ShopItemType shopItemType)
+        internal static PowerUp GetPowerUpByShopItemType(ShopItemType shopItemType)
         {
             switch (shopItemType)
             {
