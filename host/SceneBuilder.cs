@@ -67,9 +67,13 @@ namespace Host
                     Installers.Add((InstallerBase)Activator.CreateInstance(type));
                 }
             }
+            if (spec.Bindings != null)
+            {
+                Installers.Add(new ImpliedInstaller(_types, spec.Bindings));
+            }
             if (spec.HasScreens)
             {
-                CreateStandalone();
+                CreateStandalone(spec.Screens);
             }
             foreach (string name in spec.Behaviours)
             {
@@ -96,9 +100,9 @@ namespace Host
             return component;
         }
 
-        private void CreateStandalone()
+        private void CreateStandalone(string[] screens)
         {
-            foreach (string[] group in SceneTable.Placements)
+            foreach (string[] group in SceneTable.Placements.Where(g => screens == null || screens.Contains(g[0])))
             {
                 for (int i = 1; i < group.Length; i++)
                 {

@@ -17,6 +17,12 @@ namespace Host
         // Whether the standalone objects of the main scene's screens are created (Placements).
         public bool HasScreens { get; private set; }
 
+        // Which of those objects' groups (the parent's name in Placements) are created; null: all of them.
+        public string[] Screens { get; set; }
+
+        // The bindings its classes need that its installers do not make (ImpliedInstaller).
+        public string[] Bindings { get; set; }
+
         // MonoInstallers (each on its own root object) and plain Installer<T>s, in the order they are filled.
         public string[] Installers { get; private set; }
 
@@ -34,16 +40,67 @@ namespace Host
             "TimeLinersInstaller", "MainGameInstaller", "LobbyInstaller",
         };
 
+        // The offline game: MainGameDebugInstaller with its profile fake and game state mock stands in for the bindings of
+        // LobbyInstaller and MainGameInstaller it repeats, so those two stay out, as does SyncStateProviderDebugInstaller
+        // (it binds the same mock a second time). Its game and result screens get the installers and, taken one by one
+        // from LobbyInstaller and MainGameInstaller as they bind them, the bindings their classes need (ImpliedInstaller).
+        // The game's dialogs (ScreenInstaller's DialogManager holds them all) bring in the shop and the sign-in ones.
+        private static readonly SceneSpec Offline = new SceneSpec(true, new[]
+        {
+            "ScreenInstaller", "ServicesInstaller", "DictionariesLogicInstaller", "ResourceSystemInstaller",
+            "LobyShopInstaller", "ShopItemsCreatorInstaller", "MainSceneComponentsInstaller", "TimeLinersInstaller",
+            "SkinSystemInstaller", "MainGameDebugInstaller",
+        })
+        {
+            Screens = new[] { "_gameCanvas", "_resultCanvas" },
+            Bindings = new[]
+            {
+                // MainGameInstaller's bindings that MainGameDebugInstaller does not repeat.
+                "IIntellectEvaluator>IntellectEvaluator", "IBonusCharDataProvider>BonusCharProvider",
+                "IHelpEventHandler>HelpDataProvider", "AddTimeDataProvider", "IShowOpponentWordProvider>ShowWordProvider",
+                "IPowerUpPackProvider>PowerUpProviderPack", "ICharScoreProvider>CharScoreProvider",
+                "IWordDefinitionProvider>WordDefinitionProvider",
+                // LobbyInstaller's.
+                "IAuthenticationProvider>AuthenticationProvider", "IAuthService>AuthService", "ProfileManager>ProfileManager",
+                "FbBinder>FbBinder", "GoogleBinder>GoogleBinder", "ErrorService", "BackButtonAndroidProvider",
+                "+GameDataLoader", "IRealMoneyStoreService>RealMoneyStoreService",
+                "IRealMoneyStoreReceiptValidator>RealMoneyStoreReceiptValidator", "IStoreCheckoutProvider>StoreCheckoutProvider",
+                "IUserAchievementsService>UserAchievementsService", "IUserAchievementsProvider>UserAchievementsProvider",
+                "+LongOperationService", "LevelUpService", "IPauseStateProvider>PauseStateProvider", "BackButtonService",
+                "IPowerUpsMonitor>PowerUpsMonitor", "UserPowerupsInfoProvider", "+ConnectionLostHandler",
+                "INativeSharingService>NativeSharingService", "MoneyChecker>MoneyChecker",
+                "ISearchScreenDataProvider>SearchScreenDataProvider", "ConnectionManager",
+                "IServerTimeProvider>ServerTimeProvider", "ISpecialOfferProvider>SpecialOfferProvider",
+                "IRewardedActionProvider>RewardedActionProvider", "IChatMessageDataProvider>ChatMessageDataProvider",
+                "IChatService>ChatService",
+            },
+        };
+
+        // GameStateReceiverTestInstaller's receiver needs IConnectionManager and IGameController, its client IAuthService:
+        // those three as LobbyInstaller binds them, and what they need in turn (LobbyInstaller's, ResourceSystemInstaller's
+        // and LobyShopInstaller's bindings).
+        private static readonly SceneSpec GameState = new SceneSpec(false, new[] { "GameStateReceiverTestInstaller" },
+            "GetGameStateSyncTest")
+        {
+            Bindings = new[]
+            {
+                "IAuthService>AuthService", "ConnectionManager", "IGameController>GameController", "ErrorService",
+                "IPauseStateProvider>PauseStateProvider", "+GameDataLoader", "+ConnectionLostHandler",
+                "IAsyncUserInfoProvider>UserInfoProvider", "IUserAchievementsService>UserAchievementsService",
+                "IUserAchievementsProvider>UserAchievementsProvider", "IServerTimeProvider>ServerTimeProvider",
+                "IResourceService>ResourceService", "IArenaResourceDataProvider>ArenaResourceProvider",
+                "ITileResourcesDataProvider>TileResourcesDataProvider", "IShopDataProvider>ShopDataProvider",
+            },
+        };
+
         public static readonly Dictionary<string, SceneSpec> Scenes = new Dictionary<string, SceneSpec>
         {
             { "main", new SceneSpec(true, MainInstallers) },
             { "bots", new SceneSpec(true, With(MainInstallers, "BotInstaller")) },
-            { "debug", new SceneSpec(true, With(Without(MainInstallers, "SyncStateProviderInstaller"), "SyncStateProviderDebugInstaller")) },
+            { "debug", Offline },
             { "heartbeat", new SceneSpec(false, new[] { "HeartBeatTestInstaller" }, "HeartBeatTest") },
             { "maintenance", new SceneSpec(false, new[] { "MaintenanceTestInstaller" }, "MaintenanceTest") },
-            // GameStateReceiverTestInstaller binds no IAuthService, IConnectionManager or IGameController; only LobbyInstaller
-            // binds IConnectionManager, and it binds the test installer's other contracts too, so the scene is the main one.
-            { "gamestate", new SceneSpec(true, MainInstallers, "GetGameStateSyncTest") },
+            { "gamestate", GameState },
             // The other harness components of src/Scenes/Test, on the main scene whose services they call.
             {
                 "harness", new SceneSpec(true, MainInstallers, "CharButtonTest", "FbServiceTest", "GameWebRequestTest",
@@ -259,13 +316,6 @@ namespace Host
         {
             List<string> result = new List<string>(names);
             result.Add(added);
-            return result.ToArray();
-        }
-
-        private static string[] Without(string[] names, string removed)
-        {
-            List<string> result = new List<string>(names);
-            result.Remove(removed);
             return result.ToArray();
         }
     }

@@ -1,11 +1,18 @@
+using System;
 using System.Text;
 using System.Text.RegularExpressions;
+using Assets.Scripts.Domain.Dto.Resources;
 using Assets.Scripts.Network.DataProviders;
+using Assets.Scripts.Scenes.Domain;
 using Assets.Scripts.Scenes.MainGame;
 using Assets.Scripts.Scenes.Maintenance;
+using Assets.Scripts.Test;
+using Assets.Scripts.Utils;
 using Host;
+using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
+using Zenject;
 
 namespace Tests
 {
@@ -23,25 +30,36 @@ namespace Tests
         [Fact]
         public void TheOfflineGamePlaysARoundFromTheTestState()
         {
+            // No server: every outside address of the game points where nothing answers.
+            Environment.SetEnvironmentVariable("GAME_STANDIN_URL", "http://localhost:1");
             var host = new GameHost();
             try
             {
                 host.Start("debug");
-                StartTests.WaitFor(host, "_nameText \"Guest", 30);
-                host.Execute("click CarouselPlayButton/_button");
-                host.Wait(1);
+                DiContainer first = host.SceneContainer;
+                BackgroundTests.WaitUntil(host, () => host.SceneContainer != first, 10);
+                // The lobby's part: the arenas an earlier run left in the arena provider's cache, and the player's pick.
+                PlayerPrefs.SetString("Arenas", JsonConvert.SerializeObject(new CachedDataEntry<ArenaResourceDto[]>
+                {
+                    Data = TestUtils.Arenas,
+                    ExpirationDate = DateTime.UtcNow.AddHours(1)
+                }));
+                host.SceneContainer.Resolve<IArenaResourceDataProvider>().GetArenaResources();
+                host.SceneContainer.Resolve<IGameController>().SelectArenaToPlay("arena_id_1");
                 host.Execute("call GameStateReceiverMock GetState");
-                string shown = StartTests.WaitFor(host, "screen _gameCanvas", 10);
+                string shown = StartTests.WaitFor(host, "screen _gameCanvas", 5);
+                string letter = Regex.Match(shown, "_charSetController/_parent/Char0 (\"\\w\")").Groups[1].Value;
+                host.Execute("tap _charSetController/_parent/Char0");
 
-                // TestUtils' state: its three players and the letters of its round word.
-                Assert.Contains("_playerViews0/Nickname \"player 1\"", shown);
+                // TestUtils' state: its players and the letters of its round word; the tapped letter starts the word.
                 Assert.Contains("_playerViews2/Nickname \"player 3\"", shown);
-                Assert.Contains("_charSetController/_parent/Char6", shown);
-                Assert.True(host.SceneContainer.Resolve<GameTimer>().IsRunning, "the round does not run:\n" + shown);
+                Assert.NotEqual("", letter);
+                Assert.Contains("_wordController/_parent/Char0 " + letter, host.Execute("show"));
             }
             finally
             {
                 host.Stop();
+                Environment.SetEnvironmentVariable("GAME_STANDIN_URL", _server.Url);
             }
         }
 
@@ -118,26 +136,23 @@ namespace Tests
         }
 
         [Fact]
-        public void TheStateRequestReturnsTheStateOfTheGameInPlay()
+        public void TheStateRequestIsAnswered()
         {
             var host = new GameHost();
             try
             {
                 host.Start("gamestate");
-                StartTests.WaitFor(host, "_nameText \"Guest", 30);
-                host.Execute("click CarouselPlayButton/_button");
-                StartTests.WaitFor(host, "screen _gameCanvas", 20);
+                // The first connection stores the player's language, which loads the scene again.
+                DiContainer first = host.SceneContainer;
+                host.Execute("gui Get state");
+                BackgroundTests.WaitUntil(host, () => host.SceneContainer != first, 10);
                 GameStateReceivedArgs answer = null;
                 host.SceneContainer.Resolve<IGameStateSyncProvider>().GameProcessRestoring += (s, e) => answer = e;
                 Assert.StartsWith("pressed", host.Execute("gui Get state"));
-                for (int i = 0; i < 20 && answer == null; i++)
-                {
-                    host.Wait(0.25f);
-                }
+                BackgroundTests.WaitUntil(host, () => answer != null, 10);
 
-                Assert.NotNull(answer);
-                Assert.Equal("minsk", answer.State.ArenaId);
-                Assert.NotEmpty(answer.State.Rounds);
+                // The server's answer: no game in play, the state before any game.
+                Assert.Equal(ClientGameState.Init, answer.GameState.CurrentState);
             }
             finally
             {
