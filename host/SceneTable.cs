@@ -160,6 +160,9 @@ namespace Host
             { "ScrollSnapContentFilterBase._contentRoot", "tileContent" },
             { "JoinPrivateTableDialogView._tableNumberController", "tableNumber" },
             { "DigitsController._tableNumerController", "tableNumber" },
+            // The free-coins button: the view greys it out at the video cap, the controller plays the video on a click.
+            { "CoinsForVideoController._claimButton", "videoButton" },
+            { "RewardedVideoButtonView._button", "videoButton" },
         };
 
         // Prefabs: kept inactive out of the scene; the value is the component the object carries.

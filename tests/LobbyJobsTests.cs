@@ -247,6 +247,34 @@ namespace Tests
             }
         }
 
+        // The free-coins button stays enabled while the server allows more videos (10 on the stand-in); the last one
+        // greys it out with an hh:mm:ss countdown to the next.
+        [Fact]
+        public void TheVideoButtonCountsDownOnceTheVideosAreUsed()
+        {
+            var host = StartInLobby();
+            try
+            {
+                for (int views = 1; views <= 10; views++)
+                {
+                    string enabled = StartTests.WaitFor(host, "button CoinsForVideoController/_claimButton", 5);
+                    Assert.Contains("RewardedVideoButtonView/_text \"Free coins\"", enabled);
+                    Assert.StartsWith("clicked", host.Execute("click CoinsForVideoController/_claimButton"));
+                    StartTests.WaitFor(host, "_softValueController/_text \"" + (1000 + 200 * views) + "\"", 10);
+                }
+                string shown = StartTests.WaitFor(host, "RewardedVideoButtonView/_text \"00:0", 5);
+                Assert.Matches("RewardedVideoButtonView/_text \"00:0[01]:\\d\\d\"", shown);
+                Assert.StartsWith("not clickable", host.Execute("click CoinsForVideoController/_claimButton"));
+                string before = Regex.Match(shown, "RewardedVideoButtonView/_text \"([^\"]*)\"").Groups[1].Value;
+                host.Wait(2.2f);
+                Assert.DoesNotContain("RewardedVideoButtonView/_text \"" + before + "\"", host.Execute("show"));
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
         // The header shows the money and the count of a power-up, and follows a power-up pack bought in the shop.
         [Fact]
         public void TheHeaderShowsMoneyAndPowerUpCounts()

@@ -1,12 +1,16 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
 using System.Reflection;
+using System.Text;
+using Assets.Scripts.Network;
 using Assets.Scripts.Network.DataProviders;
 using Facebook.Unity;
 using Host;
 using I2.Loc;
 using UnityEngine;
 using UnityEngine.Audio;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Tests
@@ -21,24 +25,32 @@ namespace Tests
             _server = server;
         }
 
+        // A profile without a nickname opens the name dialog: an empty or short name cannot be confirmed; a name is
+        // sent and shown in the lobby.
         [Fact]
-        public void APlayerWithoutANicknameEntersOneAndAShortNameIsRefused()
+        public void APlayerWithoutANicknameEntersOneAndAnEmptyOrShortNameIsRefused()
         {
             var host = StartInLobby();
             try
             {
-                // The stand-in names every guest, so the profile answer is given here without a nickname.
+                int logStart = _server.Log.Length;
+                // A guest of the server is named "Guest..." (the client tells guests by that name, UserInfo.IsGuest), so
+                // the profile answer is given here without a nickname.
                 var provider = (UserInfoProvider)host.SceneContainer.Resolve<IAsyncUserInfoProvider>();
                 provider.UserInfo.NickName = "";
                 typeof(UserInfoProvider).GetMethod("OnReceived", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(provider, new object[] { new UserInfoReceivedArgs(provider.UserInfo) });
                 host.Wait(1);
-                string shown = host.Execute("show");
-                Assert.Contains("dialog _enterNameDialog", shown);
-                Assert.DoesNotContain("button _enterNameDialog/ConfirmButton", shown);
+                Assert.Contains("dialog _enterNameDialog", host.Execute("show"));
+                Assert.StartsWith("not clickable", host.Execute("click _enterNameDialog/ConfirmButton"));
                 host.Execute("type _enterNameDialog/_inputField ab");
+                Assert.StartsWith("not clickable", host.Execute("click _enterNameDialog/ConfirmButton"));
+                host.Execute("type _enterNameDialog/_inputField Bob");
+                host.Execute("type _enterNameDialog/_inputField");
+                Assert.StartsWith("not clickable", host.Execute("click _enterNameDialog/ConfirmButton"));
                 host.Wait(0.5f);
-                Assert.DoesNotContain("button _enterNameDialog/ConfirmButton", host.Execute("show"));
+                Assert.Contains("dialog _enterNameDialog", host.Execute("show"));
+                Assert.DoesNotContain("/user/nickname", _server.Log.Substring(logStart));
 
                 host.Execute("type _enterNameDialog/_inputField Bobby");
                 host.Wait(0.5f);
@@ -217,6 +229,58 @@ namespace Tests
             }
             finally
             {
+                Application.logMessageReceived -= log;
+                host.Stop();
+            }
+        }
+
+        // The invite button shows only to a Facebook player at level 2: it lists the invitable friends with the first
+        // three selected, and the confirm sends the invite to the selected ones.
+        [Fact]
+        public void AFacebookPlayerAtLevelTwoInvitesFriends()
+        {
+            var host = StartInLobby();
+            var lines = new List<string>();
+            Application.LogCallback log = (text, stack, type) => lines.Add(text);
+            Application.logMessageReceived += log;
+            foreach (string name in new[] { "Ann", "Ben", "Cid", "Dan" })
+            {
+                FacebookSdk.InvitableFriends.Add(new InvitableFriend { Id = "fb-" + name, Name = name });
+            }
+            try
+            {
+                var auth = host.SceneContainer.Resolve<IAuthService>();
+                host.Execute("call SettingsDialogView Show");
+                host.Wait(1);
+                host.Execute("click SocialBindingButtonsController/_buttonBindFacebook");
+                BackgroundTests.WaitUntil(host, () => auth.IsFacebookBound, 10);
+                host.Wait(2);
+                Assert.DoesNotContain("button InviteFriendsController/_showInviteDialogButton", host.Execute("show"));
+
+                // Level 2 on the server, then the app starts again.
+                using (var client = new HttpClient())
+                {
+                    string json = "{\"PlayerId\":\"" + auth.Token + "\",\"Exp\":100}";
+                    client.PostAsync(_server.Url + "/admin/exp", new StringContent(json, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
+                }
+                SceneManager.LoadSceneAsync(0);
+                host.RunFrames(1);
+                StartTests.WaitFor(host, "button InviteFriendsController/_showInviteDialogButton", 30);
+                host.Execute("click InviteFriendsController/_showInviteDialogButton");
+                host.Wait(1);
+                string shown = host.Execute("show");
+                Assert.Contains("dialog _inviteFriendsDialog", shown);
+                Assert.Contains("FriendEntryView(Clone)/_nameText \"Ann\"", shown);
+                Assert.Contains("FriendEntryView(Clone)#4/_nameText \"Dan\"", shown);
+                Assert.Contains("FriendEntryView(Clone)#3/_selectedToggle on", shown);
+                Assert.Contains("FriendEntryView(Clone)#4/_selectedToggle off", shown);
+                host.Execute("click _inviteFriendsDialog/ConfirmButton");
+                Assert.Contains(lines, l => l.StartsWith("FacebookSdk.AppRequest") && l.EndsWith(" to fb-Ann, fb-Ben, fb-Cid"));
+                Assert.DoesNotContain("dialog _inviteFriendsDialog", host.Execute("show"));
+            }
+            finally
+            {
+                FacebookSdk.InvitableFriends.Clear();
                 Application.logMessageReceived -= log;
                 host.Stop();
             }

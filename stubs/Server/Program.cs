@@ -70,6 +70,18 @@ namespace GameServer
                     return WebApi.Json(maintenance);
                 }
             });
+            // Experience for a player, as games would give it (LevelExpStep takes a new player to level 2).
+            app.MapPost("/admin/exp", async (HttpRequest request) =>
+            {
+                var body = await WebApi.Body(request);
+                lock (Store.Lock)
+                {
+                    var p = Store.Get(WebApi.Str(body, "PlayerId"));
+                    Store.AddExp(p, (int)body.GetValue("Exp", StringComparison.OrdinalIgnoreCase));
+                    Log($"player {p.Id} now level {p.Level}");
+                    return WebApi.Json(Store.Profile(p));
+                }
+            });
             app.Run();
         }
 

@@ -102,6 +102,16 @@ namespace GameServer
             return Data.Seed.ShopItems.Concat(Data.Seed.SpecialOffers.Select(o => o.item)).FirstOrDefault(i => i.Info.Id == id);
         }
 
+        // A player watches up to VideoImpressionCap videos; the last one starts a wait of VideoCooldownSec, after which
+        // the count starts again.
+        private static void RenewVideos(Player p, DateTime now)
+        {
+            if (p.VideoViews >= Data.Seed.VideoImpressionCap && p.VideoNext <= now)
+            {
+                p.VideoViews = 0;
+            }
+        }
+
         public static void Map(WebApplication app)
         {
             Post(app, "/user/auth", (r, body) =>
@@ -220,10 +230,11 @@ namespace GameServer
             {
                 var p = Player(r, "playerId");
                 var now = DateTime.UtcNow;
+                RenewVideos(p, now);
                 return Json(new PlayerVideoStatusDto
                 {
                     Bonus = Data.Seed.VideoBonus,
-                    ImpressionCap = Math.Max(0, Data.Seed.VideoImpressionCap - p.VideoViews),
+                    ImpressionCap = Data.Seed.VideoImpressionCap - p.VideoViews,
                     NextTime = p.VideoNext > now ? p.VideoNext : now,
                     CurrentTime = now
                 });
@@ -232,12 +243,16 @@ namespace GameServer
             {
                 var p = Player(r, "uid");
                 var now = DateTime.UtcNow;
-                if (p.VideoNext > now || p.VideoViews >= Data.Seed.VideoImpressionCap)
+                RenewVideos(p, now);
+                if (p.VideoViews >= Data.Seed.VideoImpressionCap)
                 {
                     return Error(400, "no rewarded video available");
                 }
                 p.VideoViews++;
-                p.VideoNext = now.AddSeconds(Data.Seed.VideoCooldownSec);
+                if (p.VideoViews >= Data.Seed.VideoImpressionCap)
+                {
+                    p.VideoNext = now.AddSeconds(Data.Seed.VideoCooldownSec);
+                }
                 Store.Credit(p, Data.Seed.VideoBonus);
                 Store.Count(p, "watch_video", 1);
                 return Json(new { result = "ok" });

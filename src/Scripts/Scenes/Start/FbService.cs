@@ -87,9 +87,9 @@ namespace Assets.Scripts.Scenes.Start
 
         public void GetInvitableFriends(int limit, int pictureSize)
         {
-            FacebookSdk.GetInvitableFriends(limit, ids =>
+            FacebookSdk.GetInvitableFriends(limit, invitable =>
             {
-                List<FriendInfo> friends = ids.Select(id => new FriendInfo { Id = id }).ToList();
+                List<FriendInfo> friends = invitable.Select(f => new FriendInfo { Id = f.Id, Name = f.Name }).ToList();
                 OnInvitableFriendsReceived(new InvitableFriendsReceivedArgs(friends));
             });
         }

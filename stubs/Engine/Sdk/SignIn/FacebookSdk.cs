@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK's sign-in, app requests and app events (SDK not available here): login answers with a token of its own, no friends are invitable, the rest is logged.
+// Stand-in for the Facebook SDK's sign-in, app requests and app events (SDK not available here): login answers with a token of its own, the friends a test makes invitable (none otherwise) are listed, the rest is logged.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -12,6 +12,13 @@ namespace Facebook.Unity
         Failed
     }
 
+    // A friend who does not play yet: the id an app request is sent to, and the name.
+    public sealed class InvitableFriend
+    {
+        public string Id;
+        public string Name;
+    }
+
     public static class FacebookSdk
     {
         /// <summary>
@@ -20,6 +27,11 @@ namespace Facebook.Unity
         public static bool CancelNextLogin;
 
         public static bool FailNextLogin;
+
+        /// <summary>
+        /// The friends of the account who can be invited; a test fills it.
+        /// </summary>
+        public static readonly List<InvitableFriend> InvitableFriends = new List<InvitableFriend>();
 
         // The stand-in account of this device: made at the first login, the same one at every later login of the run.
         private static string _accountToken;
@@ -64,12 +76,12 @@ namespace Facebook.Unity
         }
 
         /// <summary>
-        /// Answers with the ids of the friends who can be invited: none here.
+        /// Answers with at most limit of the friends who can be invited.
         /// </summary>
-        public static void GetInvitableFriends(int limit, Action<List<string>> onReceived)
+        public static void GetInvitableFriends(int limit, Action<List<InvitableFriend>> onReceived)
         {
             Debug.Log("FacebookSdk.GetInvitableFriends: limit " + limit);
-            onReceived(new List<string>());
+            onReceived(InvitableFriends.GetRange(0, Math.Min(limit, InvitableFriends.Count)));
         }
 
         public static void AppRequest(string message, IEnumerable<string> to)
