@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
-using System.Text;
 using System.Text.RegularExpressions;
 using Amazon.MobileAnalytics.MobileAnalyticsManager;
 using Assets.Scripts.Network;
@@ -49,7 +47,7 @@ namespace Tests
             var host = new GameHost();
             try
             {
-                Admin("profile", "{\"Tester\":false}");
+                _server.Admin("profile", "{\"Tester\":false}");
                 MobileAnalyticsManager.RecordedEvents.Clear();
                 AppsFlyer.TrackedEvents.Clear();
                 OneSignal.Tags.Remove("out_of_money");
@@ -63,7 +61,7 @@ namespace Tests
 
                 BillingStore.AnswerPaid("google", "receipt-" + Guid.NewGuid().ToString("N"));
                 shop.Buy(resources.GetResourceById("gems_pack_1"));
-                WaitUntil(host, () => finished == 1 && recorded().Contains("purchase_start {sku=gems_pack_1"), 10);
+                StartTests.WaitUntil(host, () => finished == 1 && recorded().Contains("purchase_start {sku=gems_pack_1"), 10);
                 Assert.Contains("monetization_purchase {store=google", recorded());
                 Assert.Equal("af_purchase", AppsFlyer.TrackedEvents.Single().EventName);
                 Assert.Equal("1", AppsFlyer.TrackedEvents.Single().Values["af_quantity"]);
@@ -77,16 +75,16 @@ namespace Tests
                 for (int i = 2; i <= 4; i++)
                 {
                     shop.Buy(resources.GetResourceById("addtime_pack_1"));
-                    WaitUntil(host, () => finished == i, 10);
+                    StartTests.WaitUntil(host, () => finished == i, 10);
                 }
-                WaitUntil(host, () => OneSignal.Tags.GetValueOrDefault("out_of_money") == "true", 10);
+                StartTests.WaitUntil(host, () => OneSignal.Tags.GetValueOrDefault("out_of_money") == "true", 10);
                 Assert.Contains("out_of_coins", recorded());
                 shop.Buy(resources.GetResourceById("coins_pack_1"));
-                WaitUntil(host, () => !OneSignal.Tags.ContainsKey("out_of_money"), 10);
+                StartTests.WaitUntil(host, () => !OneSignal.Tags.ContainsKey("out_of_money"), 10);
             }
             finally
             {
-                Admin("profile", "{\"Tester\":true}");
+                _server.Admin("profile", "{\"Tester\":true}");
                 BillingStore.AnswerUnpaid();
                 host.Stop();
             }
@@ -102,16 +100,16 @@ namespace Tests
             {
                 string player = StartInLobby(host);
                 Debug.Log("not shipped " + player);
-                Admin("profile", "{\"LogEnabled\":true}");
+                _server.Admin("profile", "{\"LogEnabled\":true}");
                 host.SceneContainer.Resolve<IMoneyService>().GetMoney();
                 host.Wait(1);
                 Debug.Log("shipped " + player);
-                WaitUntil(host, () => Regex.IsMatch(_server.Log, "remote log /logs-01.loggly.com/inputs/[^ ]+/GWM/Unity3D: LEVEL=Log \\| Message=shipped " + player + " .*PlayerId=" + player), 10);
+                StartTests.WaitUntil(host, () => Regex.IsMatch(_server.Log, "remote log /logs-01.loggly.com/inputs/[^ ]+/GWM/Unity3D: LEVEL=Log \\| Message=shipped " + player + " .*PlayerId=" + player), 10);
                 Assert.DoesNotContain("not shipped " + player, _server.Log);
             }
             finally
             {
-                Admin("profile", "{\"LogEnabled\":false}");
+                _server.Admin("profile", "{\"LogEnabled\":false}");
                 host.Stop();
             }
         }
@@ -136,7 +134,7 @@ namespace Tests
                 DiContainer first = host.SceneContainer;
                 host.RunFrames(3);
                 Assert.Contains("dialog _loadingDialog", host.Execute("show"));
-                WaitUntil(host, () => host.SceneContainer != first && !string.IsNullOrEmpty(host.SceneContainer.Resolve<IAuthService>().Token)
+                StartTests.WaitUntil(host, () => host.SceneContainer != first && !string.IsNullOrEmpty(host.SceneContainer.Resolve<IAuthService>().Token)
                     && !host.Execute("show").Contains("_loadingDialog"), 30);
                 string player = host.SceneContainer.Resolve<IAuthService>().Token;
                 Application.logMessageReceived += onLog;
@@ -144,12 +142,12 @@ namespace Tests
                 host.SceneContainer.Resolve<IGameEventDispatcher>().ConnectionStatusChanged += (s, e) => statuses.Add(e.StatusCode);
 
                 host.SceneContainer.Resolve<IConnectionManager>().GetConnection();
-                WaitUntil(host, () => beats.Count == 1, 15);
+                StartTests.WaitUntil(host, () => beats.Count == 1, 15);
                 Assert.Equal(ConnectionStatusCode.SessionStarted, statuses.Last());
                 DiContainer before = host.SceneContainer;
                 host.Execute("pause true");
                 Assert.Contains("dialog _loadingDialog", host.Execute("show"));
-                WaitUntil(host, () => SocketsClosed(player) == 1, 5);
+                StartTests.WaitUntil(host, () => SocketsClosed(player) == 1, 5);
                 Assert.Equal(ConnectionStatusCode.Disconnect, statuses.Last());
 
                 host.Execute("pause false");
@@ -176,7 +174,7 @@ namespace Tests
                 bool lost = false;
                 host.SceneContainer.Resolve<ConnectionLostHandler>().ConnectionLost += (s, e) => lost = true;
                 host.SceneContainer.Resolve<IConnectionManager>().GetConnection();
-                WaitUntil(host, () => own.Log.Contains("socket open"), 10);
+                StartTests.WaitUntil(host, () => own.Log.Contains("socket open"), 10);
 
                 own.Dispose();
                 own = null;
@@ -210,18 +208,18 @@ namespace Tests
                 StartInLobby(host);
                 var monitor = host.SceneContainer.Resolve<MaintenanceMonitor>();
 
-                Admin("maintenance", "{\"StartInSec\":120}");
+                _server.Admin("maintenance", "{\"StartInSec\":120}");
                 monitor.StartMonitoring();
                 StartTests.WaitFor(host, "dialog MaintenanceNotificationDialogView", 5);
                 Assert.True(monitor.IsMaintenanceCommingSoon);
 
-                Admin("maintenance", "{\"StartInSec\":0}");
+                _server.Admin("maintenance", "{\"StartInSec\":0}");
                 monitor.StartMonitoring();
                 string shown = StartTests.WaitFor(host, "dialog MaintenanceIsInProgressDialogView", 5);
                 Assert.DoesNotContain("dialog MaintenanceNotificationDialogView", shown);
                 Assert.True(monitor.IsMaintenanceInProgress);
 
-                Admin("maintenance", "{\"MaintenanceStart\":null,\"Version\":\"2.0\"}");
+                _server.Admin("maintenance", "{\"MaintenanceStart\":null,\"Version\":\"2.0\"}");
                 monitor.StartMonitoring();
                 StartTests.WaitFor(host, "dialog ShouldBeUpdatedDialog", 5);
                 Assert.True(monitor.IsClientDeprecated);
@@ -230,7 +228,7 @@ namespace Tests
             }
             finally
             {
-                Admin("maintenance", "{\"MaintenanceStart\":null,\"Version\":\"0.0\"}");
+                _server.Admin("maintenance", "{\"MaintenanceStart\":null,\"Version\":\"0.0\"}");
                 host.Stop();
             }
         }
@@ -285,8 +283,8 @@ namespace Tests
         // Signed in to Google, a watched video is reported as an achievement step; the push id went to the server at
         // login. A restart while waiting in a private room restores the search, and one in the middle of the game
         // restores the game, whose result is reported to Google (games played, and the intelligence score from the
-        // statistic fetched after it); the result's back button brings the lobby back with the bet paid, which closes the
-        // game socket.
+        // statistic fetched after it); the result's back button brings the lobby back, which closes the game socket,
+        // with the bet lost and the level-up the game brought.
         [Fact]
         public void ARestartRestoresTheSearchAndTheGameWhoseResultIsReportedToGoogle()
         {
@@ -294,13 +292,14 @@ namespace Tests
             try
             {
                 string player = StartInLobby(host);
-                WaitUntil(host, () => _server.Log.Contains("POST /api.example/prod/onesignal {\"identityId\":\"" + player + "\",\"oneSignalId\":\"" + OneSignal.GetPermissionSubscriptionState().subscriptionStatus.userId + "\"}"), 5);
+                StartTests.WaitUntil(host, () => _server.Log.Contains("POST /api.example/prod/onesignal {\"identityId\":\"" + player + "\",\"oneSignalId\":\"" + OneSignal.GetPermissionSubscriptionState().subscriptionStatus.userId + "\"}"), 5);
                 host.SceneContainer.Resolve<ProfileManager>().LoginWithGoogle();
-                WaitUntil(host, () => GooglePlaySdk.IsAuthenticated, 5);
+                StartTests.WaitUntil(host, () => GooglePlaySdk.IsAuthenticated, 5);
                 GooglePlaySdk.AchievementSteps.Clear();
                 GooglePlaySdk.Scores.Clear();
+                StartTests.WaitFor(host, "button CoinsForVideoController/_claimButton", 5);
                 Assert.StartsWith("clicked", host.Execute("click CoinsForVideoController/_claimButton"));
-                WaitUntil(host, () => GooglePlaySdk.AchievementSteps.Count > 0, 10);
+                StartTests.WaitUntil(host, () => GooglePlaySdk.AchievementSteps.Count > 0, 10);
                 var video = GooglePlaySdk.AchievementSteps.Keys.ToList();
 
                 host.Execute("click _playWithFriendsButton");
@@ -310,43 +309,40 @@ namespace Tests
                 SceneManager.LoadSceneAsync(0);
                 host.RunFrames(1);
                 host.SceneContainer.Resolve<IGameStateSyncProvider>().PlayerSearchRestoring += (s, e) => searchRestored = true;
-                WaitUntil(host, () => searchRestored, 20);
+                StartTests.WaitUntil(host, () => searchRestored, 20);
                 StartTests.WaitFor(host, "_privateRoomNumber \"" + table + "\"", 10);
                 host.Execute("click SearchOpponentsController/_backButton");
                 int coins = int.Parse(Regex.Match(StartTests.WaitFor(host, Lobby, 10), "_softValueController/_text \"(\\d+)\"").Groups[1].Value);
+                // 20 points short of level 2, which the game brings.
+                _server.Admin("exp", "{\"PlayerId\":\"" + player + "\",\"Exp\":80}");
+                OneSignal.Tags.Remove("level");
 
                 host.Execute("click CarouselPlayButton/_button");
-                WaitUntil(host, () => _server.Log.Contains("-> " + player + " StartSearchPlayers"), 10);
+                StartTests.WaitUntil(host, () => _server.Log.Contains("-> " + player + " StartSearchPlayers"), 10);
                 StartTests.WaitFor(host, "screen _gameCanvas", 20);
 
                 bool gameRestored = false;
                 SceneManager.LoadSceneAsync(0);
                 host.RunFrames(1);
                 host.SceneContainer.Resolve<IGameStateSyncProvider>().GameProcessRestoring += (s, e) => gameRestored = true;
-                WaitUntil(host, () => gameRestored, 20);
+                StartTests.WaitUntil(host, () => gameRestored, 20);
                 StartTests.WaitFor(host, "screen _gameCanvas", 10);
 
-                WaitUntil(host, () => GooglePlaySdk.Scores.Count > 0, 150);
+                StartTests.WaitUntil(host, () => GooglePlaySdk.Scores.Count > 0, 150);
                 Assert.True(GooglePlaySdk.AchievementSteps.Keys.Except(video).Any());
                 StartTests.WaitFor(host, "_gameResultController/_backButton", 10);
                 int closed = SocketsClosed(player);
                 host.Execute("click _gameResultController/_backButton");
-                // The player, who found no word, lost the bet.
-                StartTests.WaitFor(host, "_softValueController/_text \"" + (coins - 100) + "\"", 10);
-                WaitUntil(host, () => SocketsClosed(player) == closed + 1, 5);
+                // The player, who found no word, lost the bet and reached level 2, whose 200 coins the server paid; the
+                // level-up shows and is sent as the push tag.
+                StartTests.WaitFor(host, "_softValueController/_text \"" + (coins - 100 + 200) + "\"", 10);
+                StartTests.WaitFor(host, "dialog _levelUpDialog", 10);
+                Assert.Equal("2", OneSignal.Tags["level"]);
+                StartTests.WaitUntil(host, () => SocketsClosed(player) == closed + 1, 5);
             }
             finally
             {
                 host.Stop();
-            }
-        }
-
-        // The server stand-in's switches for tests (README).
-        private void Admin(string what, string json)
-        {
-            using (var client = new HttpClient())
-            {
-                client.PostAsync(_server.Url + "/admin/" + what, new StringContent(json, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
             }
         }
 
@@ -356,18 +352,9 @@ namespace Tests
             host.Start();
             // The first run loads the scene again once (the language is stored).
             DiContainer first = host.SceneContainer;
-            WaitUntil(host, () => host.SceneContainer != first && !string.IsNullOrEmpty(host.SceneContainer.Resolve<IAuthService>().Token)
+            StartTests.WaitUntil(host, () => host.SceneContainer != first && !string.IsNullOrEmpty(host.SceneContainer.Resolve<IAuthService>().Token)
                 && host.Execute("show").StartsWith(Lobby) && !host.Execute("show").Contains("_loadingDialog"), 30);
             return host.SceneContainer.Resolve<IAuthService>().Token;
-        }
-
-        internal static void WaitUntil(GameHost host, Func<bool> condition, float seconds)
-        {
-            for (float waited = 0; waited < seconds && !condition(); waited += 0.1f)
-            {
-                host.Wait(0.1f);
-            }
-            Assert.True(condition(), "not reached in " + seconds + " s");
         }
 
         private int SocketsClosed(string player)

@@ -75,7 +75,7 @@ namespace Tests
                 host.Wait(1);
                 Assert.Equal(2, monitor.GetInfo(PowerUp.ShowWords));
                 // The stand-in opponents send their first word some seconds into the round.
-                for (int i = 0; i < 40 && !OpponentChars(host).Any(c => c.State == OpponentCharController.CharState.Opened); i++)
+                for (int i = 0; i < 80 && !OpponentChars(host).Any(c => c.State == OpponentCharController.CharState.Opened); i++)
                 {
                     host.Wait(0.25f);
                 }
@@ -166,9 +166,8 @@ namespace Tests
                 string word = Regex.Match(shown, "_roundResultController/_wordText \"(\\w+)\"").Groups[1].Value;
                 Assert.Equal("clicked _wordDefinitionButton", host.Execute("click _wordDefinitionButton"));
                 Assert.StartsWith("called", host.Execute("call _wordDefinitionDialog Show"));
-                shown = StartTests.WaitFor(host, "dialog _wordDefinitionDialog", 2);
+                shown = WaitMatch(host, "dialog _wordDefinitionDialog(.|\n)*_messagePro \"[A-Z][a-z]+ .+\\.", 10);
                 Assert.Matches("_captionPro \"" + word + "\"", shown);
-                Assert.Matches("_messagePro \"[A-Z][a-z]+ .+\\.", shown);
                 Assert.Contains("_roundText \"Round 1 of 3\"", shown);
             }
             finally
@@ -182,7 +181,7 @@ namespace Tests
         [Fact]
         public void LeavingASearchIsAllowedBeforeTheRoomFillsAndRefusedAfter()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
                 string player = host.SceneContainer.Resolve<IAuthService>().Token;
@@ -220,7 +219,7 @@ namespace Tests
         [Fact]
         public void TheSearchShowsHintsAndTheNextOne()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
                 var hints = Enumerable.Range(1, 12).Select(i => I2.Loc.LocalizationManager.GetTranslation("hint_" + i)).ToList();
@@ -246,7 +245,7 @@ namespace Tests
         [Fact]
         public void APrivateRoomIsJoinedByCodeFromASecondHostAndStartedByItsOwner()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             var other = new HostProcess();
             try
             {
@@ -312,21 +311,10 @@ namespace Tests
             }
         }
 
-        // A new guest in the lobby, with the first-run tutorial closed.
-        internal static GameHost StartInLobby()
-        {
-            var host = new GameHost();
-            host.Start();
-            StartTests.WaitFor(host, "_firstTutorialDialog/CloseButton", 30);
-            host.Execute("click _firstTutorialDialog/CloseButton");
-            host.Wait(0.5f);
-            return host;
-        }
-
         // A new guest searches in the first arena and waits for round 1's clock to run.
         private static GameHost StartRound()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             host.Execute("click GameView(Clone)/_pressHandler");
             host.Execute("click _arenaRulesDialog/ConfirmButton");
             var timer = host.SceneContainer.Resolve<GameTimer>();

@@ -25,7 +25,7 @@ namespace Tests
         [Fact]
         public void ThePopupQueueShowsOneDialogAtATimeInOrder()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
                 var queue = host.SceneContainer.Resolve<PopupQueueController>();
@@ -62,7 +62,7 @@ namespace Tests
             for (int guest = 0; guest < 6 && card < 0; guest++)
             {
                 host?.Stop();
-                host = StartInLobby();
+                host = StartTests.StartInLobby();
                 host.Execute("click _lobbyCanvas/_openButton");
                 string shown = StartTests.WaitFor(host, "_dailyQuestCards2/_inProgressView/_titleText", 10);
                 card = FindCard(shown, "Watch videos");
@@ -116,7 +116,7 @@ namespace Tests
         [Fact]
         public void SwitchingTheLeaderboardPeriodAsksForThatPeriod()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             var requests = new List<string>();
             Application.LogCallback log = (text, stack, type) =>
             {
@@ -145,17 +145,6 @@ namespace Tests
                 Application.logMessageReceived -= log;
                 host.Stop();
             }
-        }
-
-        // A new guest in the lobby, with the first-run tutorial closed.
-        private static GameHost StartInLobby()
-        {
-            var host = new GameHost();
-            host.Start();
-            StartTests.WaitFor(host, "_firstTutorialDialog/CloseButton", 30);
-            host.Execute("click _firstTutorialDialog/CloseButton");
-            host.Wait(1);
-            return host;
         }
 
         private static int FindCard(string shown, string title)

@@ -2,13 +2,12 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using Assets.Scripts.Domain;
-using Assets.Scripts.Domain.Dto.Resources;
-using Assets.Scripts.Network.DataProviders;
+using Assets.Scripts.Network;
 using Assets.Scripts.Scenes;
 using Assets.Scripts.Scenes.Shop;
 using Host;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -31,7 +30,7 @@ namespace Tests
         [Fact]
         public void TheShopOpensOnTheCoinsOrGemsSectionAlsoFromTheNotEnoughMoneyDialog()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
                 ScrollRect scroll = (ScrollRect)typeof(ShopController).GetField("_scrollRect", BindingFlags.Instance | BindingFlags.NonPublic)
@@ -68,7 +67,7 @@ namespace Tests
         [Fact]
         public void TheOfferButtonRotatesAndTheDialogPagesThroughTheOffers()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
                 string first = Title(StartTests.WaitFor(host, "_specialOfferButtonView/_titleText", 10), "_specialOfferButtonView/_titleText");
@@ -101,7 +100,7 @@ namespace Tests
         [Fact]
         public void ATileOfASetIsBoughtAndSelectedAsTheSkin()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
                 host.Execute("click _collectionButton");
@@ -153,28 +152,19 @@ namespace Tests
             }
         }
 
-        // After a game the lobby asks the server for level-ups; a 1 -> 2 answer queues the level-up popup, then one
-        // new-content popup per tile unlocked at level 2, and the collections button shows their count. (The answer
-        // is given to the provider: reaching 100 points of experience takes several whole games on the server.)
+        // The lobby, once active, asks the server for level-ups; a 1 -> 2 answer queues the level-up popup, then one
+        // new-content popup per tile unlocked at level 2, and the collections button shows their count. (The server
+        // is given the experience that several whole games would bring; the app is started again.)
         [Fact]
         public void ALevelUpShowsItsPopupsAndTheNewContentBadge()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
-                var provider = host.SceneContainer.Resolve<ILevelInfoDataProvider>();
-                var answer = new LevelUpInfoReceivedArgs(new[]
-                {
-                    new LevelUpDto
-                    {
-                        PrevLevel = 1,
-                        NewLevel = 2,
-                        Reward = new ConsumableResource { Counts = new[] { new StackCount { Type = ShopItemType.Gems, Count = 0 }, new StackCount { Type = ShopItemType.Coins, Count = 0 } } }
-                    }
-                });
-                provider.GetType().GetMethod("OnLevelUpInfoReceived", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(provider, new object[] { answer });
-
-                string shown = StartTests.WaitFor(host, "dialog _levelUpDialog", 5);
+                _server.Admin("exp", "{\"PlayerId\":\"" + host.SceneContainer.Resolve<IAuthService>().Token + "\",\"Exp\":100}");
+                SceneManager.LoadSceneAsync(0);
+                host.RunFrames(1);
+                string shown = StartTests.WaitFor(host, "dialog _levelUpDialog", 20);
                 Assert.DoesNotContain("dialog _newContentDialog", shown);
                 Assert.Contains("_countText \"2\"", shown);
                 host.Execute("click _levelUpDialog/ConfirmButton");
@@ -198,7 +188,7 @@ namespace Tests
         [Fact]
         public void TheHourlyBonusIsPaidOnceThenCountsDown()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
                 host.Execute("call FreeCoinsController GetInfo");
@@ -226,7 +216,7 @@ namespace Tests
         [Fact]
         public void ARewardedVideoAndTheFollowUsActionPayTheirReward()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
                 Assert.StartsWith("clicked", host.Execute("click CoinsForVideoController/_claimButton"));
@@ -252,7 +242,7 @@ namespace Tests
         [Fact]
         public void TheVideoButtonCountsDownOnceTheVideosAreUsed()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
                 for (int views = 1; views <= 10; views++)
@@ -279,7 +269,7 @@ namespace Tests
         [Fact]
         public void TheHeaderShowsMoneyAndPowerUpCounts()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
                 string shown = StartTests.WaitFor(host, "_amountText/_text \"3\"", 5);
@@ -296,17 +286,6 @@ namespace Tests
             {
                 host.Stop();
             }
-        }
-
-        // A new guest in the lobby, with the first-run tutorial closed.
-        private static GameHost StartInLobby()
-        {
-            var host = new GameHost();
-            host.Start();
-            StartTests.WaitFor(host, "_firstTutorialDialog/CloseButton", 30);
-            host.Execute("click _firstTutorialDialog/CloseButton");
-            host.Wait(1);
-            return host;
         }
 
         private static string Title(string shown, string path)

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using System.Reflection;
-using System.Text;
 using Assets.Scripts.Network;
 using Assets.Scripts.Network.DataProviders;
 using Facebook.Unity;
@@ -30,7 +28,7 @@ namespace Tests
         [Fact]
         public void APlayerWithoutANicknameEntersOneAndAnEmptyOrShortNameIsRefused()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
                 int logStart = _server.Log.Length;
@@ -67,7 +65,7 @@ namespace Tests
         [Fact]
         public void TheProfileShowsStatisticsAndTheLatestAchievement()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
                 // Watching a video earns the first video achievement.
@@ -92,7 +90,7 @@ namespace Tests
         [Fact]
         public void TheAchievementsDialogShowsATooltipAndSharesAScreenshot()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             var lines = new List<string>();
             Application.LogCallback log = (text, stack, type) => lines.Add(text);
             Application.logMessageReceived += log;
@@ -120,7 +118,7 @@ namespace Tests
         [Fact]
         public void SwitchingTheLeaderboardTypeAsksForCoins()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             var types = new List<string>();
             Application.LogCallback log = (text, stack, type) =>
             {
@@ -148,7 +146,7 @@ namespace Tests
         [Fact]
         public void AQuestIsChangedOnceAndTheHelpOpens()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
                 host.Execute("click _lobbyCanvas/_openButton");
@@ -174,7 +172,7 @@ namespace Tests
         [Fact]
         public void FacebookAndGoogleConnectAndDisconnectFromTheButtons()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
                 // A cancelled login asks the server nothing and leaves the connect button.
@@ -217,7 +215,7 @@ namespace Tests
         [Fact]
         public void AnInviteIsShared()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             var lines = new List<string>();
             Application.LogCallback log = (text, stack, type) => lines.Add(text);
             Application.logMessageReceived += log;
@@ -239,7 +237,7 @@ namespace Tests
         [Fact]
         public void AFacebookPlayerAtLevelTwoInvitesFriends()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             var lines = new List<string>();
             Application.LogCallback log = (text, stack, type) => lines.Add(text);
             Application.logMessageReceived += log;
@@ -253,16 +251,12 @@ namespace Tests
                 host.Execute("call SettingsDialogView Show");
                 host.Wait(1);
                 host.Execute("click SocialBindingButtonsController/_buttonBindFacebook");
-                BackgroundTests.WaitUntil(host, () => auth.IsFacebookBound, 10);
+                StartTests.WaitUntil(host, () => auth.IsFacebookBound, 10);
                 host.Wait(2);
                 Assert.DoesNotContain("button InviteFriendsController/_showInviteDialogButton", host.Execute("show"));
 
                 // Level 2 on the server, then the app starts again.
-                using (var client = new HttpClient())
-                {
-                    string json = "{\"PlayerId\":\"" + auth.Token + "\",\"Exp\":100}";
-                    client.PostAsync(_server.Url + "/admin/exp", new StringContent(json, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
-                }
+                _server.Admin("exp", "{\"PlayerId\":\"" + auth.Token + "\",\"Exp\":100}");
                 SceneManager.LoadSceneAsync(0);
                 host.RunFrames(1);
                 StartTests.WaitFor(host, "button InviteFriendsController/_showInviteDialogButton", 30);
@@ -289,7 +283,7 @@ namespace Tests
         [Fact]
         public void TheSettingsDialogCopiesTheIdAndOpensLinksAndHelp()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
                 host.Execute("call SettingsDialogView Show");
@@ -312,7 +306,7 @@ namespace Tests
         [Fact]
         public void AnotherLanguageReloadsTheAppAndTheGameSessionUsesIt()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
                 host.Execute("call LocalizationSettingsController SetUserDictionary ru");
@@ -330,7 +324,7 @@ namespace Tests
         [Fact]
         public void MusicAndSoundTurnOffAndOn()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
                 var mixer = host.SceneContainer.Resolve<AudioMixer>();
@@ -356,7 +350,7 @@ namespace Tests
         [Fact]
         public void TheArenaRulesDialogOpensFromTheArena()
         {
-            var host = StartInLobby();
+            var host = StartTests.StartInLobby();
             try
             {
                 host.Execute("click GameView(Clone)/_pressHandler");
@@ -387,14 +381,5 @@ namespace Tests
             return shown.Split('\n').FirstOrDefault(l => l.Contains(start));
         }
 
-        private static GameHost StartInLobby()
-        {
-            var host = new GameHost();
-            host.Start();
-            StartTests.WaitFor(host, "_firstTutorialDialog/CloseButton", 30);
-            host.Execute("click _firstTutorialDialog/CloseButton");
-            host.Wait(1);
-            return host;
-        }
     }
 }

@@ -37,7 +37,7 @@ namespace Tests
             {
                 host.Start("debug");
                 DiContainer first = host.SceneContainer;
-                BackgroundTests.WaitUntil(host, () => host.SceneContainer != first, 10);
+                StartTests.WaitUntil(host, () => host.SceneContainer != first, 10);
                 // The lobby's part: the arenas an earlier run left in the arena provider's cache, and the player's pick.
                 PlayerPrefs.SetString("Arenas", JsonConvert.SerializeObject(new CachedDataEntry<ArenaResourceDto[]>
                 {
@@ -145,11 +145,11 @@ namespace Tests
                 // The first connection stores the player's language, which loads the scene again.
                 DiContainer first = host.SceneContainer;
                 host.Execute("gui Get state");
-                BackgroundTests.WaitUntil(host, () => host.SceneContainer != first, 10);
+                StartTests.WaitUntil(host, () => host.SceneContainer != first, 10);
                 GameStateReceivedArgs answer = null;
                 host.SceneContainer.Resolve<IGameStateSyncProvider>().GameProcessRestoring += (s, e) => answer = e;
                 Assert.StartsWith("pressed", host.Execute("gui Get state"));
-                BackgroundTests.WaitUntil(host, () => answer != null, 10);
+                StartTests.WaitUntil(host, () => answer != null, 10);
 
                 // The server's answer: no game in play, the state before any game.
                 Assert.Equal(ClientGameState.Init, answer.GameState.CurrentState);

@@ -86,7 +86,7 @@ namespace Tests
                 {
                     shop.Buy(resources.GetResourceById(id));
                 }
-                WaitUntil(host, () => finished.Count == 4, 10);
+                StartTests.WaitUntil(host, () => finished.Count == 4, 10);
 
                 Assert.Equal(new[] { "currency addtime_pack_1", "currency coins_pack_1", "tile tile_base_black", "real gems_pack_1" }, started);
                 Assert.Contains("addtime_pack_1 Bought", finished);
@@ -138,7 +138,7 @@ namespace Tests
                 var gems = container.Resolve<IResourceService>().GetResourceById("gems_pack_1");
 
                 shop.Buy(gems);
-                WaitUntil(host, () => finished.Count == 1, 5);
+                StartTests.WaitUntil(host, () => finished.Count == 1, 5);
 
                 Assert.Equal(PurchaseValidationRusult.PurchaseCancelled, validated.Single());
                 Assert.NotEqual(ShopOperationResult.Bought, finished[0]);
@@ -148,15 +148,15 @@ namespace Tests
                 string receipt = "receipt-" + Guid.NewGuid().ToString("N");
                 BillingStore.AnswerPaid("google", receipt);
                 shop.Buy(gems);
-                WaitUntil(host, () => finished.Count == 2, 10);
+                StartTests.WaitUntil(host, () => finished.Count == 2, 10);
 
                 Assert.Equal(PurchaseValidationRusult.PurchaseConfirmed, validated[1]);
                 Assert.Equal(ShopOperationResult.Bought, finished[1]);
                 Assert.Equal(new[] { "gems_pack_1" }, bought);
-                WaitUntil(host, () => money.Money.TotalHard == 70, 10);
+                StartTests.WaitUntil(host, () => money.Money.TotalHard == 70, 10);
 
                 shop.Buy(gems);
-                WaitUntil(host, () => finished.Count == 3, 10);
+                StartTests.WaitUntil(host, () => finished.Count == 3, 10);
 
                 Assert.Equal(PurchaseValidationRusult.PurchaseRejected, validated[2]);
                 Assert.NotEqual(ShopOperationResult.Bought, finished[2]);
@@ -178,13 +178,5 @@ namespace Tests
             return _server.Log.Split('\n').Where(line => line.Contains(player)).ToArray();
         }
 
-        private static void WaitUntil(GameHost host, Func<bool> condition, float seconds)
-        {
-            for (float waited = 0; waited < seconds && !condition(); waited += 0.2f)
-            {
-                host.Wait(0.2f);
-            }
-            Assert.True(condition(), "not reached within " + seconds + " s");
-        }
     }
 }

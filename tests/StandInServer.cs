@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net.Http;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
@@ -54,6 +56,15 @@ namespace Tests
             _process.BeginErrorReadLine();
             Assert.True(listening.Wait(TimeSpan.FromSeconds(30)), "the server stand-in did not start:\n" + Log);
             Environment.SetEnvironmentVariable("GAME_STANDIN_URL", Url);
+        }
+
+        // The server stand-in's switches for tests (README): POST /admin/{what}.
+        public void Admin(string what, string json)
+        {
+            using (var client = new HttpClient())
+            {
+                client.PostAsync(Url + "/admin/" + what, new StringContent(json, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
+            }
         }
 
         public void Dispose()

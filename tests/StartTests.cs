@@ -36,6 +36,26 @@ namespace Tests
             }
         }
 
+        // A new guest in the lobby, with the first-run tutorial closed.
+        internal static GameHost StartInLobby()
+        {
+            var host = new GameHost();
+            host.Start();
+            WaitFor(host, "_firstTutorialDialog/CloseButton", 30);
+            host.Execute("click _firstTutorialDialog/CloseButton");
+            host.Wait(1);
+            return host;
+        }
+
+        internal static void WaitUntil(GameHost host, Func<bool> condition, float seconds)
+        {
+            for (float waited = 0; waited < seconds && !condition(); waited += 0.1f)
+            {
+                host.Wait(0.1f);
+            }
+            Assert.True(condition(), "not reached in " + seconds + " s");
+        }
+
         internal static string WaitFor(GameHost host, string text, float seconds)
         {
             string shown = "";

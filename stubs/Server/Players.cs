@@ -189,7 +189,8 @@ namespace GameServer
             {
                 p.Exp -= p.Level * Data.Seed.LevelExpStep;
                 p.Level++;
-                p.PendingLevelUps.Add(new LevelUpDto
+                // The reward is paid as the level is reached; the client hears of it at its next level-up request.
+                var levelUp = new LevelUpDto
                 {
                     PrevLevel = p.Level - 1,
                     NewLevel = p.Level,
@@ -202,7 +203,9 @@ namespace GameServer
                             new StackCount { Type = ShopItemType.Coins, Count = Data.Seed.LevelUpCoins * p.Level }
                         }
                     }
-                });
+                };
+                p.PendingLevelUps.Add(levelUp);
+                Credit(p, levelUp.Reward);
             }
         }
 

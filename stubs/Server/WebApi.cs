@@ -151,10 +151,6 @@ namespace GameServer
                 var p = Store.Get(Str(body, "identityId"));
                 var levelUps = p.PendingLevelUps.ToArray();
                 p.PendingLevelUps.Clear();
-                foreach (var levelUp in levelUps)
-                {
-                    Store.Credit(p, levelUp.Reward);
-                }
                 return Json(levelUps);
             });
             Get(app, "/user/statistic", r =>
