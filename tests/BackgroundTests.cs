@@ -294,7 +294,10 @@ namespace Tests
                 string player = StartInLobby(host);
                 StartTests.WaitUntil(host, () => _server.Log.Contains("POST /api.example/prod/onesignal {\"identityId\":\"" + player + "\",\"oneSignalId\":\"" + OneSignal.GetPermissionSubscriptionState().subscriptionStatus.userId + "\"}"), 5);
                 host.SceneContainer.Resolve<ProfileManager>().LoginWithGoogle();
-                StartTests.WaitUntil(host, () => GooglePlaySdk.IsAuthenticated, 5);
+                var auth = host.SceneContainer.Resolve<IAuthService>();
+                StartTests.WaitUntil(host, () => GooglePlaySdk.IsAuthenticated && auth.IsGoogleBound, 5);
+                // The device's Google account may be bound to a player of an earlier test, who this one now is.
+                player = auth.Token;
                 GooglePlaySdk.AchievementSteps.Clear();
                 GooglePlaySdk.Scores.Clear();
                 StartTests.WaitFor(host, "button CoinsForVideoController/_claimButton", 5);

@@ -166,7 +166,7 @@ namespace Tests
                 string word = Regex.Match(shown, "_roundResultController/_wordText \"(\\w+)\"").Groups[1].Value;
                 Assert.Equal("clicked _wordDefinitionButton", host.Execute("click _wordDefinitionButton"));
                 Assert.StartsWith("called", host.Execute("call _wordDefinitionDialog Show"));
-                shown = WaitMatch(host, "dialog _wordDefinitionDialog(.|\n)*_messagePro \"[A-Z][a-z]+ .+\\.", 10);
+                shown = WaitMatch(host, "dialog _wordDefinitionDialog(.|\n)*_messagePro \"[A-Z][a-z]* .+\\.", 10);
                 Assert.Matches("_captionPro \"" + word + "\"", shown);
                 Assert.Contains("_roundText \"Round 1 of 3\"", shown);
             }
