@@ -296,8 +296,6 @@ namespace Tests
                 host.SceneContainer.Resolve<ProfileManager>().LoginWithGoogle();
                 var auth = host.SceneContainer.Resolve<IAuthService>();
                 StartTests.WaitUntil(host, () => GooglePlaySdk.IsAuthenticated && auth.IsGoogleBound, 5);
-                // The device's Google account may be bound to a player of an earlier test, who this one now is.
-                player = auth.Token;
                 GooglePlaySdk.AchievementSteps.Clear();
                 GooglePlaySdk.Scores.Clear();
                 StartTests.WaitFor(host, "button CoinsForVideoController/_claimButton", 5);

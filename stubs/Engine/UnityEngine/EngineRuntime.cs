@@ -145,6 +145,9 @@ namespace UnityEngine
             LastOpenedUrl = null;
             Time.Reset();
             PlayerPrefs.DeleteAll();
+            // A fresh start is a new device, with no signed-in Facebook or Google account.
+            Facebook.Unity.FacebookSdk.ForgetAccount();
+            GooglePlayGames.GooglePlaySdk.ForgetAccount();
             Application.ResetSettings();
         }
 

@@ -33,7 +33,8 @@ namespace Facebook.Unity
         /// </summary>
         public static readonly List<InvitableFriend> InvitableFriends = new List<InvitableFriend>();
 
-        // The stand-in account of this device: made at the first login, the same one at every later login of the run.
+        // The stand-in account of this device: made at the first login, the same one at every later login until the
+        // engine stand-in starts afresh (a new device).
         private static string _accountToken;
 
         public static bool IsInitialized { get; private set; }
@@ -73,6 +74,12 @@ namespace Facebook.Unity
         {
             AccessToken = null;
             Debug.Log("FacebookSdk.LogOut");
+        }
+
+        internal static void ForgetAccount()
+        {
+            _accountToken = null;
+            AccessToken = null;
         }
 
         /// <summary>

@@ -30,7 +30,8 @@ namespace GooglePlayGames
         /// </summary>
         public static readonly Dictionary<string, long> Scores = new Dictionary<string, long>();
 
-        // The stand-in account of this device: made at the first sign-in, the same one at every later sign-in of the run.
+        // The stand-in account of this device: made at the first sign-in, the same one at every later sign-in until the
+        // engine stand-in starts afresh (a new device).
         private static string _accountToken;
 
         public static string IdToken { get; private set; }
@@ -61,6 +62,12 @@ namespace GooglePlayGames
         {
             IdToken = null;
             Debug.Log("GooglePlaySdk.SignOut");
+        }
+
+        internal static void ForgetAccount()
+        {
+            _accountToken = null;
+            IdToken = null;
         }
 
         public static void UnlockAchievement(string achievementId)
