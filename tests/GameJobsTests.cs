@@ -10,6 +10,7 @@ using System.Threading;
 using Assets.Scripts.Domain;
 using Assets.Scripts.Network;
 using Assets.Scripts.Network.DataProviders;
+using Assets.Scripts.Network.DataProviders.PowerupsProviders;
 using Assets.Scripts.UI.Chat;
 using Assets.Scripts.Scenes.MainGame;
 using Assets.Scripts.Scenes.MainGame.PowerUps;
@@ -70,16 +71,14 @@ namespace Tests
                 Assert.DoesNotContain("_addTime/IconTextButton", host.Execute("show"));
 
                 // Reveal opens some letters of the opponent's last word.
-                StartTests.WaitFor(host, "_showWords/IconTextButton \"3\"", 15);
+                // (The opponent's next word hides the letters again, so they are looked at as the reveal comes.)
+                bool opened = false;
+                host.SceneContainer.Resolve<IShowOpponentWordProvider>().ShowWordsActivated += (s, e) =>
+                    opened = OpponentChars(host).Any(c => c.State == OpponentCharController.CharState.Opened);
+                StartTests.WaitFor(host, "button _showWords/IconTextButton \"3\"", 15);
                 host.Execute("click _showWords/IconTextButton");
-                host.Wait(1);
+                StartTests.WaitUntil(host, () => opened, 5);
                 Assert.Equal(2, monitor.GetInfo(PowerUp.ShowWords));
-                // The stand-in opponents send their first word some seconds into the round.
-                for (int i = 0; i < 80 && !OpponentChars(host).Any(c => c.State == OpponentCharController.CharState.Opened); i++)
-                {
-                    host.Wait(0.25f);
-                }
-                Assert.Contains(OpponentChars(host), c => c.State == OpponentCharController.CharState.Opened);
 
                 // The last two hints, then the empty button offers the pack, which the coins buy.
                 host.Execute("click _help/IconTextButton");
