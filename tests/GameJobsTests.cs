@@ -52,12 +52,12 @@ namespace Tests
                 // The bonus letter opens the locked tile.
                 Assert.Contains("_charSetController/_bonusChar \"LOCKED\"", host.Execute("show"));
                 host.Execute("click _bonusChar/IconTextButton");
-                string shown = WaitMatch(host, "_charSetController/_bonusChar \"[A-Z]\"", 5);
+                string shown = StartTests.WaitMatch(host, "_charSetController/_bonusChar \"[A-Z]\"", 5);
                 Assert.Equal(2, monitor.GetInfo(PowerUp.BonusChar));
 
                 // The hint types a word, ready to be entered.
                 host.Execute("click _help/IconTextButton");
-                shown = WaitMatch(host, Tile + @"\d+ ""ENTER""", 5);
+                shown = StartTests.WaitMatch(host, Tile + @"\d+ ""ENTER""", 5);
                 Assert.Contains("_help/IconTextButton \"2\"", shown);
                 Assert.Matches("_wordController/_parent/Char0 \"[A-Z]\"", shown);
 
@@ -107,7 +107,7 @@ namespace Tests
             var host = StartRound();
             try
             {
-                WaitMatch(host, @"_playerViews0/ScoreUpdater/_total ""[1-9]\d*""", 20);
+                StartTests.WaitMatch(host, @"_playerViews0/ScoreUpdater/_total ""[1-9]\d*""", 20);
                 var initializer = host.SceneContainer.Resolve<PlayersInitializer>();
                 GamePlayerView[] views = initializer.GetComponentsInChildren<GamePlayerView>();
                 GamePlayerView opponent = views.First(v => v.name == "_playerViews0");
@@ -165,7 +165,7 @@ namespace Tests
                 string word = Regex.Match(shown, "_roundResultController/_wordText \"(\\w+)\"").Groups[1].Value;
                 Assert.Equal("clicked _wordDefinitionButton", host.Execute("click _wordDefinitionButton"));
                 Assert.StartsWith("called", host.Execute("call _wordDefinitionDialog Show"));
-                shown = WaitMatch(host, "dialog _wordDefinitionDialog(.|\n)*_messagePro \"[A-Z][a-z]* .+\\.", 10);
+                shown = StartTests.WaitMatch(host, "dialog _wordDefinitionDialog(.|\n)*_messagePro \"[A-Z][a-z]* .+\\.", 10);
                 Assert.Matches("_captionPro \"" + word + "\"", shown);
                 Assert.Contains("_roundText \"Round 1 of 3\"", shown);
             }
@@ -191,7 +191,7 @@ namespace Tests
                 Assert.Equal("clicked SearchOpponentsController/_backButton", host.Execute("click SearchOpponentsController/_backButton"));
                 string shown = StartTests.WaitFor(host, "screen _lobbyCanvas", 5);
                 Assert.Contains("_softValueController/_text \"1000\"", shown);
-                WaitLogged("-> " + player + @" AckLeaveRoom \{""Allowed"":true\}");
+                _server.WaitLogged("-> " + player + @" AckLeaveRoom \{""Allowed"":true\}");
 
                 host.Execute("click GameView(Clone)/_pressHandler");
                 host.Execute("click _arenaRulesDialog/ConfirmButton");
@@ -204,7 +204,7 @@ namespace Tests
 
                 string gameId = Regex.Matches(_server.Log, "-> " + player + @" StopSearchPlayers \{[^}]*""Id"":""(\w+)""").Last().Groups[1].Value;
                 host.SceneContainer.Resolve<ISearchScreenDataProvider>().LeaveRoom(gameId, "minsk");
-                WaitLogged("-> " + player + @" AckLeaveRoom \{""Allowed"":false\}");
+                _server.WaitLogged("-> " + player + @" AckLeaveRoom \{""Allowed"":false\}");
                 shown = StartTests.WaitFor(host, "dialog _lobbyReturningRejected", 2);
                 Assert.DoesNotContain("screen _lobbyCanvas", shown);
             }
@@ -267,7 +267,7 @@ namespace Tests
 
                 Assert.StartsWith("clicked", host.Execute("click _startPrivateGameButton"));
                 var timer = host.SceneContainer.Resolve<GameTimer>();
-                WaitMatch(host, Tile + @"\d+ ""[A-Z]""", 20, () => timer.IsRunning);
+                StartTests.WaitMatch(host, Tile + @"\d+ ""[A-Z]""", 20, () => timer.IsRunning);
                 Assert.Contains("_playersInitializer/_playerViews0/Nickname \"Guest", host.Execute("show"));
                 other.WaitFor("_roundNum \"1\"", 10);
 
@@ -317,7 +317,7 @@ namespace Tests
             host.Execute("click GameView(Clone)/_pressHandler");
             host.Execute("click _arenaRulesDialog/ConfirmButton");
             var timer = host.SceneContainer.Resolve<GameTimer>();
-            WaitMatch(host, Tile + @"\d+ ""[A-Z]""", 30, () => timer.IsRunning);
+            StartTests.WaitMatch(host, Tile + @"\d+ ""[A-Z]""", 30, () => timer.IsRunning);
             return host;
         }
 
@@ -357,30 +357,6 @@ namespace Tests
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
-        private static string WaitMatch(GameHost host, string pattern, float seconds, Func<bool> ready = null)
-        {
-            Func<string, bool> done = text => Regex.IsMatch(text, pattern) && (ready == null || ready());
-            string shown = host.Execute("show");
-            for (float waited = 0; waited < seconds && !done(shown); waited += 0.5f)
-            {
-                host.Wait(0.5f);
-                shown = host.Execute("show");
-            }
-            Assert.True(done(shown), "not shown: " + pattern + "\n" + shown);
-            return shown;
-        }
-
-        private Match WaitLogged(string pattern, float seconds = 5)
-        {
-            Match match = Regex.Match(_server.Log, pattern);
-            for (int waited = 0; waited < seconds * 10 && !match.Success; waited++)
-            {
-                Thread.Sleep(100);
-                match = Regex.Match(_server.Log, pattern);
-            }
-            Assert.True(match.Success, "the server did not log: " + pattern);
-            return match;
-        }
     }
 
     /// <summary>

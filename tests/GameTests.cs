@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Threading;
 using Assets.Scripts.Scenes.MainGame;
 using Host;
 using Xunit;
@@ -58,7 +57,7 @@ namespace Tests
                 for (int round = 1; round <= 3; round++)
                 {
                     // The letters are tapped once the round's clock runs (the pre-round's countdown shows them already).
-                    shown = WaitMatch(host, Tile + @"\d+ ""[A-Z]""", 30, () => timer.IsRunning);
+                    shown = StartTests.WaitMatch(host, Tile + @"\d+ ""[A-Z]""", 30, () => timer.IsRunning);
                     Assert.Contains("_roundNum \"" + round + "\"", shown);
                     Assert.Contains("_playersInitializer/_playerViews0/Nickname \"" + opponent + "\"", shown);
                     string letters = string.Concat(Regex.Matches(shown, Tile + @"\d+ ""([A-Z])""").Select(m => m.Groups[1].Value));
@@ -68,7 +67,7 @@ namespace Tests
                     shown = Submit(host, right);
                     Assert.Contains("CorrectEffect/Ghosts0/_text \"" + right[0] + "\"", shown);
                     Assert.Matches("CorrectEffect/EffectText \".+\"", shown);
-                    Match accepted = WaitLogged("-> " + player + @" WordAccepted \{""GameId"":""\w+"",""PlayerId"":""" + player
+                    Match accepted = _server.WaitLogged("-> " + player + @" WordAccepted \{""GameId"":""\w+"",""PlayerId"":""" + player
                         + @""",""Word"":""" + right + @""",""CurrentScore"":(\d+),""TotalScore"":(\d+)");
                     Assert.Equal(total + int.Parse(accepted.Groups[1].Value), int.Parse(accepted.Groups[2].Value));
                     total = int.Parse(accepted.Groups[2].Value);
@@ -82,15 +81,15 @@ namespace Tests
                         shown = Submit(host, wrong);
                         Assert.Matches("IncorrectEffect/EffectText \"(Wrong!|No such word!|Try again!)\"", shown);
                         Assert.Contains("IncorrectEffect/Ghosts0/_text \"" + wrong[0] + "\"", shown);
-                        WaitLogged("-> " + player + @" WordRejected \{[^}]*""Word"":""" + wrong + @"""");
+                        _server.WaitLogged("-> " + player + @" WordRejected \{[^}]*""Word"":""" + wrong + @"""");
 
                         Submit(host, right);
                         Assert.Equal(2, Regex.Matches(_server.Log, "<- " + player + @" SubmitWord \{[^}]*""Word"":""" + right + @"""").Count);
-                        WaitLogged("-> " + player + @" WordRejected \{[^}]*""Word"":""" + right + @"""");
+                        _server.WaitLogged("-> " + player + @" WordRejected \{[^}]*""Word"":""" + right + @"""");
                         Assert.Contains("_currentPlayer/ScoreUpdater/_total \"" + total + "\"", host.Execute("show"));
 
                         // The opponent's progress: its last word's letters and its score.
-                        WaitMatch(host, @"_playerViews0/ScoreUpdater/_total ""[1-9]\d*""", 20);
+                        StartTests.WaitMatch(host, @"_playerViews0/ScoreUpdater/_total ""[1-9]\d*""", 20);
                         Assert.Contains("_playerViews0/WordController/Chars0/_charText", host.Execute("show"));
                     }
 
@@ -111,8 +110,8 @@ namespace Tests
                 Assert.Equal("clicked _repeatButton", host.Execute("click _repeatButton"));
                 shown = StartTests.WaitFor(host, "screen _replayCanvas", 5);
                 Assert.Contains("_players1/_nicknameText \"" + opponent + "\"", shown);
-                WaitLogged("<- " + player + @" SearchPlayersRequest \{[^}]*""GameId"":""" + game + @"""");
-                shown = WaitMatch(host, Tile + @"\d+ ""[A-Z]""", 40, () => timer.IsRunning);
+                _server.WaitLogged("<- " + player + @" SearchPlayersRequest \{[^}]*""GameId"":""" + game + @"""");
+                shown = StartTests.WaitMatch(host, Tile + @"\d+ ""[A-Z]""", 40, () => timer.IsRunning);
                 Assert.Contains("_roundNum \"1\"", shown);
                 Assert.Contains("_playersInitializer/_playerViews0/Nickname \"" + opponent + "\"", shown);
             }
@@ -160,29 +159,5 @@ namespace Tests
             return true;
         }
 
-        private static string WaitMatch(GameHost host, string pattern, float seconds, Func<bool> ready = null)
-        {
-            Func<string, bool> done = text => Regex.IsMatch(text, pattern) && (ready == null || ready());
-            string shown = host.Execute("show");
-            for (float waited = 0; waited < seconds && !done(shown); waited += 0.5f)
-            {
-                host.Wait(0.5f);
-                shown = host.Execute("show");
-            }
-            Assert.True(done(shown), "not shown: " + pattern + "\n" + shown);
-            return shown;
-        }
-
-        private Match WaitLogged(string pattern)
-        {
-            Match match = Regex.Match(_server.Log, pattern);
-            for (int waited = 0; waited < 50 && !match.Success; waited++)
-            {
-                Thread.Sleep(100);
-                match = Regex.Match(_server.Log, pattern);
-            }
-            Assert.True(match.Success, "the server did not log: " + pattern + "\n" + _server.Log);
-            return match;
-        }
     }
 }

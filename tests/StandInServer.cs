@@ -67,6 +67,19 @@ namespace Tests
             }
         }
 
+        // Waits for a line of the server's log to match.
+        public Match WaitLogged(string pattern, float seconds = 5)
+        {
+            Match match = Regex.Match(Log, pattern);
+            for (int waited = 0; waited < seconds * 10 && !match.Success; waited++)
+            {
+                Thread.Sleep(100);
+                match = Regex.Match(Log, pattern);
+            }
+            Assert.True(match.Success, "the server did not log: " + pattern + "\n" + Log);
+            return match;
+        }
+
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("GAME_STANDIN_URL", null);

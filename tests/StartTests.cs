@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using Host;
 using Xunit;
 
@@ -54,6 +55,19 @@ namespace Tests
                 host.Wait(0.1f);
             }
             Assert.True(condition(), "not reached in " + seconds + " s");
+        }
+
+        internal static string WaitMatch(GameHost host, string pattern, float seconds, Func<bool> ready = null)
+        {
+            Func<string, bool> done = text => Regex.IsMatch(text, pattern) && (ready == null || ready());
+            string shown = host.Execute("show");
+            for (float waited = 0; waited < seconds && !done(shown); waited += 0.5f)
+            {
+                host.Wait(0.5f);
+                shown = host.Execute("show");
+            }
+            Assert.True(done(shown), "not shown: " + pattern + "\n" + shown);
+            return shown;
         }
 
         internal static string WaitFor(GameHost host, string text, float seconds)
