@@ -1,6 +1,7 @@
 // Does the engine's part for the game: the project context, the scene (built again on SceneManager.LoadSceneAsync),
 // frames at about 30 a second in real time, and the player's commands. Program.cs and the tests drive it.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
@@ -49,6 +50,10 @@ namespace Host
                 throw new ArgumentException("No scene " + sceneName + "; scenes: " + string.Join(", ", SceneTable.Scenes.Keys));
             }
             EngineRuntime.ResetAll();
+            foreach (var pref in _spec.Prefs ?? new Dictionary<string, string>())
+            {
+                PlayerPrefs.SetString(pref.Key, pref.Value);
+            }
             _quit = false;
             _types = new GameTypes();
             EngineRuntime.SceneLoadRequested = index => Reload();
@@ -181,6 +186,12 @@ namespace Host
                 builder.Build(_spec);
                 _scene = new SceneContext();
                 _scene.Run(builder.MonoInstallers, builder.Installers, builder.Behaviours);
+                if (_spec.StartCall != null)
+                {
+                    string[] call = _spec.StartCall.Split('.');
+                    Type contract = _types.Find(call[0]);
+                    contract.GetMethod(call[1]).Invoke(_scene.Container.Resolve(contract), null);
+                }
             }
             catch (Exception e)
             {

@@ -23,6 +23,12 @@ namespace Host
         // The bindings its classes need that its installers do not make (ImpliedInstaller).
         public string[] Bindings { get; set; }
 
+        // What earlier runs left in PlayerPrefs on the device when the scene starts.
+        public Dictionary<string, string> Prefs { get; set; }
+
+        // A service's method ("Contract.Method") that the scene calls once it is built.
+        public string StartCall { get; set; }
+
         // MonoInstallers (each on its own root object) and plain Installer<T>s, in the order they are filled.
         public string[] Installers { get; private set; }
 
@@ -53,6 +59,16 @@ namespace Host
         })
         {
             Screens = new[] { "_gameCanvas", "_resultCanvas" },
+            // An earlier run of the main scene left the language it stored on its first start (which reloads the
+            // scene), the arena cache and the player's pick (TestUtils' arenas).
+            Prefs = new Dictionary<string, string>
+            {
+                { "userDictionaryKey", "en" },
+                { "Arenas", TestUtilsJson("Arenas", "{{\"Data\":{0},\"ExpirationDate\":\"9999-12-31T00:00:00Z\"}}") },
+                { "LastSelectedArenaId", "arena_id_1" },
+            },
+            // The arenas are read from that cache, as the main scene's game data load does.
+            StartCall = "IArenaResourceDataProvider.GetArenaResources",
             Bindings = new[]
             {
                 // MainGameInstaller's bindings that MainGameDebugInstaller does not repeat.
@@ -276,7 +292,7 @@ namespace Host
             // The harness scene's inspector values: the words to check and mix, and a game state to parse.
             { "HelpBonusTest._wordToCheck", "STONE" },
             { "MixerTest.Word", "STONE" },
-            { "TimeLineDetectorTest.JsonState", TestGameStateJson() },
+            { "TimeLineDetectorTest.JsonState", TestUtilsJson("GameState", "{0}") },
             // The lobby's rewarded action opens the follow-us dialog (Dialog.FollowFacebook).
             { "RewardedActionController.ActionId", "facebook_follow" },
             // The power-ups' icons, one per PowerUp value, in its order.
@@ -294,11 +310,11 @@ namespace Host
         // awoken (ReplayController builds its state machine in Awake, and hears every search); dialogs start inactive.
         public const string FirstScreen = "_lobbyCanvas";
 
-        // TestUtils' game state as JSON.
-        private static string TestGameStateJson()
+        // One of TestUtils' data as JSON, put into a format.
+        private static string TestUtilsJson(string property, string format)
         {
             System.Type utils = System.Type.GetType("Assets.Scripts.Test.TestUtils, Game");
-            return Newtonsoft.Json.JsonConvert.SerializeObject(utils.GetProperty("GameState").GetValue(null));
+            return string.Format(format, Newtonsoft.Json.JsonConvert.SerializeObject(utils.GetProperty(property).GetValue(null)));
         }
 
         // An array of plain scene data whose enum field holds each element's index.

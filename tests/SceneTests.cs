@@ -1,15 +1,10 @@
 using System;
 using System.Text;
 using System.Text.RegularExpressions;
-using Assets.Scripts.Domain.Dto.Resources;
 using Assets.Scripts.Network.DataProviders;
-using Assets.Scripts.Scenes.Domain;
 using Assets.Scripts.Scenes.MainGame;
 using Assets.Scripts.Scenes.Maintenance;
-using Assets.Scripts.Test;
-using Assets.Scripts.Utils;
 using Host;
-using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 using Zenject;
@@ -36,16 +31,6 @@ namespace Tests
             try
             {
                 host.Start("debug");
-                DiContainer first = host.SceneContainer;
-                StartTests.WaitUntil(host, () => host.SceneContainer != first, 10);
-                // The lobby's part: the arenas an earlier run left in the arena provider's cache, and the player's pick.
-                PlayerPrefs.SetString("Arenas", JsonConvert.SerializeObject(new CachedDataEntry<ArenaResourceDto[]>
-                {
-                    Data = TestUtils.Arenas,
-                    ExpirationDate = DateTime.UtcNow.AddHours(1)
-                }));
-                host.SceneContainer.Resolve<IArenaResourceDataProvider>().GetArenaResources();
-                host.SceneContainer.Resolve<IGameController>().SelectArenaToPlay("arena_id_1");
                 host.Execute("call GameStateReceiverMock GetState");
                 string shown = StartTests.WaitFor(host, "screen _gameCanvas", 5);
                 string letter = Regex.Match(shown, "_charSetController/_parent/Char0 (\"\\w\")").Groups[1].Value;
