@@ -284,6 +284,17 @@ namespace Host
                 {
                     array.SetValue(Pick(SceneFiller.CreateChild(parent, name + i, ComponentType(elementType)), elementType), i);
                 }
+                else if (!typeof(Object).IsAssignableFrom(elementType))
+                {
+                    // Plain data (the bracket's pairs of views): an object per element, its components' fields on children.
+                    Transform holder = SceneFiller.CreateChild(parent, name + i, typeof(RectTransform)).transform;
+                    object item = Activator.CreateInstance(elementType);
+                    foreach (FieldInfo field in elementType.GetFields())
+                    {
+                        field.SetValue(item, Pick(SceneFiller.CreateChild(holder, field.Name, ComponentType(field.FieldType)), field.FieldType));
+                    }
+                    array.SetValue(item, i);
+                }
                 else
                 {
                     Object asset = (Object)Activator.CreateInstance(elementType);

@@ -215,6 +215,8 @@ namespace Host
             { "PreRoundHandler._bonusCharController", "bonusChar" },
             { "TilesCreator._contentRoot", "tileContent" },
             { "ScrollSnapContentFilterBase._contentRoot", "tileContent" },
+            // The playoff's central panel: an object of its own (the rule would point it at the playoff screen around it).
+            { "PlayoffSearchOpponentsController._centralUserShowHide", "centralUser" },
             { "JoinPrivateTableDialogView._tableNumberController", "tableNumber" },
             { "DigitsController._tableNumerController", "tableNumber" },
             // The free-coins button: the view greys it out at the video cap, the controller plays the video on a click.
@@ -247,6 +249,11 @@ namespace Host
             { "PlayerRoundStatView._wordInfoes", 5 },
             { "PlayerRoundStatView._cumulativeModeWords", 5 },
             { "PlayoffSearchOpponentsController._startSearchPlayers", 8 },
+            // The bracket: four quarter-finals, two semi-finals, the final; a stage game's two players and their rounds.
+            { "PlayoffSearchOpponentsController._playoffPlayersPair", 7 },
+            { "PlayoffResultController._playerViews", 2 },
+            { "PlayoffResultPlayerView._roundResultText", 3 },
+            { "PlayoffResultPlayerView._scoreRoundResultText", 3 },
             { "OpponentWordController.Chars", 10 },
             { "CorrectEffect.Ghosts", 10 },
             { "IncorrectEffect.Ghosts", 10 },
@@ -288,6 +295,9 @@ namespace Host
         {
             { "CharController._enterMark", "ENTER" },
             { "CharController._lockMark", "LOCKED" },
+            // The rules' reward: gems in a playoff, coins otherwise.
+            { "ArenaRulesView._betHardRewardGO", "GEMS" },
+            { "ArenaRulesView._betSoftRewardGO", "COINS" },
         };
 
         // The one screen shown when the scene starts (§7.2 G). The other screens are hidden once their objects have

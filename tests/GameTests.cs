@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Assets.Scripts.Scenes.MainGame;
 using Host;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Tests
@@ -114,6 +115,66 @@ namespace Tests
                 shown = StartTests.WaitMatch(host, Tile + @"\d+ ""[A-Z]""", 40, () => timer.IsRunning);
                 Assert.Contains("_roundNum \"1\"", shown);
                 Assert.Contains("_playersInitializer/_playerViews0/Nickname \"" + opponent + "\"", shown);
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        // The player picks the playoff arena (the carousel's last), reads its rules with the gem reward, is seated in
+        // the bracket with seven stand-in opponents and wins the quarter-final, the semi-final and the final with the
+        // longest word of the tiles: the playoff panel names the stage and the prize, the playoff result screen follows
+        // each game. A restart after the quarter-final restores the bracket. The player wins the prize, the eight entry
+        // fees, in gems.
+        [Fact]
+        public void ThePlayerWinsThePlayoffFromTheLobbyThroughARestart()
+        {
+            var host = StartTests.StartInLobby();
+            try
+            {
+                host.Execute("click GameView(Clone)#7/_pressHandler");
+                string shown = host.Execute("show");
+                Assert.Contains("_betAmountText \"10\"", shown);
+                Assert.Contains("_betHardRewardGO \"GEMS\"", shown);
+                host.Execute("click _arenaRulesDialog/ConfirmButton");
+                shown = StartTests.WaitFor(host, "_playoffPlayersPair3/Second/_nickname \"", 20);
+                Assert.Contains("screen _playoffSearchCanvas", shown);
+                Assert.Contains("_playoffPlayersPair0/First/_nickname \"You\"", shown);
+                Assert.Contains("_resultPrizeController/_prizeAmountText \"80\"", shown);
+
+                string[] stages = { "Quarter-final", "Semi-final", "Final" };
+                string[] results = { "You made it to the semi-final!", "You made it to the final!" };
+                for (int stage = 0; stage < 3; stage++)
+                {
+                    var timer = host.SceneContainer.Resolve<GameTimer>();
+                    shown = StartTests.WaitMatch(host, Tile + @"\d+ ""[A-Z]""", 40, () => timer.IsRunning);
+                    Assert.Contains("_tourNumberText \"" + stages[stage] + "\"", shown);
+                    Assert.Contains("PlayoffGameController/_prizeAmountText \"80\"", shown);
+                    string opponent = Regex.Match(shown, "_playersInitializer/_playerViews0/Nickname \"(.+)\"").Groups[1].Value;
+                    string letters = string.Concat(Regex.Matches(shown, Tile + @"\d+ ""([A-Z])""").Select(m => m.Groups[1].Value));
+                    Submit(host, _dictionary.Where(w => Fits(w, letters)).OrderByDescending(w => w.Length).First());
+                    shown = StartTests.WaitFor(host, "_playoffResultController/_playerViews1/Nickname \"" + opponent + "\"", 40);
+                    Assert.Contains("_playoffResultController/_playerViews0/Nickname \"You\"", shown);
+                    if (stage < 2)
+                    {
+                        Assert.Contains("_playerResultDescriptionText \"" + results[stage] + "\"", shown);
+                    }
+                    if (stage == 0)
+                    {
+                        SceneManager.LoadSceneAsync(0);
+                        host.RunFrames(1);
+                        shown = StartTests.WaitFor(host, "_playoffPlayersPair4/First/_nickname \"You\"", 20);
+                        Assert.Contains("screen _playoffSearchCanvas", shown);
+                    }
+                }
+
+                // The final's pair, the player first, and the prize counted out to the winner.
+                StartTests.WaitFor(host, "PlayoffSearchOpponentsController/_shareButton", 20);
+                Assert.Contains("_playoffPlayersPair6/First/_nickname \"You\"", host.Execute("show"));
+                host.Execute("click PlayoffSearchOpponentsController/_backButton");
+                // 20 gems, less the entry fee of 10, with the prize of 80 and the 5 of level 2 that the wins bring.
+                StartTests.WaitFor(host, "_hardValueController/_text \"95\"", 10);
             }
             finally
             {

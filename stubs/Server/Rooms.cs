@@ -445,9 +445,10 @@ namespace GameServer
             }
             if (t != null)
             {
-                var playing = g != null && g.Tournament == t && g.Result == null;
+                // A stage whose first round has not come yet is no game to restore: the bracket is.
+                var playing = g != null && g.Tournament == t && g.Result == null && g.Rounds.Count > 0;
                 GameSocket.Send(p, "PlayoffStateSync", Tournaments.Sync(t, true, playing));
-                if (playing && g.Rounds.Count > 0)
+                if (playing)
                 {
                     GameSocket.Send(p, "RequestGameState", g.Sync(g.Now));
                 }

@@ -150,9 +150,7 @@ namespace Assets.Scripts.Network
 
         private void OnAllArenasReceived(object sender, ArenaResourcesReceivedArgs e)
         {
-            // Playoff arenas are filtered out before being stored, so neither AllArenas nor
-            // GetResourceById ever sees them.
-            _allArenas = e.Arenas.Where(a => !a.IsPlayoffGameMode).ToArray();
+            _allArenas = e.Arenas;
             AllDataIsReady();
         }
 

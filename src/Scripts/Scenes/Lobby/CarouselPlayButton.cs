@@ -44,9 +44,8 @@ namespace Assets.Scripts.Scenes.Lobby
 
         void SelectionPageChangedHandler(int currentPage)
         {
-            // Page numbers are used directly as indexes into every arena, private ones included,
-            // while the carousel skips private arenas. Unlike OnClick, this has no null or range
-            // check.
+            // Page numbers index the carousel's arenas, private ones left out as ArenasCreator
+            // leaves them. Unlike OnClick, this has no null or range check.
             var arena = _arenas[currentPage];
             _button.gameObject.SetActive(!_availabilityService.IsLocked(arena.Info.Id));
         }
@@ -54,7 +53,7 @@ namespace Assets.Scripts.Scenes.Lobby
         void OnArenaReceived(object sender, AllResourcesReceivedArgs e)
         {
             // Replaced on every resource load, unlike the carousel, which is built once.
-            _arenas = e.GameResources.OfType<ArenaResourceDto>().ToList();
+            _arenas = e.GameResources.OfType<ArenaResourceDto>().Where(a => !a.PrivateArena).ToList();
         }
 
         void OnClick()
