@@ -36,8 +36,9 @@ namespace Assets.Scripts.Network
 
         private void OnAllResourcesReceived(object sender, AllResourcesReceivedArgs e)
         {
-            // Min throws if there is no public arena.
-            _outOfMoneyThreshold = _resourceService.AllArenas.Where(a => !a.PrivateArena).Min(a => a.Info.Price.Amount);
+            // The coins balance is held against the arenas sold for coins (the playoff costs gems). Min throws if
+            // there is no such public arena.
+            _outOfMoneyThreshold = _resourceService.AllArenas.Where(a => !a.PrivateArena && a.Info.Price.Type == PriceType.Soft).Min(a => a.Info.Price.Amount);
         }
 
         public void GetMoney()
