@@ -200,6 +200,10 @@ namespace Host
             {
                 return MakePrefab(field, prefab);
             }
+            if (key == "PowerUpPackLocalizator._powerups")
+            {
+                return PackTexts(fieldType.GetElementType());
+            }
             object linked = Linked(key, component);
             if (linked != null)
             {
@@ -338,6 +342,23 @@ namespace Host
                 result.Insert(0, current);
             }
             return result;
+        }
+
+        // One entry per power-up: its text parameters' manager, on the buy box of its button.
+        private Array PackTexts(Type entryType)
+        {
+            Array entries = Array.CreateInstance(entryType, SceneTable.PackTexts.Length);
+            FieldInfo powerUp = entryType.GetField("PowerUp");
+            Type boxType = _types.Find("BuyBonusMessageBox");
+            for (int i = 0; i < entries.Length; i++)
+            {
+                object entry = Activator.CreateInstance(entryType);
+                powerUp.SetValue(entry, Enum.ToObject(powerUp.FieldType, i));
+                GameObject box = _single[SceneTable.PackTexts[i]].GetComponentsInChildren<Component>(true).First(boxType.IsInstanceOfType).gameObject;
+                entryType.GetField("Managers").SetValue(entry, new[] { box.AddComponent<I2.Loc.LocalizationParamsManager>() });
+                entries.SetValue(entry, i);
+            }
+            return entries;
         }
 
         private static Array ToArray(Type elementType, IEnumerable<object> items)

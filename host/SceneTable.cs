@@ -138,6 +138,8 @@ namespace Host
                 "CrownController", "BottomButtonsController", "CorrectEffect", "IncorrectEffect", "WordScoreCounter",
                 "WordCheckerSfx", "TimerColor", "TimerImage", "TimerRoundCircle", "ImageFiller", "PlayoffGameController",
                 "PowerUpPackLocalizator", "GameSkinLoader", "PreRoundHandler._roundNum",
+                // The power-ups' buy boxes share one not-enough-money box, beside them (a box inside one is hidden with it).
+                "BuyBonusMessageBox.NotEnoughMoney",
             },
             // The round's stages (TimeLinersInstaller's handlers) stay on their installer's object, always active: they
             // start coroutines before their screen shows.
@@ -160,7 +162,9 @@ namespace Host
                 "LevelUpDialogView", "SpecialOfferDialogView", "MaintenanceIsInProgressDialogView",
                 "MaintenanceNotificationDialogView", "ShouldBeUpdatedDialog", "PreloaderController",
             },
-            new[] { "SettingsDialogView", "AudioSettingsController", "SocialBindingButtonsController" },
+            new[] { "SettingsDialogView", "AudioSettingsController._sfxButton", "AudioSettingsController._musicButton", "SocialBindingButtonsController" },
+            // Always active: its Start applies the saved sound and music settings at the app's start.
+            new[] { "Boot", "AudioSettingsController" },
             new[] { "_localizationDialog", "LocalizationSettingsController" },
             new[] { "_fullTutorialDialog", "HelpPaginatorController" },
         };
@@ -234,6 +238,12 @@ namespace Host
             { "LeaderboardsView._leaderboardEntryPrefab", "LeaderboardEntryView" },
             // A tile: TileResourceView in a child, with the collider the carousel's trigger finds.
             { "TilesCreator._prefab", "TileResourceView,TileNewContentView,Collider2D" },
+        };
+
+        // The power-ups whose buy boxes show the packs' texts (PowerUpPackLocalizator._powerups), in PowerUp's order.
+        public static readonly string[] PackTexts =
+        {
+            "BonusAddTimeController", "BonusCharController", "BonusHelpController", "BonusShowWordController",
         };
 
         // Array lengths (§7.2 E).

@@ -149,7 +149,8 @@ namespace GameServer
             Post(app, "/user/level/up", (r, body) =>
             {
                 var p = Store.Get(Str(body, "identityId"));
-                var levelUps = p.PendingLevelUps.ToArray();
+                // Newest first: the client walks the list in reverse (LevelUpController).
+                var levelUps = p.PendingLevelUps.AsEnumerable().Reverse().ToArray();
                 p.PendingLevelUps.Clear();
                 return Json(levelUps);
             });
@@ -383,7 +384,8 @@ namespace GameServer
                     DayLeader = new LeaderboardEntry { PlayerId = day.Id, AvatarUrl = day.AvatarUrl, Name = day.Nickname, Score = Store.LeaderboardScore(day, type, "day") },
                     Top = ranked.Where(e => e.Score > 0 || e.PlayerId == p.Id).Take(top).ToList(),
                     CurrentPlayer = ranked.First(e => e.PlayerId == p.Id),
-                    CurrentPlayerPlace = ranked.FindIndex(e => e.PlayerId == p.Id) + 1
+                    // Zero-based: the client adds 1 (LeaderboardsView).
+                    CurrentPlayerPlace = ranked.FindIndex(e => e.PlayerId == p.Id)
                 });
             });
 

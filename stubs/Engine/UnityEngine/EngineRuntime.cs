@@ -17,6 +17,7 @@ namespace UnityEngine
         private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         private static readonly List<PendingDestroy> _pendingDestroys = new List<PendingDestroy>();
         private static readonly List<SceneLoadOperation> _sceneOperations = new List<SceneLoadOperation>();
+        private static readonly List<Action> _nextFrame = new List<Action>();
         private static readonly Dictionary<Type, Dictionary<string, MethodInfo>> _messageCache =
             new Dictionary<Type, Dictionary<string, MethodInfo>>();
         private static readonly List<string> _guiLabels = new List<string>();
@@ -103,6 +104,7 @@ namespace UnityEngine
             _keysUp = _keysUpNext;
             _keysUpNext = new HashSet<KeyCode>();
             RunStarts();
+            RunNextFrame();
             RunMessage("Update");
             RunCoroutines();
             RunMessage("LateUpdate");
@@ -132,6 +134,7 @@ namespace UnityEngine
             _coroutines.Clear();
             _pendingDestroys.Clear();
             _sceneOperations.Clear();
+            _nextFrame.Clear();
             _guiLabels.Clear();
             _keysUpNext.Clear();
             _keysUp.Clear();
@@ -172,6 +175,12 @@ namespace UnityEngine
             SceneLoadOperation operation = new SceneLoadOperation();
             _sceneOperations.Add(operation);
             return operation;
+        }
+
+        // For the stand-ins of outside libraries that answer later: the action runs in the next frame, before Update.
+        internal static void OnNextFrame(Action action)
+        {
+            _nextFrame.Add(action);
         }
 
         internal static bool IsKeyUp(KeyCode key)
@@ -529,6 +538,23 @@ namespace UnityEngine
                 }
                 behaviour.StartCalled = true;
                 SendLifecycleMessage(behaviour, "Start");
+            }
+        }
+
+        private static void RunNextFrame()
+        {
+            Action[] actions = _nextFrame.ToArray();
+            _nextFrame.Clear();
+            foreach (Action action in actions)
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
             }
         }
 

@@ -108,10 +108,12 @@ namespace WebSocketSharp
         public void SendAsync(string data, Action<bool> completed)
         {
             var bytes = Encoding.UTF8.GetBytes(data);
+            // Open when asked: a close asked for later goes out after this frame.
+            var open = _readyState == WebSocketState.Open;
             Enqueue(async () =>
             {
                 var success = false;
-                if (_readyState == WebSocketState.Open)
+                if (open && _readyState != WebSocketState.Closed)
                 {
                     try
                     {

@@ -8,9 +8,9 @@ using Assets.Scripts.Scenes.Shop;
 namespace Assets.Scripts.Network.DataProviders
 {
     /// <summary>
-    /// Takes the power-up packs sold for soft or hard currency from the shop catalogue, in
-    /// catalogue order. PacksReceived is raised each time the catalogue arrives, and by
-    /// GetPowerups once it has.
+    /// Takes the power-up packs sold for soft or hard currency from the shop catalogue, one per
+    /// power-up: the first in catalogue order, which its button sells. PacksReceived is raised
+    /// each time the catalogue arrives, and by GetPowerups once it has.
     /// </summary>
     public class PowerUpProviderPack : IPowerUpPackProvider
     {
@@ -47,6 +47,8 @@ namespace Assets.Scripts.Network.DataProviders
         {
             return items
                 .Where(i => i.PriceUsd <= 0 && i.Counts != null && i.Counts.Length > 0 && PowerUpTypes.Contains(i.Counts[0].Type))
+                .GroupBy(i => i.Counts[0].Type)
+                .Select(g => g.First())
                 .Select(i => new PowerUpPack
                 {
                     ResourceId = i.Info.Id,

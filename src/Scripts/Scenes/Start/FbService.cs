@@ -30,7 +30,7 @@ namespace Assets.Scripts.Scenes.Start
         public event EventHandler<InvitableFriendsReceivedArgs> InvitableFriendsReceived;
         public event EventHandler<FriendInviteSentArgs> FriendInviteSent;
 
-        private bool _isAnalyticsEnabled = true;
+        private bool _isAnalyticsEnabled;
 
         public bool IsInitialized
         {

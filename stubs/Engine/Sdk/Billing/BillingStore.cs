@@ -51,7 +51,7 @@ namespace InAppBilling
 
         /// <summary>
         /// Lists the products the game sells, each with its price in US dollars as set up in the
-        /// store, and answers at once with the localized products.
+        /// store, and answers on the next frame with the localized products, as a store answers later.
         /// </summary>
         public static void Initialize(IDictionary<string, decimal> pricesUsd, Action<BillingProduct[]> onInitialized)
         {
@@ -68,7 +68,7 @@ namespace InAppBilling
                 _products[product.Id] = product;
                 products.Add(product);
             }
-            onInitialized(products.ToArray());
+            UnityEngine.EngineRuntime.OnNextFrame(() => onInitialized(products.ToArray()));
         }
 
         public static BillingProduct GetProduct(string productId)
