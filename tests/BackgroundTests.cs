@@ -101,8 +101,11 @@ namespace Tests
                 string player = StartInLobby(host);
                 Debug.Log("not shipped " + player);
                 _server.Admin("profile", "{\"LogEnabled\":true}");
-                host.SceneContainer.Resolve<IMoneyService>().GetMoney();
-                host.Wait(1);
+                var money = host.SceneContainer.Resolve<IMoneyService>();
+                bool refreshed = false;
+                money.MoneyChanged += (s, e) => refreshed = true;
+                money.GetMoney();
+                StartTests.WaitUntil(host, () => refreshed, 5);
                 Debug.Log("shipped " + player);
                 StartTests.WaitUntil(host, () => Regex.IsMatch(_server.Log, "remote log /logs-01.loggly.com/inputs/[^ ]+/GWM/Unity3D: LEVEL=Log \\| Message=shipped " + player + " .*PlayerId=" + player), 10);
                 Assert.DoesNotContain("not shipped " + player, _server.Log);
@@ -184,8 +187,7 @@ namespace Tests
 
                 DiContainer before = host.SceneContainer;
                 host.Execute("click _commonErrorDialog/ConfirmButton");
-                host.Wait(0.5f);
-                Assert.NotSame(before, host.SceneContainer);
+                StartTests.WaitUntil(host, () => host.SceneContainer != before, 5);
                 Assert.DoesNotContain("_commonErrorDialog", StartTests.WaitFor(host, "_nameText \"Guest", 30));
             }
             finally
@@ -256,23 +258,19 @@ namespace Tests
                     host.Execute("click " + button);
                     StartTests.WaitFor(host, screen, 5);
                     host.Execute("back");
-                    host.Wait(0.5f);
-                    string shown = host.Execute("show");
-                    Assert.StartsWith(Lobby, shown);
-                    Assert.DoesNotContain(screen, shown);
+                    StartTests.WaitUntil(host, () => !host.Execute("show").Contains(screen), 5);
+                    Assert.StartsWith(Lobby, host.Execute("show"));
                 }
                 host.Execute("back");
                 StartTests.WaitFor(host, "dialog _exitGameDialog", 2);
                 host.Execute("back");
-                host.Wait(0.5f);
-                Assert.DoesNotContain("_exitGameDialog", host.Execute("show"));
+                StartTests.WaitUntil(host, () => !host.Execute("show").Contains("_exitGameDialog"), 5);
 
                 var operations = host.SceneContainer.Resolve<ILongOperationService>();
                 operations.StartLongOperationImmediately(LongOperationType.LobbyRestRequest);
                 StartTests.WaitFor(host, "dialog _preloaderDialog", 2);
                 operations.FinishLongOperation(LongOperationType.LobbyRestRequest);
-                host.Wait(0.5f);
-                Assert.DoesNotContain("_preloaderDialog", host.Execute("show"));
+                StartTests.WaitUntil(host, () => !host.Execute("show").Contains("_preloaderDialog"), 5);
             }
             finally
             {

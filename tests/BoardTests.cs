@@ -78,18 +78,16 @@ namespace Tests
                 host.Execute("tap " + Row + "1");
                 host.Execute("tap " + Row + "2");
                 int wordScore = letters.Take(3).Sum(c => scores.GetScore("en", c));
-                host.Wait(1f);
+                StartTests.WaitUntil(host, () => ScoresAre(host, letters, wordScore, 3), 5);
                 Assert.Equal(RoundPart.Start, timer.Part);
-                CheckScores(host, letters, wordScore, 3);
 
                 for (int i = 0; i < 40 && timer.Part != RoundPart.Middle; i++)
                 {
                     host.Wait(0.5f);
                 }
                 // The tiles take their new score one after another.
-                host.Wait(1.5f);
+                StartTests.WaitUntil(host, () => ScoresAre(host, letters, wordScore, 2), 5);
                 Assert.Equal(RoundPart.Middle, timer.Part);
-                CheckScores(host, letters, wordScore, 2);
             }
             finally
             {
@@ -97,16 +95,14 @@ namespace Tests
             }
         }
 
-        private static void CheckScores(GameHost host, string letters, int wordScore, int factor)
+        // Whether the word's score and the score of each tile after it show their letters' scores times the factor.
+        private static bool ScoresAre(GameHost host, string letters, int wordScore, int factor)
         {
             var scores = host.SceneContainer.Resolve<ICharScoreProvider>();
             Transform row = host.SceneContainer.Resolve<CharSetController>().transform.Find("_parent");
-            Assert.Contains("WordScoreCounter/_text \"" + wordScore * factor + "\"", host.Execute("show"));
-            for (int i = 3; i < letters.Length; i++)
-            {
-                TMP_Text scoreText = row.Find("Char" + i).GetComponentsInChildren<TMP_Text>(true).First(t => t.name == "_scoreText");
-                Assert.Equal((scores.GetScore("en", letters[i]) * factor).ToString(), scoreText.text);
-            }
+            return host.Execute("show").Contains("WordScoreCounter/_text \"" + wordScore * factor + "\"")
+                && Enumerable.Range(3, letters.Length - 3).All(i => (scores.GetScore("en", letters[i]) * factor).ToString()
+                    == row.Find("Char" + i).GetComponentsInChildren<TMP_Text>(true).First(t => t.name == "_scoreText").text);
         }
 
         // Starts the app, searches a game in the first arena and waits until its first round runs; returns the
@@ -122,8 +118,8 @@ namespace Tests
                 host.Wait(0.5f);
             }
             Assert.True(timer.IsRunning, "no round started:\n" + host.Execute("show"));
-            host.Wait(0.5f);
-            MatchCollection tiles = Regex.Matches(host.Execute("show"), Regex.Escape(Row) + "\\d \"(.)\"");
+            string tile = Regex.Escape(Row) + "\\d \"(.)\"";
+            MatchCollection tiles = Regex.Matches(StartTests.WaitMatch(host, tile, 5), tile);
             return string.Concat(tiles.Select(m => m.Groups[1].Value));
         }
     }

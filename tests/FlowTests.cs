@@ -87,7 +87,7 @@ namespace Tests
                 int logins = Regex.Matches(_server.Log, "/user/auth").Count;
 
                 SceneManager.LoadSceneAsync(0);
-                host.Wait(0.5f);
+                host.RunFrames(1);
                 StartTests.WaitFor(host, "_nameText \"" + name + "\"", 30);
 
                 Assert.Equal(token, host.SceneContainer.Resolve<IAuthService>().Token);
@@ -124,7 +124,7 @@ namespace Tests
                 profileManager.LoginWithFacebook();
                 GooglePlaySdk.CancelNextLogin = true;
                 profileManager.LoginWithGoogle();
-                host.Wait(0.5f);
+                StartTests.WaitUntil(host, () => events.Count == 3, 5);
 
                 Assert.Equal(new[] { "Canceled", "Failed", "GoogleFailed" }, events);
                 Assert.False(authService.IsFacebookBound);
@@ -165,8 +165,9 @@ namespace Tests
                 Assert.Contains("_commonErrorDialog/_messagePro \"" + ConnectionFailed, host.Execute("show"));
 
                 // Its button restarts the app, which comes back to the lobby without the dialog.
+                var before = host.SceneContainer;
                 host.Execute("click _commonErrorDialog/ConfirmButton");
-                host.Wait(0.5f);
+                StartTests.WaitUntil(host, () => host.SceneContainer != before, 5);
                 string shown = StartTests.WaitFor(host, Lobby, 30);
                 Assert.DoesNotContain("_commonErrorDialog", shown);
             }

@@ -65,9 +65,8 @@ namespace Tests
                 StartTests.WaitFor(host, "_addTime/IconTextButton \"3\"", 10);
                 float left = timer.RoundSec * (1 - timer.Progress);
                 host.Execute("click _addTime/IconTextButton");
-                host.Wait(1);
+                StartTests.WaitUntil(host, () => monitor.GetInfo(PowerUp.AddTime) == 2 && timer.RoundSec * (1 - timer.Progress) > left + 5, 5);
                 Assert.InRange(timer.RoundSec * (1 - timer.Progress), left + 8, left + 10);
-                Assert.Equal(2, monitor.GetInfo(PowerUp.AddTime));
                 Assert.DoesNotContain("_addTime/IconTextButton", host.Execute("show"));
 
                 // Reveal opens some letters of the opponent's last word.
@@ -82,12 +81,14 @@ namespace Tests
 
                 // The last two hints, then the empty button offers the pack, which the coins buy.
                 host.Execute("click _help/IconTextButton");
-                host.Wait(0.5f);
+                StartTests.WaitFor(host, "_help/IconTextButton \"1\"", 5);
                 host.Execute("click _help/IconTextButton");
                 StartTests.WaitFor(host, "_help/IconTextButton \"0\"", 5);
                 host.Execute("click _help/IconTextButton");
                 shown = StartTests.WaitFor(host, "dialog _help/BuyBonusMessageBox", 5);
                 Assert.Contains("_help/BuyBonusMessageBox/PricedButton \"300\"", shown);
+                // The box's texts name the pack it sells.
+                Assert.EndsWith("-> 3", host.Execute("call _help/BuyBonusMessageBox ApplyParameters {[PACK_AMOUNT]}"));
                 host.Execute("click _help/BuyBonusMessageBox/ConfirmButton");
                 shown = StartTests.WaitFor(host, "_help/IconTextButton \"3\"", 5);
                 Assert.DoesNotContain("dialog _help/BuyBonusMessageBox", shown);
@@ -120,8 +121,7 @@ namespace Tests
 
                 // The round's longest word beats the opponent's.
                 Submit(host, LongestWord(host.Execute("show")));
-                host.Wait(1);
-                Assert.True(player.Crown, "the player's word did not take the crown");
+                StartTests.WaitUntil(host, () => player.Crown, 5);
                 Assert.False(opponent.Crown);
             }
             finally
@@ -155,8 +155,7 @@ namespace Tests
                 Assert.Equal(0, finished.PlayCount);
                 Assert.Contains(Tile + "0", host.Execute("show"));
 
-                host.Wait(2.5f);
-                Assert.Equal(1, finished.PlayCount);
+                StartTests.WaitUntil(host, () => finished.PlayCount == 1, 5);
                 Assert.False(host.SceneContainer.Resolve<CharSetController>().Enabled);
 
                 // The round's result offers the definition of its word, loaded from the dictionary site at the
@@ -187,7 +186,7 @@ namespace Tests
                 host.Execute("click GameView(Clone)/_pressHandler");
                 host.Execute("click _arenaRulesDialog/ConfirmButton");
                 StartTests.WaitFor(host, "button SearchOpponentsController/_backButton", 5);
-                host.Wait(0.5f);
+                _server.WaitLogged("<- " + player + " SearchPlayersRequest");
                 Assert.Equal("clicked SearchOpponentsController/_backButton", host.Execute("click SearchOpponentsController/_backButton"));
                 string shown = StartTests.WaitFor(host, "screen _lobbyCanvas", 5);
                 Assert.Contains("_softValueController/_text \"1000\"", shown);
@@ -228,10 +227,9 @@ namespace Tests
                 Assert.Contains(first, hints);
 
                 Assert.Equal("clicked _nextHintButton", host.Execute("click _nextHintButton"));
-                host.Wait(1);
-                string next = Regex.Match(host.Execute("show"), "_hintText \"(.+)\"").Groups[1].Value;
+                string next = first;
+                StartTests.WaitUntil(host, () => (next = Regex.Match(host.Execute("show"), "_hintText \"(.+)\"").Groups[1].Value) != first, 5);
                 Assert.Contains(next, hints);
-                Assert.NotEqual(first, next);
             }
             finally
             {
@@ -272,8 +270,7 @@ namespace Tests
                 other.WaitFor("_roundNum \"1\"", 10);
 
                 host.SceneContainer.Resolve<IChatService>().Send("base_message_1");
-                host.Wait(0.5f);
-                Assert.Matches("_currentPlayer/ChatBubbleController/_text \"Hello!\"", host.Execute("show"));
+                StartTests.WaitFor(host, "_currentPlayer/ChatBubbleController/_text \"Hello!\"", 5);
                 other.WaitFor("_playerViews0/ChatBubbleController/_text \"Hello!\"", 5);
             }
             finally
@@ -294,15 +291,13 @@ namespace Tests
                 string shown = StartTests.WaitFor(host, "dialog _exitGameDialog", 2);
                 Assert.Contains("screen _gameCanvas", shown);
                 host.Execute("click _exitGameDialog/CloseButton");
-                host.Wait(0.5f);
-                Assert.DoesNotContain("_exitGameDialog", host.Execute("show"));
+                StartTests.WaitUntil(host, () => !host.Execute("show").Contains("_exitGameDialog"), 5);
                 Assert.False(host.Finished);
 
                 host.Execute("back");
                 StartTests.WaitFor(host, "dialog _exitGameDialog", 2);
                 host.Execute("click _exitGameDialog/ConfirmButton");
-                host.Wait(0.5f);
-                Assert.True(host.Finished);
+                StartTests.WaitUntil(host, () => host.Finished, 5);
             }
             finally
             {

@@ -26,7 +26,8 @@ namespace Tests
 
         // The player picks the first arena, reads its rules, searches, meets a stand-in opponent, plays three rounds
         // (a right, a wrong and a repeated word in the first), sees each round's result and the game's result with
-        // the prize, and asks the same opponent for revenge, which starts a new game with it.
+        // the prize, and asks the same opponent for revenge, which starts a new game with it; from that game's result
+        // the player goes back to the lobby.
         [Fact]
         public void ThePlayerPlaysAWholeGameFromTheLobbyWinsThePrizeAndTakesRevenge()
         {
@@ -64,8 +65,8 @@ namespace Tests
 
                     // The longest word of the tiles (the round's word) beats whatever the opponent finds.
                     string right = _dictionary.Where(w => Fits(w, letters)).OrderByDescending(w => w.Length).First();
-                    shown = Submit(host, right);
-                    Assert.Contains("CorrectEffect/Ghosts0/_text \"" + right[0] + "\"", shown);
+                    Submit(host, right);
+                    shown = StartTests.WaitFor(host, "CorrectEffect/Ghosts0/_text \"" + right[0] + "\"", 5);
                     Assert.Matches("CorrectEffect/EffectText \".+\"", shown);
                     Match accepted = _server.WaitLogged("-> " + player + @" WordAccepted \{""GameId"":""\w+"",""PlayerId"":""" + player
                         + @""",""Word"":""" + right + @""",""CurrentScore"":(\d+),""TotalScore"":(\d+)");
@@ -78,14 +79,14 @@ namespace Tests
                         string wrong = Enumerable.Range(3, letters.Length - 2).Select(n => letters.Substring(0, n))
                             .Concat(Enumerable.Range(3, letters.Length - 2).Select(n => new string(letters.Reverse().Take(n).ToArray())))
                             .First(w => !_dictionary.Contains(w));
-                        shown = Submit(host, wrong);
-                        Assert.Matches("IncorrectEffect/EffectText \"(Wrong!|No such word!|Try again!)\"", shown);
+                        Submit(host, wrong);
+                        shown = StartTests.WaitMatch(host, "IncorrectEffect/EffectText \"(Wrong!|No such word!|Try again!)\"", 5);
                         Assert.Contains("IncorrectEffect/Ghosts0/_text \"" + wrong[0] + "\"", shown);
                         _server.WaitLogged("-> " + player + @" WordRejected \{[^}]*""Word"":""" + wrong + @"""");
 
                         Submit(host, right);
-                        Assert.Equal(2, Regex.Matches(_server.Log, "<- " + player + @" SubmitWord \{[^}]*""Word"":""" + right + @"""").Count);
                         _server.WaitLogged("-> " + player + @" WordRejected \{[^}]*""Word"":""" + right + @"""");
+                        Assert.Equal(2, Regex.Matches(_server.Log, "<- " + player + @" SubmitWord \{[^}]*""Word"":""" + right + @"""").Count);
                         Assert.Contains("_currentPlayer/ScoreUpdater/_total \"" + total + "\"", host.Execute("show"));
 
                         // The opponent's progress: its last word's letters and its score.
@@ -114,6 +115,12 @@ namespace Tests
                 shown = StartTests.WaitMatch(host, Tile + @"\d+ ""[A-Z]""", 40, () => timer.IsRunning);
                 Assert.Contains("_roundNum \"1\"", shown);
                 Assert.Contains("_playersInitializer/_playerViews0/Nickname \"" + opponent + "\"", shown);
+
+                // The leave message goes out before the socket closes.
+                StartTests.WaitFor(host, "button _gameResultController/_backButton", 180);
+                host.Execute("click _gameResultController/_backButton");
+                StartTests.WaitFor(host, "screen _lobbyCanvas", 5);
+                _server.WaitLogged("<- " + player + " RequestLeaveRoom");
             }
             finally
             {
@@ -121,8 +128,8 @@ namespace Tests
             }
         }
 
-        // Taps the word's letters, then the tile that has become ENTER, and returns what `show` prints after.
-        private static string Submit(GameHost host, string word)
+        // Taps the word's letters, then the tile that has become ENTER.
+        private static void Submit(GameHost host, string word)
         {
             string shown = host.Execute("show");
             var used = new HashSet<int>();
@@ -140,8 +147,6 @@ namespace Tests
             }
             string enter = Regex.Match(shown, Tile + @"(\d+) ""ENTER""").Groups[1].Value;
             Assert.Equal("tapped " + Tile + enter, host.Execute("tap " + Tile + enter));
-            host.Wait(1);
-            return host.Execute("show");
         }
 
         private static bool Fits(string word, string letters)

@@ -36,10 +36,8 @@ namespace Tests
                     Reward = new ConsumableResource { Counts = new[] { new StackCount { Type = ShopItemType.Coins, Count = 100 } } }
                 });
                 queue.EnqueueAchievement(new UserAchievement { Id = "achievement_game_s", TitleId = "achievement_game_s", GoalAmount = 1, CurrentAmount = 1, Completed = true });
-                host.Wait(1);
 
-                string shown = host.Execute("show");
-                Assert.Contains("dialog _levelUpDialog", shown);
+                string shown = StartTests.WaitFor(host, "dialog _levelUpDialog", 5);
                 Assert.DoesNotContain("dialog _newAchievementDialog", shown);
 
                 Assert.StartsWith("clicked", host.Execute("click _levelUpDialog/ConfirmButton"));
@@ -69,7 +67,7 @@ namespace Tests
                 for (int i = 0; i < 3 && card < 0; i++)
                 {
                     host.Execute($"click _dailyQuestCards{i}/_changeButton");
-                    host.Wait(1);
+                    StartTests.WaitUntil(host, () => !host.Execute("show").Contains($"_dailyQuestCards{i}/_changeButton"), 5);
                     card = FindCard(host.Execute("show"), "Watch videos");
                 }
             }
@@ -92,9 +90,7 @@ namespace Tests
 
                 // Opened again, the card comes back as taken from the server, with nothing to press.
                 host.Execute("click _lobbyCanvas/_openButton");
-                host.Wait(2);
-                string shown = host.Execute("show");
-                Assert.Contains($"_dailyQuestCards{card}/_rewardTakenView", shown);
+                string shown = StartTests.WaitFor(host, $"_dailyQuestCards{card}/_rewardTakenView", 10);
                 Assert.DoesNotContain(take, shown);
 
                 string token = host.SceneContainer.Resolve<IAuthService>().Token;
@@ -133,9 +129,9 @@ namespace Tests
                 Assert.StartsWith("clicked", host.Execute("click _dayButton"));
                 // The period buttons stay locked until the day's board has come.
                 Assert.StartsWith("not clickable", host.Execute("click _weekButton"));
-                host.Wait(2);
+                StartTests.WaitFor(host, "button _weekButton", 5);
                 Assert.StartsWith("clicked", host.Execute("click _weekButton"));
-                host.Wait(2);
+                StartTests.WaitUntil(host, () => requests.Count == 3, 5);
 
                 Assert.Equal(new[] { "all", "day", "week" }, requests);
                 Assert.Contains("button _allButton", host.Execute("show"));

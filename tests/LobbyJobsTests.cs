@@ -50,10 +50,8 @@ namespace Tests
                 host.Execute("call ShopItemSoftView(Clone)#3/_shopButtonView SendBuy");
                 StartTests.WaitFor(host, "dialog _notEnoughtMoneyDialog", 5);
                 Assert.StartsWith("clicked", host.Execute("click _notEnoughtMoneyDialog/ConfirmButton"));
-                host.Wait(1);
-                string shown = host.Execute("show");
-                Assert.Contains("screen _shopCanvas", shown);
-                Assert.DoesNotContain("dialog _notEnoughtMoneyDialog", shown);
+                StartTests.WaitUntil(host, () => !host.Execute("show").Contains("dialog _notEnoughtMoneyDialog"), 5);
+                Assert.Contains("screen _shopCanvas", host.Execute("show"));
                 Assert.Equal(0f, scroll.horizontalNormalizedPosition);
             }
             finally
@@ -108,9 +106,7 @@ namespace Tests
                 host.Execute("click _tilesHelpDialog/CloseButton");
                 host.Execute("click _closeTileSetButton");
                 host.Execute("click _collectionButton");
-                host.Wait(1);
-                string shown = host.Execute("show");
-                Assert.Contains("screen _tileSetsCanvas", shown);
+                string shown = StartTests.WaitFor(host, "screen _tileSetsCanvas", 5);
                 Assert.DoesNotContain("dialog _tilesHelpDialog", shown);
 
                 // A tap on the basic set's card.
@@ -161,7 +157,8 @@ namespace Tests
             var host = StartTests.StartInLobby();
             try
             {
-                _server.Admin("exp", "{\"PlayerId\":\"" + host.SceneContainer.Resolve<IAuthService>().Token + "\",\"Exp\":100}");
+                string player = host.SceneContainer.Resolve<IAuthService>().Token;
+                _server.Admin("exp", "{\"PlayerId\":\"" + player + "\",\"Exp\":100}");
                 SceneManager.LoadSceneAsync(0);
                 host.RunFrames(1);
                 string shown = StartTests.WaitFor(host, "dialog _levelUpDialog", 20);
@@ -170,12 +167,18 @@ namespace Tests
                 host.Execute("click _levelUpDialog/ConfirmButton");
                 StartTests.WaitFor(host, "dialog _newContentDialog", 5);
                 host.Execute("click _newContentDialog/ConfirmButton");
-                host.Wait(1);
-                Assert.Contains("dialog _newContentDialog", host.Execute("show"));
+                StartTests.WaitFor(host, "dialog _newContentDialog", 5);
                 host.Execute("click _newContentDialog/ConfirmButton");
-                host.Wait(1);
-                Assert.DoesNotContain("dialog _", host.Execute("show"));
+                StartTests.WaitUntil(host, () => !host.Execute("show").Contains("dialog _"), 5);
                 Assert.True(FindObject("CollectionsNewContentView/_newContentObject").activeSelf);
+
+                // From level 2 to 4 at once: the popups come in order, 3 then 4.
+                _server.Admin("exp", "{\"PlayerId\":\"" + player + "\",\"Exp\":500}");
+                SceneManager.LoadSceneAsync(0);
+                host.RunFrames(1);
+                StartTests.WaitFor(host, "_levelUpDialog/_levelText \"3\"", 20);
+                host.Execute("click _levelUpDialog/ConfirmButton");
+                StartTests.WaitFor(host, "_levelUpDialog/_levelText \"4\"", 5);
             }
             finally
             {
@@ -200,7 +203,7 @@ namespace Tests
                 string shown = StartTests.WaitFor(host, "dialog _freeCoinsNotReadyDialog", 5);
                 int first = Seconds(shown);
                 Assert.InRange(first, 3540, 3600);
-                host.Wait(2.2f);
+                StartTests.WaitUntil(host, () => Seconds(host.Execute("show")) < first, 5);
                 Assert.InRange(Seconds(host.Execute("show")), first - 3, first - 1);
                 host.Execute("click _freeCoinsNotReadyDialog/CloseButton");
                 Assert.DoesNotContain("_freeCoinsNotReadyDialog", host.Execute("show"));
@@ -256,8 +259,7 @@ namespace Tests
                 Assert.Matches("RewardedVideoButtonView/_text \"00:0[01]:\\d\\d\"", shown);
                 Assert.StartsWith("not clickable", host.Execute("click CoinsForVideoController/_claimButton"));
                 string before = Regex.Match(shown, "RewardedVideoButtonView/_text \"([^\"]*)\"").Groups[1].Value;
-                host.Wait(2.2f);
-                Assert.DoesNotContain("RewardedVideoButtonView/_text \"" + before + "\"", host.Execute("show"));
+                StartTests.WaitUntil(host, () => !host.Execute("show").Contains("RewardedVideoButtonView/_text \"" + before + "\""), 5);
             }
             finally
             {

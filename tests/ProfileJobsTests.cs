@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Assets.Scripts.Network;
 using Assets.Scripts.Network.DataProviders;
 using Facebook.Unity;
@@ -38,8 +39,7 @@ namespace Tests
                 provider.UserInfo.NickName = "";
                 typeof(UserInfoProvider).GetMethod("OnReceived", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(provider, new object[] { new UserInfoReceivedArgs(provider.UserInfo) });
-                host.Wait(1);
-                Assert.Contains("dialog _enterNameDialog", host.Execute("show"));
+                StartTests.WaitFor(host, "dialog _enterNameDialog", 5);
                 Assert.StartsWith("not clickable", host.Execute("click _enterNameDialog/ConfirmButton"));
                 host.Execute("type _enterNameDialog/_inputField ab");
                 Assert.StartsWith("not clickable", host.Execute("click _enterNameDialog/ConfirmButton"));
@@ -51,7 +51,7 @@ namespace Tests
                 Assert.DoesNotContain("/user/nickname", _server.Log.Substring(logStart));
 
                 host.Execute("type _enterNameDialog/_inputField Bobby");
-                host.Wait(0.5f);
+                StartTests.WaitFor(host, "button _enterNameDialog/ConfirmButton", 5);
                 Assert.StartsWith("clicked", host.Execute("click _enterNameDialog/ConfirmButton"));
                 StartTests.WaitFor(host, "_lobbyController/_avatar/_nameText \"Bobby\"", 10);
                 Assert.Contains("\"nickname\":\"Bobby\"", _server.Log);
@@ -102,11 +102,9 @@ namespace Tests
                 Assert.Contains("_titleText \"Big Word\"", shown);
                 Assert.DoesNotContain("_tooltipView/_text", shown);
                 Assert.StartsWith("clicked", host.Execute("click _gradedAchievementViews0/_button"));
-                host.Wait(1);
-                Assert.Contains("_tooltipView/_text \"<size=50><color=#0000C2>Newcomer", host.Execute("show"));
+                StartTests.WaitFor(host, "_tooltipView/_text \"<size=50><color=#0000C2>Newcomer", 5);
                 host.Execute("click _achievementsDialog/_shareButton");
-                host.Wait(1);
-                Assert.Contains(lines, l => l.StartsWith("ShareSheet.ShareScreenshot"));
+                StartTests.WaitUntil(host, () => lines.Any(l => l.StartsWith("ShareSheet.ShareScreenshot")), 5);
             }
             finally
             {
@@ -131,9 +129,13 @@ namespace Tests
             try
             {
                 host.Execute("click _leaderboardsButton");
-                StartTests.WaitFor(host, "_playerEntryView/_nameText \"You\"", 10);
+                string shown = StartTests.WaitFor(host, "_playerEntryView/_nameText \"You\"", 10);
+                // The player's own place reads as the list's.
+                string place = Regex.Match(shown, "_playerEntryView/_placeText \"(\\d+)\"").Groups[1].Value;
+                string entry = Regex.Match(shown, @"(LeaderboardEntryView\(Clone\)(#\d+)?)/_nameText ""You""").Groups[1].Value;
+                Assert.Contains(entry + "/_placeText \"" + place + "\"", shown);
                 Assert.StartsWith("clicked", host.Execute("click _statisticTypeSwitch/_clickArea"));
-                host.Wait(2);
+                StartTests.WaitUntil(host, () => types.Count == 2, 5);
                 Assert.Equal(new[] { "intel", "coin" }, types);
             }
             finally
@@ -154,9 +156,7 @@ namespace Tests
                 Assert.Contains("_weeklyQuestView/_progressStatusText \"0 / 10\"", shown);
                 string title = Title(shown, 1);
                 host.Execute("click _dailyQuestCards1/_changeButton");
-                host.Wait(2);
-                shown = host.Execute("show");
-                Assert.NotEqual(title, Title(shown, 1));
+                StartTests.WaitUntil(host, () => Title(shown = host.Execute("show"), 1) is string changed && changed != title, 10);
                 Assert.DoesNotContain("_dailyQuestCards1/_changeButton", shown);
                 Assert.Contains("_dailyQuestCards0/_changeButton", shown);
 
@@ -178,9 +178,9 @@ namespace Tests
                 // A cancelled login asks the server nothing and leaves the connect button.
                 FacebookSdk.CancelNextLogin = true;
                 host.Execute("call SettingsDialogView Show");
-                host.Wait(1);
+                StartTests.WaitFor(host, "button SocialBindingButtonsController/_buttonBindFacebook", 5);
                 host.Execute("click SocialBindingButtonsController/_buttonBindFacebook");
-                host.Wait(2);
+                StartTests.WaitUntil(host, () => !FacebookSdk.CancelNextLogin, 5);
                 Assert.DoesNotContain("\"authNetwork\":\"Facebook\"", _server.Log);
                 Assert.Contains("button SocialBindingButtonsController/_buttonBindFacebook", host.Execute("show"));
 
@@ -190,18 +190,18 @@ namespace Tests
                 StartTests.WaitFor(host, "_buttonUnbindFacebook", 5);
                 // Each login and logout closes the settings dialog.
                 host.Execute("click SocialBindingButtonsController/_buttonUnbindFacebook");
-                host.Wait(1);
+                StartTests.WaitUntil(host, () => !host.Execute("show").Contains("dialog SettingsDialogView"), 5);
                 host.Execute("call SettingsDialogView Show");
                 StartTests.WaitFor(host, "_buttonBindFacebook", 5);
 
                 host.Execute("call SettingsDialogView Show");
-                host.Wait(1);
+                StartTests.WaitFor(host, "button SocialBindingButtonsController/_buttonBindGoogle", 5);
                 host.Execute("click SocialBindingButtonsController/_buttonBindGoogle");
                 WaitForLog("\"authNetwork\":\"Google\"", host);
                 host.Execute("call SettingsDialogView Show");
                 StartTests.WaitFor(host, "_buttonUnbindGoogle", 5);
                 host.Execute("click SocialBindingButtonsController/_buttonUnbindGoogle");
-                host.Wait(1);
+                StartTests.WaitUntil(host, () => !host.Execute("show").Contains("dialog SettingsDialogView"), 5);
                 host.Execute("call SettingsDialogView Show");
                 StartTests.WaitFor(host, "_buttonBindGoogle", 5);
             }
@@ -222,8 +222,7 @@ namespace Tests
             try
             {
                 host.Execute("click ShareInviteFriendsController/_showInviteDialogButton");
-                host.Wait(1);
-                Assert.Contains(lines, l => l.StartsWith("ShareSheet.ShareText") && l.Contains("Let's play"));
+                StartTests.WaitUntil(host, () => lines.Any(l => l.StartsWith("ShareSheet.ShareText") && l.Contains("Let's play")), 5);
             }
             finally
             {
@@ -249,7 +248,7 @@ namespace Tests
             {
                 var auth = host.SceneContainer.Resolve<IAuthService>();
                 host.Execute("call SettingsDialogView Show");
-                host.Wait(1);
+                StartTests.WaitFor(host, "button SocialBindingButtonsController/_buttonBindFacebook", 5);
                 host.Execute("click SocialBindingButtonsController/_buttonBindFacebook");
                 StartTests.WaitUntil(host, () => auth.IsFacebookBound, 10);
                 host.Wait(2);
@@ -261,8 +260,7 @@ namespace Tests
                 host.RunFrames(1);
                 StartTests.WaitFor(host, "button InviteFriendsController/_showInviteDialogButton", 30);
                 host.Execute("click InviteFriendsController/_showInviteDialogButton");
-                host.Wait(1);
-                string shown = host.Execute("show");
+                string shown = StartTests.WaitFor(host, "FriendEntryView(Clone)#4/_nameText \"Dan\"", 5);
                 Assert.Contains("dialog _inviteFriendsDialog", shown);
                 Assert.Contains("FriendEntryView(Clone)/_nameText \"Ann\"", shown);
                 Assert.Contains("FriendEntryView(Clone)#4/_nameText \"Dan\"", shown);

@@ -72,14 +72,12 @@ namespace Tests
                 host.Start("bots");
                 StartTests.WaitFor(host, "_nameText \"Guest", 30);
                 host.Execute("click CarouselPlayButton/_button");
-                host.Wait(1);
-                string label = Regex.Match(host.Execute("gui"), "Start Arena \\S+ from BOT_1_TOKEN_PLACEHOLDER").Value;
-                Assert.NotEqual("", label);
+                string label = "";
+                StartTests.WaitUntil(host, () => (label = Regex.Match(host.Execute("gui"), "Start Arena \\S+ from BOT_1_TOKEN_PLACEHOLDER").Value) != "", 5);
                 host.Execute("gui " + label);
-                host.Wait(3);
 
                 // The server tells the player (not a bot) that the first bot joined its room.
-                Assert.Matches("-> (?!BOT_)\\S+ GamePlayerConnected .*\"PlayerId\":\"BOT_1_TOKEN_PLACEHOLDER\"", _server.Log);
+                _server.WaitLogged("-> (?!BOT_)\\S+ GamePlayerConnected .*\"PlayerId\":\"BOT_1_TOKEN_PLACEHOLDER\"", 10);
             }
             finally
             {
@@ -117,7 +115,7 @@ namespace Tests
             try
             {
                 host.Start("maintenance");
-                host.Wait(1);
+                StartTests.WaitUntil(host, () => host.Execute("gui").Contains("Get m service info"), 5);
                 MaintenanceStateReceivedArgs state = null;
                 host.SceneContainer.Resolve<IMaintenanceService>().MaintenanceStateReceived += (s, e) => state = e;
                 Assert.StartsWith("pressed", host.Execute("gui Get m service info"));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Assets.Scripts.Network;
 using Assets.Scripts.Network.DataProviders;
@@ -20,20 +21,24 @@ namespace Tests
             _server = server;
         }
 
+        // The gem packs show the store's prices: on a German phone the views' own placeholder would read "$0,99".
         [Fact]
         public void PacksBoughtInTheShopWithGemsAndCoinsChangeTheMoney()
         {
             var host = new GameHost();
+            CultureInfo culture = CultureInfo.CurrentCulture;
             try
             {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
                 host.Start();
                 StartTests.WaitFor(host, "_hardValueController/_text \"20\"", 30);
 
                 Assert.Equal("clicked _showOnHardButton", host.Execute("click _showOnHardButton"));
                 string shop = StartTests.WaitFor(host, "screen _shopCanvas", 5);
-                // 1 000 coins for 10 gems; 3 extra-time power-ups for 300 coins.
+                // 1 000 coins for 10 gems; 3 extra-time power-ups for 300 coins; 50 gems for $0.99.
                 Assert.Contains("ShopItemSoftView(Clone)/_title \"1 000\"", shop);
                 Assert.Contains("ShopItemPowerupView(Clone)/_info2 \"x3\"", shop);
+                Assert.Contains("ShopItemHardView(Clone)/_shopButtonView/_realText \"$0.99\"", shop);
 
                 host.Execute("call ShopItemSoftView(Clone)/_shopButtonView SendBuy");
                 host.Execute("click _shopController/_closeButton");
@@ -49,6 +54,7 @@ namespace Tests
             }
             finally
             {
+                CultureInfo.CurrentCulture = culture;
                 host.Stop();
             }
         }
@@ -100,12 +106,11 @@ namespace Tests
                 // 12 000 coins for 100 gems, with 10 gems left.
                 started.Clear();
                 shop.Buy(resources.GetResourceById("coins_pack_3"));
-                host.Wait(1);
+                StartTests.WaitFor(host, "text _notEnoughtMoneyDialog/_captionPro \"Not enough gems\"", 5);
 
                 Assert.Empty(started);
                 Assert.Equal("coins_pack_3 Canceled", finished.Last());
                 Assert.DoesNotContain(PlayerRequests(player), r => r.Contains("coins_pack_3"));
-                Assert.Contains("text _notEnoughtMoneyDialog/_captionPro \"Not enough gems\"", host.Execute("show"));
             }
             finally
             {
@@ -162,8 +167,10 @@ namespace Tests
                 Assert.NotEqual(ShopOperationResult.Bought, finished[2]);
                 Assert.Single(bought);
                 Assert.Equal(2, PlayerRequests(player).Count(r => r.Contains("/store/checkout/google ") && r.Contains(receipt)));
+                bool refreshed = false;
+                money.MoneyChanged += (s, e) => refreshed = true;
                 money.GetMoney();
-                host.Wait(1);
+                StartTests.WaitUntil(host, () => refreshed, 5);
                 Assert.Equal(70, money.Money.TotalHard);
             }
             finally
