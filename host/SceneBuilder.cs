@@ -354,7 +354,8 @@ namespace Host
             {
                 object entry = Activator.CreateInstance(entryType);
                 powerUp.SetValue(entry, Enum.ToObject(powerUp.FieldType, i));
-                GameObject box = _single[SceneTable.PackTexts[i]].GetComponentsInChildren<Component>(true).First(boxType.IsInstanceOfType).gameObject;
+                GameObject box = _single[SceneTable.PackTexts[i]].GetComponentsInChildren<Component>(true)
+                    .First(boxType.IsInstanceOfType).gameObject;
                 entryType.GetField("Managers").SetValue(entry, new[] { box.AddComponent<I2.Loc.LocalizationParamsManager>() });
                 entries.SetValue(entry, i);
             }

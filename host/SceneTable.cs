@@ -138,7 +138,7 @@ namespace Host
                 "CrownController", "BottomButtonsController", "CorrectEffect", "IncorrectEffect", "WordScoreCounter",
                 "WordCheckerSfx", "TimerColor", "TimerImage", "TimerRoundCircle", "ImageFiller", "PlayoffGameController",
                 "PowerUpPackLocalizator", "GameSkinLoader", "PreRoundHandler._roundNum",
-                // The power-ups' buy boxes share one not-enough-money box, beside them (a box inside one is hidden with it).
+                // The power-ups' buy boxes share one not-enough-money box beside them (inside one, it hides with it).
                 "BuyBonusMessageBox.NotEnoughMoney",
             },
             // The round's stages (TimeLinersInstaller's handlers) stay on their installer's object, always active: they
@@ -162,7 +162,11 @@ namespace Host
                 "LevelUpDialogView", "SpecialOfferDialogView", "MaintenanceIsInProgressDialogView",
                 "MaintenanceNotificationDialogView", "ShouldBeUpdatedDialog", "PreloaderController",
             },
-            new[] { "SettingsDialogView", "AudioSettingsController._sfxButton", "AudioSettingsController._musicButton", "SocialBindingButtonsController" },
+            new[]
+            {
+                "SettingsDialogView", "AudioSettingsController._sfxButton", "AudioSettingsController._musicButton",
+                "SocialBindingButtonsController",
+            },
             // Always active: its Start applies the saved sound and music settings at the app's start.
             new[] { "Boot", "AudioSettingsController" },
             new[] { "_localizationDialog", "LocalizationSettingsController" },

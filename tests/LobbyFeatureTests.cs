@@ -134,7 +134,7 @@ namespace Tests
                 StartTests.WaitUntil(host, () => requests.Count == 3, 5);
 
                 Assert.Equal(new[] { "all", "day", "week" }, requests);
-                Assert.Contains("button _allButton", host.Execute("show"));
+                StartTests.WaitFor(host, "button _allButton", 5);
             }
             finally
             {

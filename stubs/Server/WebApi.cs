@@ -375,14 +375,16 @@ namespace GameServer
                 string type = r.Query["type"];
                 string period = r.Query["period"];
                 var top = int.TryParse(r.Query["topn"], out var n) ? n : 100;
+                // Players without a score are left out (the player itself aside), of the list and of the place.
                 var ranked = Store.Players.Values
                     .Select(o => new LeaderboardEntry { PlayerId = o.Id, AvatarUrl = o.AvatarUrl, Name = o.Nickname, Score = Store.LeaderboardScore(o, type, period) })
+                    .Where(e => e.Score > 0 || e.PlayerId == p.Id)
                     .OrderByDescending(e => e.Score).ThenBy(e => e.Name, StringComparer.Ordinal).ToList();
                 var day = Store.Players.Values.OrderByDescending(o => Store.LeaderboardScore(o, type, "day")).First();
                 return Json(new LeaderboardInfo
                 {
                     DayLeader = new LeaderboardEntry { PlayerId = day.Id, AvatarUrl = day.AvatarUrl, Name = day.Nickname, Score = Store.LeaderboardScore(day, type, "day") },
-                    Top = ranked.Where(e => e.Score > 0 || e.PlayerId == p.Id).Take(top).ToList(),
+                    Top = ranked.Take(top).ToList(),
                     CurrentPlayer = ranked.First(e => e.PlayerId == p.Id),
                     // Zero-based: the client adds 1 (LeaderboardsView).
                     CurrentPlayerPlace = ranked.FindIndex(e => e.PlayerId == p.Id)

@@ -96,7 +96,7 @@ namespace UnityEngine
             Broadcast("OnApplicationFocus", focused);
         }
 
-        // Runs one frame: Start, Update, coroutines, LateUpdate, OnGUI, end-of-frame destroys, then a requested scene load.
+        // Runs one frame: Start, the stand-ins' answers due, Update, coroutines, LateUpdate, OnGUI, end-of-frame destroys, then a requested scene load.
         public static void Frame(float deltaTime)
         {
             MainThreadId = Environment.CurrentManagedThreadId;
