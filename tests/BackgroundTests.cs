@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Amazon.MobileAnalytics.MobileAnalyticsManager;
+using Assets.Scripts.Domain;
 using Assets.Scripts.Network;
 using Assets.Scripts.Network.Client;
 using Assets.Scripts.Network.DataProviders;
 using Assets.Scripts.Scenes;
 using Assets.Scripts.Scenes.Lobby;
 using Assets.Scripts.Scenes.LongOperation;
+using Assets.Scripts.Scenes.MainGame;
 using Assets.Scripts.Scenes.Maintenance;
 using GooglePlayGames;
 using Host;
@@ -281,8 +283,8 @@ namespace Tests
         }
 
         // Signed in to Google, a watched video is reported as an achievement step; the push id went to the server at
-        // login. A restart while waiting in a private room restores the search, and one in the middle of the game
-        // restores the game, whose result is reported to Google (games played, and the intelligence score from the
+        // login. A restart while waiting in a private room restores the search, and one in a round's last third
+        // restores the game (a tapped letter's score shows), whose result is reported to Google (games played, and the intelligence score from the
         // statistic fetched after it); the result's back button brings the lobby back, which closes the game socket,
         // with the bet lost and the level-up the game brought.
         [Fact]
@@ -321,6 +323,8 @@ namespace Tests
                 host.Execute("click CarouselPlayButton/_button");
                 StartTests.WaitUntil(host, () => _server.Log.Contains("-> " + player + " StartSearchPlayers"), 10);
                 StartTests.WaitFor(host, "screen _gameCanvas", 20);
+                var timer = host.SceneContainer.Resolve<GameTimer>();
+                StartTests.WaitUntil(host, () => timer.IsRunning && timer.Progress > 0.67f, 40);
 
                 bool gameRestored = false;
                 SceneManager.LoadSceneAsync(0);
@@ -328,6 +332,12 @@ namespace Tests
                 host.SceneContainer.Resolve<IGameStateSyncProvider>().GameProcessRestoring += (s, e) => gameRestored = true;
                 StartTests.WaitUntil(host, () => gameRestored, 20);
                 StartTests.WaitFor(host, "screen _gameCanvas", 10);
+                // Restored in the round's last third, a tapped letter's score shows (times that third's factor, 1).
+                timer = host.SceneContainer.Resolve<GameTimer>();
+                StartTests.WaitUntil(host, () => timer.IsRunning, 10);
+                Assert.Equal(RoundPart.Finish, timer.Part);
+                host.Execute("tap _charSetController/_parent/Char0");
+                StartTests.WaitMatch(host, "WordScoreCounter/_text \"[1-9]\\d*\"", 2);
 
                 StartTests.WaitUntil(host, () => GooglePlaySdk.Scores.Count > 0, 150);
                 Assert.True(GooglePlaySdk.AchievementSteps.Keys.Except(video).Any());

@@ -239,8 +239,9 @@ namespace Tests
             }
         }
 
-        // One host creates a private room; a second host (its own process) is refused a wrong code, joins by the
-        // right one, and the owner starts the game; a chat message shows as a bubble on both sides.
+        // One host creates a private room, which it cannot start alone; a second host (its own process) is refused a
+        // wrong code, joins by the right one (sent once), and the owner starts the game; a chat message shows as a
+        // bubble on both sides.
         [Fact]
         public void APrivateRoomIsJoinedByCodeFromASecondHostAndStartedByItsOwner()
         {
@@ -251,6 +252,10 @@ namespace Tests
                 host.Execute("click _playWithFriendsButton");
                 Assert.StartsWith("clicked", host.Execute("click _playWithFriendsDialog/_createButton"));
                 string code = Regex.Match(StartTests.WaitFor(host, "_privateRoomNumber \"Table #", 5), "Table #(\\d+)").Groups[1].Value;
+                // Alone in the room, the owner cannot start it.
+                host.Execute("click _startPrivateGameButton");
+                StartTests.WaitFor(host, "_commonErrorDialog/_messagePro \"The game in room " + code + " could not start.\"", 5);
+                host.Execute("click _commonErrorDialog/ConfirmButton");
 
                 other.WaitFor("_firstTutorialDialog/CloseButton", 40);
                 other.Send("click _firstTutorialDialog/CloseButton");
@@ -264,6 +269,8 @@ namespace Tests
                 other.EnterCode(code);
                 StartTests.WaitFor(host, "_players0/_nickname \"Guest", 10);
                 other.WaitFor("_privateRoomNumber \"Table #" + code + "\"", 5);
+                // The dialog opened a second time sends the code once.
+                Assert.Single(Regex.Matches(_server.Log, "JoinPrivateRoom \\{\"RoomCode\":\"" + code + "\"\\}"));
 
                 Assert.StartsWith("clicked", host.Execute("click _startPrivateGameButton"));
                 var timer = host.SceneContainer.Resolve<GameTimer>();

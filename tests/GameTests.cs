@@ -45,8 +45,11 @@ namespace Tests
                 Assert.Contains("dialog _arenaRulesDialog", shown);
                 Assert.Contains("_infoRoundsText \"3 rounds of 30 seconds\"", shown);
                 Assert.Contains("_betAmountText \"100\"", shown);
+                // Closed and opened again, the rules start the arena once.
+                host.Execute("click _arenaRulesDialog/CloseButton");
+                host.Execute("click GameView(Clone)/_pressHandler");
 
-                host.Execute("click _arenaRulesDialog/ConfirmButton");
+                Assert.Equal("clicked _arenaRulesDialog/ConfirmButton", host.Execute("click _arenaRulesDialog/ConfirmButton"));
                 shown = StartTests.WaitFor(host, "_players0/_nickname \"", 20);
                 Assert.Contains("screen _searchCanvas", shown);
                 string opponent = Regex.Match(shown, "_players0/_nickname \"(.+)\"").Groups[1].Value;

@@ -45,6 +45,24 @@ namespace Tests
                 Assert.StartsWith("clicked", host.Execute("click _levelUpDialog/ConfirmButton"));
                 shown = StartTests.WaitFor(host, "dialog _newAchievementDialog", 5);
                 Assert.DoesNotContain("dialog _levelUpDialog", shown);
+
+                // Two level-ups share the dialog: back closes each in turn, and the second shows its own amounts.
+                LevelUpDto LevelUp(int level, ShopItemType type, int count) => new LevelUpDto
+                {
+                    PrevLevel = level - 1,
+                    NewLevel = level,
+                    Reward = new ConsumableResource { Counts = new[] { new StackCount { Type = type, Count = count } } }
+                };
+                queue.EnqueueLevelUp(LevelUp(3, ShopItemType.Coins, 300));
+                queue.EnqueueLevelUp(LevelUp(4, ShopItemType.Gems, 5));
+                host.Execute("back");
+                StartTests.WaitFor(host, "_levelUpDialog/_softText \"300\"", 5);
+                host.Execute("back");
+                shown = StartTests.WaitFor(host, "_levelUpDialog/_levelText \"4\"", 5);
+                Assert.Contains("_levelUpDialog/_softText \"0\"", shown);
+                Assert.Contains("_levelUpDialog/_hardText \"5\"", shown);
+                host.Execute("back");
+                StartTests.WaitUntil(host, () => !host.Execute("show").Contains("dialog _levelUpDialog"), 5);
             }
             finally
             {

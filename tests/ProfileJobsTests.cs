@@ -294,6 +294,10 @@ namespace Tests
                 Assert.Equal("http://privacy.example/privacy-policy", EngineRuntime.LastOpenedUrl);
                 host.Execute("click SettingsDialogView/_bugReportButton");
                 Assert.NotEqual("http://privacy.example/privacy-policy", EngineRuntime.LastOpenedUrl);
+                host.Execute("click SettingsDialogView/_rateAppButton");
+                StartTests.WaitFor(host, "dialog _rateAppDialog", 5);
+                host.Execute("click _rateAppDialog/ConfirmButton");
+                Assert.Equal("https://play.google.com/store/apps/details?id=com.allanix.wordclub", EngineRuntime.LastOpenedUrl);
                 host.Execute("click SettingsDialogView/_helpButton");
                 StartTests.WaitFor(host, "dialog _fullTutorialDialog", 5);
             }

@@ -24,6 +24,8 @@ public class OneSignal
 
     public delegate void SubscriptionObservable(OSSubscriptionStateChanges stateChanges);
 
+    public delegate void PromptForPushNotificationsUserResponse(bool accepted);
+
     /// <summary>
     /// The device's push id for this run.
     /// </summary>
@@ -59,6 +61,15 @@ public class OneSignal
             permissionStatus = new OSPermissionState { hasPrompted = false, status = OSNotificationPermission.NotDetermined },
             subscriptionStatus = new OSSubscriptionState { userId = _userId, subscribed = true }
         };
+    }
+
+    /// <summary>
+    /// Answers as the device's permission dialog would when the user accepts.
+    /// </summary>
+    public static void PromptForPushNotificationsWithUserResponse(PromptForPushNotificationsUserResponse inDelegate)
+    {
+        Debug.Log("OneSignal.PromptForPushNotificationsWithUserResponse: accepted");
+        inDelegate(true);
     }
 
     public static void SendTag(string key, string value)

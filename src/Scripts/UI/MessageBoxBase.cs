@@ -272,10 +272,11 @@ namespace Assets.Scripts.UI
             {
                 return;
             }
-            // Runs the same listeners as a tap, so ClosePressedHandler raises Canceled and
-            // OnCanceledEvent.
-            CloseButton.onClick.Invoke();
+            // Unregistered first: closing can show the next queued popup in this box, which
+            // registers it again. Runs the same listeners as a tap, so ClosePressedHandler raises
+            // Canceled and OnCanceledEvent.
             BackButtonService.UnRegister(this);
+            CloseButton.onClick.Invoke();
         }
 
         public UnityEngine.Events.UnityEvent OnConfirmedEvent;

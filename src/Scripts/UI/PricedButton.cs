@@ -52,10 +52,7 @@ namespace Assets.Scripts.UI
 
         private void OnMoneyUpdated(object sender, MoneyReceivedArgs e)
         {
-            // Only switches the text to the not-enough colour; it never switches back to
-            // EnoughMoney here.
-            if (!e.Money.CanBuy(Price))
-                PriceText.color = NotEnoughMoney;
+            PriceText.color = e.Money.CanBuy(Price) ? EnoughMoney : NotEnoughMoney;
         }
 
         /// <summary>

@@ -32,8 +32,8 @@ namespace Assets.Scripts.Scenes.Lobby
         {
             _arenaId = e.Arena.Info.Id;
             _arenaRulesDialog = _dialogManager.Get(Dialog.ArenaRules);
-            // Subscribes again on each opening. The handler unsubscribes after one confirmation,
-            // so a confirmed dialog fires once.
+            // Removed first, so an opening closed without a confirmation leaves no second handler.
+            _arenaRulesDialog.Confirmed -= ConfirmedHandler;
             _arenaRulesDialog.Confirmed += ConfirmedHandler;
             _arenaRulesDialog.Show(e.Arena, null);
         }

@@ -47,6 +47,7 @@ namespace Assets.Scripts.Scenes.Lobby
             // not this dialog started the join.
             _searchScreenDataProvider.StartSearchPlayers += OnStartSearchPlayers;
             _searchScreenDataProvider.JoinRoomError += OnJoinRoomError;
+            _tableNumberController.WordEntered += OnWordEntered;
         }
         
         protected override void OnDestroy()
@@ -70,9 +71,6 @@ namespace Assets.Scripts.Scenes.Lobby
             _roomCode = null;
             _tableNumberController.Init(Consts.BoardWidth);
             _digitsController.Init(_arena.AvailableDigits);
-            // Added on every Show and never removed, so each reopening adds another handler and
-            // one entered word can send several join requests.
-            _tableNumberController.WordEntered += OnWordEntered;
             base.Show();
         }
 

@@ -16,13 +16,11 @@ namespace Assets.Scripts.Scenes.Lobby
 
         public void Show(int level, Money prize)
         {
-            // A zero amount leaves whatever text the label had before, so a previous prize can
-            // still show.
-            if (_hardText != null && prize.TotalHard > 0)
+            if (_hardText != null)
             {
                 _hardText.text = $"{prize.TotalHard}";
             }
-            if (_softText != null && prize.TotalSoft > 0)
+            if (_softText != null)
             {
                 _softText.text = $"{prize.TotalSoft}";
             }

@@ -38,6 +38,8 @@ namespace Assets.Scripts.Scenes.Lobby
         private DialogManager _dialogManager;
 
         private const string PRIVACY_POLICY_URL = "http://privacy.example/privacy-policy";
+        // The store page the forced-update dialog opens.
+        private const string STORE_URL = "https://play.google.com/store/apps/details?id=com.allanix.wordclub";
 
         [Inject]
         private void Init( IAsyncUserInfoProvider userInfoProvider, TutorialController tutorialController, ProfileManager profileManager, DialogManager dialogManager )
@@ -60,6 +62,7 @@ namespace Assets.Scripts.Scenes.Lobby
             _bugReportButton.onClick.AddListener(ShowBugReport);
             _helpButton.onClick.AddListener(_tutorialController.ShowFullTutorialDialog);
             _localeButton.onClick.AddListener(LocaleHandler);
+            _rateAppButton.onClick.AddListener(ShowRateApp);
             _rateAppButton.gameObject.SetActive(true);
         }
 
@@ -80,11 +83,26 @@ namespace Assets.Scripts.Scenes.Lobby
             // it matches.
             _helpButton.onClick.RemoveListener(_tutorialController.ShowFullTutorialDialog);
             _localeButton.onClick.RemoveListener(LocaleHandler);
+            _rateAppButton.onClick.RemoveListener(ShowRateApp);
         }
 
         private void LocaleHandler()
         {
             _dialogManager.Get(Dialog.Localization).Show();
+        }
+
+        private void ShowRateApp()
+        {
+            var rateAppDialog = _dialogManager.Get(Dialog.RateApp);
+            // Removed first, so reopening the dialog keeps one handler.
+            rateAppDialog.Confirmed -= RateAppConfirmed;
+            rateAppDialog.Confirmed += RateAppConfirmed;
+            rateAppDialog.Show();
+        }
+
+        private void RateAppConfirmed(object sender, System.EventArgs e)
+        {
+            Application.OpenURL(STORE_URL);
         }
 
         private void CopyIdToClipboard()

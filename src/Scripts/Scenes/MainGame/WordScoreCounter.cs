@@ -1,5 +1,6 @@
 using System.Linq;
 using Assets.Scripts.Domain;
+using Assets.Scripts.Domain.Extensions;
 using Assets.Scripts.Localization;
 using Assets.Scripts.Scenes.Domain;
 using Assets.ScriptableObjects.Scripts;
@@ -21,9 +22,6 @@ namespace Assets.Scripts.Scenes.MainGame
         private ShowHideAnimationHelper _animationHelper = null;
         
         private int _score;
-        /// <summary>
-        /// Starts at 0, so scores show as 0 until the first phase change sets the factor.
-        /// </summary>
         private int _scoreFactor;
         private GameTimer _gameTimer;
         private IEnteredWordController _wordController;
@@ -68,6 +66,8 @@ namespace Assets.Scripts.Scenes.MainGame
                 // Each character is scored for the user's dictionary locale and the values are
                 // summed; for example scores 1, 2 and 3 give 6.
                 var score = word.Sum(c => _charScoreProvider.GetScore(locale, c));
+                // Taken from the timer's current part, which a restore can reach with no part change.
+                _scoreFactor = _gameController.LastSelectedArena.DisableRoundPart ? 1 : _gameTimer.Part.GetScoreMulFactor();
                 Score = score;
             }
         }

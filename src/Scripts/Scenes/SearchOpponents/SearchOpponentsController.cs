@@ -113,9 +113,7 @@ namespace Assets.Scripts.Scenes.SearchOpponents
             _searchScreenDataProvider.PlayerLeftRoom += OnPlayerLeftRoom;
             _searchScreenDataProvider.StopSearchPlayers += OnStopSearching;
             _searchScreenDataProvider.JoinRoomError += OnJoinRoomError;
-            // Both handlers listen to JoinRoomError: one shows the start-error dialog, the other
-            // cancels the search.
-            _searchScreenDataProvider.JoinRoomError += OnStartRoomError;
+            _searchScreenDataProvider.StartRoomError += OnStartRoomError;
             _backButton.onClick.AddListener(OnBackButtonPressed);
             _startPrivateGameButton.onClick.AddListener(StartPrivateGame);
             _privateRoomShareButton.onClick.AddListener(SharePrivateGame);
@@ -135,7 +133,7 @@ namespace Assets.Scripts.Scenes.SearchOpponents
             _searchScreenDataProvider.PlayerLeftRoom -= OnPlayerLeftRoom;
             _searchScreenDataProvider.StopSearchPlayers -= OnStopSearching;
             _searchScreenDataProvider.JoinRoomError -= OnJoinRoomError;
-            _searchScreenDataProvider.JoinRoomError -= OnStartRoomError;
+            _searchScreenDataProvider.StartRoomError -= OnStartRoomError;
             _backButton.onClick.RemoveListener(OnBackButtonPressed);
             _startPrivateGameButton.onClick.RemoveListener(StartPrivateGame);
             _privateRoomShareButton.onClick.RemoveListener(SharePrivateGame);

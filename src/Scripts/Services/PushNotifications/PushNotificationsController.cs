@@ -117,12 +117,9 @@ namespace Assets.Scripts.Services.PushNotifications
             UserId = state.subscriptionStatus.userId;
         }
 
-        /// <summary>
-        /// Nothing here shows a prompt, so HandlePromptForPushNotificationsWithUserResponse is
-        /// never reached and the result event is never raised.
-        /// </summary>
         public void PromptForPushNotifications()
         {
+            OneSignal.PromptForPushNotificationsWithUserResponse(HandlePromptForPushNotificationsWithUserResponse);
         }
 
         private void HandlePromptForPushNotificationsWithUserResponse(bool accepted)

@@ -12,8 +12,7 @@ namespace Assets.Scripts.Scenes.MainGame.PowerUps
         private GameTimer _gameTimer;
         private ITimeIncreaseEventHandler _timeIncreaseProvider;
         /// <summary>
-        /// Rounds already seen by an allowed-change or time-increase event. A round in this list
-        /// never re-enables the button.
+        /// Rounds in which time was added. A round in this list never re-enables the button.
         /// </summary>
         private readonly List<RoundDescription> _rounds = new List<RoundDescription>();
         private RoundDescription _round;
@@ -38,10 +37,8 @@ namespace Assets.Scripts.Scenes.MainGame.PowerUps
         {
             Debug.LogFormat("ADD TIME ALLOWED CHANGED HANDLE: {0}", args.IsAllowed);
             
-            // Enabled only if adding is allowed and this round is not recorded yet. The round is
-            // recorded either way, so a later event in the same round leaves the button disabled.
+            // Enabled only if adding is allowed and no time was added in this round yet.
             Interactable = args.IsAllowed && !_rounds.Contains(_round);
-            _rounds.Add(_round);
         }
 
         
