@@ -266,11 +266,12 @@ namespace Tests
                 other.Send("click _commonErrorDialog/ConfirmButton");
                 other.Send("click _joinPrivateTableDialog/CloseButton");
 
+                int seen = other.Output.Length;
                 other.EnterCode(code);
                 StartTests.WaitFor(host, "_players0/_nickname \"Guest", 10);
                 other.WaitFor("_privateRoomNumber \"Table #" + code + "\"", 5);
-                // The dialog opened a second time sends the code once.
-                Assert.Single(Regex.Matches(_server.Log, "JoinPrivateRoom \\{\"RoomCode\":\"" + code + "\"\\}"));
+                // The dialog opened a second time selects the arena once.
+                Assert.Single(Regex.Matches(other.Output.Substring(seen), "CitySelected"));
 
                 Assert.StartsWith("clicked", host.Execute("click _startPrivateGameButton"));
                 var timer = host.SceneContainer.Resolve<GameTimer>();
@@ -397,6 +398,12 @@ namespace Tests
             _process.ErrorDataReceived += read;
             _process.BeginOutputReadLine();
             _process.BeginErrorReadLine();
+        }
+
+        // What the second host has printed so far, its log included.
+        public string Output
+        {
+            get { lock (_output) { return _output.ToString(); } }
         }
 
         public void Send(string command)
