@@ -3,8 +3,11 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using Assets.Scripts.Network;
+using Assets.Scripts.Network.DataProviders;
 using Assets.Scripts.Scenes;
+using Assets.Scripts.Scenes.Collections;
 using Assets.Scripts.Scenes.Shop;
+using Assets.Scripts.UI;
 using Host;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -96,7 +99,8 @@ namespace Tests
         }
 
         // Collections: the help opens by itself on the first visit only; a set shows its tiles; the tile the scroll
-        // brings under the anchor gets the buy button, and once bought the select button, which makes it the skin.
+        // brings under the anchor gets the buy button (its price coloured by whether the coins cover it), and once
+        // bought the select button, which makes it the skin.
         [Fact]
         public void ATileOfASetIsBoughtAndSelectedAsTheSkin()
         {
@@ -129,6 +133,20 @@ namespace Tests
                 host.Execute("call _scrollSnap GoToScreen 1");
                 host.Execute("call TileActionButtonController OnTriggerEnter2D _scrollSnap/TileResourceView(Clone)#2/View");
                 Assert.Contains("button TileActionButtonController/_buyButton \"200\"", host.Execute("show"));
+                // The price turns to its not-enough colour while three 300-coin packs leave 100 coins, and back once
+                // 1 000 coins are bought with gems.
+                var price = EngineRuntime.GetRootGameObjects().SelectMany(r => r.GetComponentsInChildren<TileActionButtonController>(true))
+                    .Single().GetComponentsInChildren<PricedButton>(true).Single();
+                price.NotEnoughMoney = Color.black;
+                var shop = host.SceneContainer.Resolve<IShopOperationService>();
+                var resources = host.SceneContainer.Resolve<IResourceService>();
+                for (int i = 0; i < 3; i++)
+                {
+                    shop.Buy(resources.GetResourceById("addtime_pack_1"));
+                }
+                StartTests.WaitUntil(host, () => price.PriceText.color == Color.black, 10);
+                shop.Buy(resources.GetResourceById("coins_pack_1"));
+                StartTests.WaitUntil(host, () => price.PriceText.color == price.EnoughMoney, 10);
                 host.Execute("call TileActionButtonController OnBuy");
                 shown = StartTests.WaitFor(host, "button _selectButton", 5);
                 Assert.DoesNotContain("_buyButton", shown);
@@ -144,7 +162,7 @@ namespace Tests
 
                 host.Execute("back");
                 host.Execute("click _closeTileSetButton");
-                StartTests.WaitFor(host, "_softValueController/_text \"800\"", 5);
+                StartTests.WaitFor(host, "_softValueController/_text \"900\"", 5);
             }
             finally
             {
