@@ -295,7 +295,7 @@ namespace Tests
                 host.Execute("click SettingsDialogView/_rateAppButton");
                 StartTests.WaitFor(host, "dialog _rateAppDialog", 5);
                 host.Execute("click _rateAppDialog/ConfirmButton");
-                Assert.Equal("https://play.google.com/store/apps/details?id=com.allanix.wordclub", EngineRuntime.LastOpenedUrl);
+                Assert.Equal(Assets.Scripts.Scenes.Maintenance.ShouldBeUpdatedDialog.StoreUrl, EngineRuntime.LastOpenedUrl);
                 host.Execute("click SettingsDialogView/_helpButton");
                 StartTests.WaitFor(host, "dialog _fullTutorialDialog", 5);
             }

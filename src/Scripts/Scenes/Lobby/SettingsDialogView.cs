@@ -1,5 +1,6 @@
 using Assets.Scripts.Network.DataProviders;
 using Assets.Scripts.Scenes.Lobby;
+using Assets.Scripts.Scenes.Maintenance;
 using Assets.Scripts.Tutorial.Controller;
 using Assets.Scripts.UI;
 using TMPro;
@@ -38,8 +39,6 @@ namespace Assets.Scripts.Scenes.Lobby
         private DialogManager _dialogManager;
 
         private const string PRIVACY_POLICY_URL = "http://privacy.example/privacy-policy";
-        // The store page the forced-update dialog opens.
-        private const string STORE_URL = "https://play.google.com/store/apps/details?id=com.allanix.wordclub";
 
         [Inject]
         private void Init( IAsyncUserInfoProvider userInfoProvider, TutorialController tutorialController, ProfileManager profileManager, DialogManager dialogManager )
@@ -102,7 +101,7 @@ namespace Assets.Scripts.Scenes.Lobby
 
         private void RateAppConfirmed(object sender, System.EventArgs e)
         {
-            Application.OpenURL(STORE_URL);
+            Application.OpenURL(ShouldBeUpdatedDialog.StoreUrl);
         }
 
         private void CopyIdToClipboard()

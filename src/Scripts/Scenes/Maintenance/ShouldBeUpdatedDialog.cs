@@ -9,6 +9,8 @@ namespace Assets.Scripts.Scenes.Maintenance
     /// </summary>
     public class ShouldBeUpdatedDialog : MessageBoxBase
     {
+        public const string StoreUrl = "https://play.google.com/store/apps/details?id=com.allanix.wordclub";
+
         private IMaintenanceService _maintenanceService;
 
         [Inject]
@@ -25,7 +27,7 @@ namespace Assets.Scripts.Scenes.Maintenance
 
         protected override void ConfirmPressedHandler()
         {
-            Application.OpenURL("https://play.google.com/store/apps/details?id=com.allanix.wordclub");
+            Application.OpenURL(StoreUrl);
         }
 
         protected override void OnDestroy()
