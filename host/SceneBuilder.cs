@@ -209,9 +209,13 @@ namespace Host
             {
                 return linked;
             }
+            string inside;
+            Transform holder = SceneTable.Inside.TryGetValue(key, out inside) && inside.Length > 0
+                ? ((Component)field.DeclaringType.GetField(inside, FieldFlags).GetValue(component)).transform
+                : component.transform;
             if (SceneTable.Lengths.TryGetValue(key, out length))
             {
-                return MakeArray(component.transform, field.Name, fieldType.GetElementType(), length);
+                return MakeArray(holder, field.Name, fieldType.GetElementType(), length);
             }
             string className;
             Type type = SceneTable.Classes.TryGetValue(key, out className) ? _types.Find(className) : fieldType;
@@ -231,9 +235,9 @@ namespace Host
                 }
                 return Pick(placed, fieldType);
             }
-            if (type != fieldType)
+            if (type != fieldType || inside != null)
             {
-                return Pick(SceneFiller.CreateChild(component.transform, field.Name, type), fieldType);
+                return Pick(SceneFiller.CreateChild(holder, field.Name, ComponentType(type)), fieldType);
             }
             return null;
         }
@@ -411,6 +415,10 @@ namespace Host
         {
             foreach (Component component in AllComponents())
             {
+                foreach (FieldInfo field in component.GetType().GetFields(FieldFlags).Where(f => SceneTable.Hidden.Contains(f.DeclaringType.Name + "." + f.Name)))
+                {
+                    ((Component)field.GetValue(component)).gameObject.SetActive(false);
+                }
                 if (GameTypes.IsA(component.GetType(), "MessageBoxBase"))
                 {
                     component.gameObject.SetActive(false);

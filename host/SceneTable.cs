@@ -134,7 +134,7 @@ namespace Host
             new[] { "Boot", "AppStarter", "TilesCreator", "TilesCreator._contentRoot", "ScrollSnapContentFilterBase._contentRoot" },
             new[]
             {
-                "_lobbyCanvas", "LobbyController", "UserAchievementsController", "PopupQueueController",
+                "_lobbyCanvas", "LobbyController", "UserAchievementsController",
                 "SpecialOffersController", "CarouselPlayButton", "LobbyButtonsController",
                 "MoneyViewController", "ArenaRulesController", "CitiesButtonController", "CoinsForVideoController",
                 "FreeCoinsController", "InviteFriendsController", "ShareInviteFriendsController", "LevelUpController",
@@ -144,9 +144,11 @@ namespace Host
                 "ContentReadyController", "PlayWithFriendsController", "QuestsController._openButton",
                 // The lobby's buttons that open the shop on its coins or gems section.
                 "ShopController._showOnSoftButton", "ShopController._showOnHardButton",
-                // After LevelUpController, whose injection makes the resource availability service listen first.
-                "ArenasCreator",
             },
+            // Always active, so that their coroutines run to the end whatever screen shows: the popups' queue, and the
+            // carousel's filler after LevelUpController (the Boot object's behaviours are injected after the screens'),
+            // whose injection makes the resource availability service listen first.
+            new[] { "Boot", "PopupQueueController", "ArenasCreator" },
             new[]
             {
                 "_gameCanvas", "GameTimer", "CharSetController", "WordController", "PlayersInitializer",
@@ -266,6 +268,22 @@ namespace Host
         public static readonly string[] PackTexts =
         {
             "BonusAddTimeController", "BonusCharController", "BonusHelpController", "BonusShowWordController",
+        };
+
+        // Fields whose objects sit inside another field's object of the same owner, which shows and hides them; "" is
+        // an object of the owner's own, where the fill rule would point the field back at an enclosing one of its type.
+        public static readonly Dictionary<string, string> Inside = new Dictionary<string, string>
+        {
+            { "PlayoffResultController._playerViews", "_gameViewAnimationHelper" },
+            { "PlayoffResultController._playerResultDescriptionText", "_gameResultDescriptionAnimationHelper" },
+            // The badge's message inside a player view of the playoff result (hiding it would hide the views).
+            { "ExtraPointController._messageAnimationHelper", "" },
+        };
+
+        // Objects that start hidden, until their owner shows them: the playoff result's views.
+        public static readonly HashSet<string> Hidden = new HashSet<string>
+        {
+            "PlayoffResultController._gameViewAnimationHelper", "PlayoffResultController._gameResultDescriptionAnimationHelper",
         };
 
         // Array lengths (§7.2 E).

@@ -329,7 +329,12 @@ namespace Tests
                 host.RunFrames(1);
                 host.SceneContainer.Resolve<IGameStateSyncProvider>().GameProcessRestoring += (s, e) => gameRestored = true;
                 StartTests.WaitUntil(host, () => gameRestored, 20);
-                StartTests.WaitFor(host, "screen _gameCanvas", 10);
+                string shown = StartTests.WaitFor(host, "screen _gameCanvas", 10);
+                // A popup the lobby showed at the start, before the restore hid it, is closed over the game.
+                if (shown.Contains("dialog _newAchievementDialog"))
+                {
+                    host.Execute("click _newAchievementDialog/CloseButton");
+                }
                 // Restored in the round's last third, a tapped letter's score shows (times that third's factor, 1).
                 timer = host.SceneContainer.Resolve<GameTimer>();
                 StartTests.WaitUntil(host, () => timer.IsRunning, 10);
@@ -343,9 +348,10 @@ namespace Tests
                 int closed = SocketsClosed(player);
                 host.Execute("click _gameResultController/_backButton");
                 // The player, who found no word, lost the bet and reached level 2, whose 200 coins the server paid; the
-                // level-up shows and is sent as the push tag.
+                // level-up shows (after the popups queued before it) and is sent as the push tag.
                 StartTests.WaitFor(host, "_softValueController/_text \"" + (coins - 100 + 200) + "\"", 10);
-                StartTests.WaitFor(host, "dialog _levelUpDialog", 10);
+                // The carousel was filled to its end and the popups' queue went on while the restored game hid the lobby.
+                Assert.Contains("button GameView(Clone)#7/_pressHandler", StartTests.WaitForPopup(host, "dialog _levelUpDialog", 10));
                 Assert.Equal("2", OneSignal.Tags["level"]);
                 // The leave message goes out before the socket closes.
                 _server.WaitLogged("<- " + player + " RequestLeaveRoom");

@@ -157,11 +157,12 @@ namespace Tests
                     string opponent = Regex.Match(shown, "_playersInitializer/_playerViews0/Nickname \"(.+)\"").Groups[1].Value;
                     string letters = string.Concat(Regex.Matches(shown, Tile + @"\d+ ""([A-Z])""").Select(m => m.Groups[1].Value));
                     Submit(host, _dictionary.Where(w => Fits(w, letters)).OrderByDescending(w => w.Length).First());
-                    shown = StartTests.WaitFor(host, "_playoffResultController/_playerViews1/Nickname \"" + opponent + "\"", 40);
-                    Assert.Contains("_playoffResultController/_playerViews0/Nickname \"You\"", shown);
+                    shown = StartTests.WaitFor(host, "_gameViewAnimationHelper/_playerViews1/Nickname \"" + opponent + "\"", 40);
+                    Assert.Contains("_gameViewAnimationHelper/_playerViews0/Nickname \"You\"", shown);
                     if (stage < 2)
                     {
-                        Assert.Contains("_playerResultDescriptionText \"" + results[stage] + "\"", shown);
+                        // The description follows the views a second later.
+                        StartTests.WaitFor(host, "_playerResultDescriptionText \"" + results[stage] + "\"", 5);
                     }
                     if (stage == 0)
                     {

@@ -71,27 +71,17 @@ namespace Tests
         [Fact]
         public void AQuestRewardIsTakenOnce()
         {
-            GameHost host = null;
-            int card = -1;
-            // The stand-in draws three of its ten daily quests at random: a new guest and the change buttons are
-            // tried until the quest done by the cheapest real action (watching a video) is on a card.
-            for (int guest = 0; guest < 6 && card < 0; guest++)
-            {
-                host?.Stop();
-                host = StartTests.StartInLobby();
-                host.Execute("click _lobbyCanvas/_openButton");
-                string shown = StartTests.WaitFor(host, "_dailyQuestCards2/_inProgressView/_titleText", 10);
-                card = FindCard(shown, "Watch videos");
-                for (int i = 0; i < 3 && card < 0; i++)
-                {
-                    host.Execute($"click _dailyQuestCards{i}/_changeButton");
-                    StartTests.WaitUntil(host, () => !host.Execute("show").Contains($"_dailyQuestCards{i}/_changeButton"), 5);
-                    card = FindCard(host.Execute("show"), "Watch videos");
-                }
-            }
+            var host = StartTests.StartInLobby();
             try
             {
-                Assert.True(card >= 0, "no video quest drawn");
+                // The stand-in draws three of its ten daily quests at random; the quest done by the cheapest real action
+                // (watching a video) is set on the second card instead.
+                string player = host.SceneContainer.Resolve<IAuthService>().Token;
+                _server.Admin("quests", "{\"PlayerId\":\"" + player + "\",\"Daily\":[\"daily_play_3\",\"daily_video_1\",\"daily_chat_1\"]}");
+                host.Execute("click _lobbyCanvas/_openButton");
+                string shown = StartTests.WaitFor(host, "_dailyQuestCards2/_inProgressView/_titleText", 10);
+                int card = FindCard(shown, "Watch videos");
+                Assert.True(card >= 0, "no video quest among: " + string.Join(", ", Regex.Matches(shown, "_titleText \"([^\"]*)\"").Select(m => m.Groups[1].Value)));
                 host.Execute("click QuestsController/_closeButton");
                 Assert.StartsWith("clicked", host.Execute("click CoinsForVideoController/_claimButton"));
                 StartTests.WaitFor(host, "_softValueController/_text \"1200\"", 10);
@@ -108,18 +98,17 @@ namespace Tests
 
                 // Opened again, the card comes back as taken from the server, with nothing to press.
                 host.Execute("click _lobbyCanvas/_openButton");
-                string shown = StartTests.WaitFor(host, $"_dailyQuestCards{card}/_rewardTakenView", 10);
+                shown = StartTests.WaitFor(host, $"_dailyQuestCards{card}/_rewardTakenView", 10);
                 Assert.DoesNotContain(take, shown);
 
-                string token = host.SceneContainer.Resolve<IAuthService>().Token;
                 // The server's log reaches the test through its output pipe, a moment after the request.
                 string[] takes = new string[0];
-                for (int i = 0; i < 20 && takes.Count(l => l.Contains(token)) == 0; i++)
+                for (int i = 0; i < 20 && takes.Count(l => l.Contains(player)) == 0; i++)
                 {
                     host.Wait(0.25f);
                     takes = _server.Log.Split('\n').Where(l => l.Contains("quest/daily/take")).ToArray();
                 }
-                Assert.True(takes.Count(l => l.Contains(token)) == 1, token + "\n" + string.Join("\n", takes));
+                Assert.True(takes.Count(l => l.Contains(player)) == 1, player + "\n" + string.Join("\n", takes));
             }
             finally
             {

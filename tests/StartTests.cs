@@ -70,6 +70,19 @@ namespace Tests
             return shown;
         }
 
+        // Waits for the lobby's popup dialog, closing with back those the queue shows before it; returns what shows.
+        internal static string WaitForPopup(GameHost host, string dialog, float seconds)
+        {
+            string shown = WaitMatch(host, "dialog _(levelUpDialog|newContentDialog|newAchievementDialog)", seconds);
+            for (int closed = 0; closed < 5 && !shown.Contains(dialog); closed++)
+            {
+                host.Execute("back");
+                shown = WaitMatch(host, "dialog _(levelUpDialog|newContentDialog|newAchievementDialog)", seconds);
+            }
+            Assert.True(shown.Contains(dialog), "not shown: " + dialog + "\n" + shown);
+            return shown;
+        }
+
         internal static string WaitFor(GameHost host, string text, float seconds)
         {
             string shown = "";

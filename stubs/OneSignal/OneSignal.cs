@@ -36,6 +36,11 @@ public class OneSignal
     /// </summary>
     public static readonly Dictionary<string, string> Tags = new Dictionary<string, string>();
 
+    /// <summary>
+    /// What the permission prompt answered this run: not yet prompted until it is shown.
+    /// </summary>
+    private static OSPermissionState _permission = new OSPermissionState { hasPrompted = false, status = OSNotificationPermission.NotDetermined };
+
     public static event PermissionObservable permissionObserver;
 
     public static event SubscriptionObservable subscriptionObserver;
@@ -58,17 +63,18 @@ public class OneSignal
     {
         return new OSPermissionSubscriptionState
         {
-            permissionStatus = new OSPermissionState { hasPrompted = false, status = OSNotificationPermission.NotDetermined },
+            permissionStatus = _permission,
             subscriptionStatus = new OSSubscriptionState { userId = _userId, subscribed = true }
         };
     }
 
     /// <summary>
-    /// Answers as the device's permission dialog would when the user accepts.
+    /// Answers as the device's permission dialog would when the user accepts, and keeps that answer for the run.
     /// </summary>
     public static void PromptForPushNotificationsWithUserResponse(PromptForPushNotificationsUserResponse inDelegate)
     {
         Debug.Log("OneSignal.PromptForPushNotificationsWithUserResponse: accepted");
+        _permission = new OSPermissionState { hasPrompted = true, status = OSNotificationPermission.Authorized };
         inDelegate(true);
     }
 

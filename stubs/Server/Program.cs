@@ -93,6 +93,20 @@ namespace GameServer
                     return WebApi.Json(Store.Profile(p));
                 }
             });
+            // A player's daily quests for today, by their seed ids, in the cards' order (instead of the day's draw).
+            app.MapPost("/admin/quests", async (HttpRequest request) =>
+            {
+                var body = await WebApi.Body(request);
+                lock (Store.Lock)
+                {
+                    var p = Store.Get(WebApi.Str(body, "PlayerId"));
+                    Store.Quests(p);
+                    p.Daily = body.GetValue("Daily", StringComparison.OrdinalIgnoreCase)
+                        .Select(id => Store.NewQuest(Data.Seed.DailyQuests.First(q => q.id == (string)id), p.QuestDay.AddDays(1))).ToList();
+                    Log($"player {p.Id} now has quests {string.Join(", ", p.Daily.Select(q => q.id))}");
+                    return WebApi.Json(p.Daily);
+                }
+            });
             app.Run();
         }
 
