@@ -201,9 +201,9 @@ namespace Host
             {
                 EngineRuntime.EndSceneLoad();
             }
-            foreach (GameObject screen in builder.HiddenScreens)
+            foreach (GameObject hidden in builder.HiddenOnLoad)
             {
-                screen.SetActive(false);
+                hidden.SetActive(false);
             }
         }
 

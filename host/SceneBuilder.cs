@@ -42,8 +42,9 @@ namespace Host
         // Everything the scene context injects, children before parents (prefabs stay out).
         public List<MonoBehaviour> Behaviours { get; } = new List<MonoBehaviour>();
 
-        // The screens to hide once the scene has loaded.
-        public List<GameObject> HiddenScreens { get; } = new List<GameObject>();
+        // The objects to hide once the scene has loaded (awake, as in the scene): the screens but the first, and the
+        // objects that start hidden.
+        public List<GameObject> HiddenOnLoad { get; } = new List<GameObject>();
 
         public void Build(SceneSpec spec)
         {
@@ -211,7 +212,7 @@ namespace Host
             }
             string inside;
             Transform holder = SceneTable.Inside.TryGetValue(key, out inside) && inside.Length > 0
-                ? ((Component)field.DeclaringType.GetField(inside, FieldFlags).GetValue(component)).transform
+                ? ObjectOf(field.DeclaringType.GetField(inside, FieldFlags).GetValue(component)).transform
                 : component.transform;
             if (SceneTable.Lengths.TryGetValue(key, out length))
             {
@@ -245,6 +246,12 @@ namespace Host
         private static Type ComponentType(Type type)
         {
             return type == typeof(GameObject) || type == typeof(Transform) ? typeof(RectTransform) : type;
+        }
+
+        // A field's object, whether the field holds a GameObject or a component.
+        private static GameObject ObjectOf(object value)
+        {
+            return value as GameObject ?? ((Component)value).gameObject;
         }
 
         private static object Pick(Component component, Type fieldType)
@@ -417,7 +424,7 @@ namespace Host
             {
                 foreach (FieldInfo field in component.GetType().GetFields(FieldFlags).Where(f => SceneTable.Hidden.Contains(f.DeclaringType.Name + "." + f.Name)))
                 {
-                    ((Component)field.GetValue(component)).gameObject.SetActive(false);
+                    HiddenOnLoad.Add(ObjectOf(field.GetValue(component)));
                 }
                 if (GameTypes.IsA(component.GetType(), "MessageBoxBase"))
                 {
@@ -430,7 +437,7 @@ namespace Host
                         Component screen = field.GetValue(component) as Component;
                         if (screen != null && field.Name != SceneTable.FirstScreen)
                         {
-                            HiddenScreens.Add(screen.gameObject);
+                            HiddenOnLoad.Add(screen.gameObject);
                         }
                     }
                 }

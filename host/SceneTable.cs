@@ -276,14 +276,34 @@ namespace Host
         {
             { "PlayoffResultController._playerViews", "_gameViewAnimationHelper" },
             { "PlayoffResultController._playerResultDescriptionText", "_gameResultDescriptionAnimationHelper" },
+            // The game result: the podium, the bottom panel's buttons with the rematch's, which shows while its
+            // countdown runs.
+            { "GameResultController._playerViews", "_gameViewAnimationHelper" },
+            { "GameResultController._backButton", "_bottomPanelAnimation" },
+            { "GameResultController._shareButton", "_bottomPanelAnimation" },
+            { "GameResultController._repeatHelper", "_bottomPanelAnimation" },
+            { "GameResultController._repeatButton", "_repeatHelper" },
+            // The round result's standings, round number and word, and the achievement toast's view.
+            { "RoundResultController._playerRoundStatView", "_roundViewAnimationHelper" },
+            { "RoundResultController._roundNumText", "_roundViewAnimationHelper" },
+            { "RoundResultController._wordPanel", "_roundViewAnimationHelper" },
+            { "RoundResultController._wordText", "_wordPanel" },
+            { "RoundResultController._achievementView", "_achievementToastAnimation" },
+            // The playoff panel's texts (a GameObject, which the controller shows in the playoff's games only).
+            { "PlayoffGameController._tourNumberText", "_panelGO" },
+            { "PlayoffGameController._prizeAmountText", "_panelGO" },
             // The badge's message inside a player view of the playoff result (hiding it would hide the views).
             { "ExtraPointController._messageAnimationHelper", "" },
         };
 
-        // Objects that start hidden, until their owner shows them: the playoff result's views.
+        // Objects hidden once the scene's objects are awake, until their owner shows them: the results' views and the
+        // playoff panel.
         public static readonly HashSet<string> Hidden = new HashSet<string>
         {
             "PlayoffResultController._gameViewAnimationHelper", "PlayoffResultController._gameResultDescriptionAnimationHelper",
+            "GameResultController._gameViewAnimationHelper", "GameResultController._bottomPanelAnimation",
+            "GameResultController._repeatHelper", "RoundResultController._roundViewAnimationHelper",
+            "RoundResultController._achievementToastAnimation", "PlayoffGameController._panelGO",
         };
 
         // Array lengths (§7.2 E).

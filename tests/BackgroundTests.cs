@@ -344,9 +344,9 @@ namespace Tests
 
                 StartTests.WaitUntil(host, () => GooglePlaySdk.Scores.Count > 0, 150);
                 Assert.True(GooglePlaySdk.AchievementSteps.Keys.Except(video).Any());
-                StartTests.WaitFor(host, "_gameResultController/_backButton", 10);
+                StartTests.WaitFor(host, "button _bottomPanelAnimation/_backButton", 10);
                 int closed = SocketsClosed(player);
-                host.Execute("click _gameResultController/_backButton");
+                host.Execute("click _bottomPanelAnimation/_backButton");
                 // The player, who found no word, lost the bet and reached level 2, whose 200 coins the server paid; the
                 // level-up shows (after the popups queued before it) and is sent as the push tag.
                 StartTests.WaitFor(host, "_softValueController/_text \"" + (coins - 100 + 200) + "\"", 10);

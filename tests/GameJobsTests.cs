@@ -161,7 +161,7 @@ namespace Tests
                 // The round's result offers the definition of its word, loaded from the dictionary site at the
                 // pre-round; the button opens it (wired in the scene to the dialog's Show).
                 string shown = StartTests.WaitFor(host, "button _wordDefinitionButton", 15);
-                string word = Regex.Match(shown, "_roundResultController/_wordText \"(\\w+)\"").Groups[1].Value;
+                string word = Regex.Match(shown, "_wordPanel/_wordText \"(\\w+)\"").Groups[1].Value;
                 Assert.Equal("clicked _wordDefinitionButton", host.Execute("click _wordDefinitionButton"));
                 Assert.StartsWith("called", host.Execute("call _wordDefinitionDialog Show"));
                 shown = StartTests.WaitMatch(host, "dialog _wordDefinitionDialog(.|\n)*_messagePro \"[A-Z][a-z]* .+\\.", 10);

@@ -101,13 +101,20 @@ namespace Tests
                     Assert.Contains("screen _resultCanvas", shown);
                     Assert.Contains("_wordInfoes" + (round - 1) + "/_wordText \"" + right + "\"", shown);
                     Assert.Contains("_totalScoreText \"" + total + "\"", shown);
+                    // The game result's views stay hidden until the game's result.
+                    Assert.DoesNotContain("_backButton", shown);
+                    Assert.DoesNotContain("_repeatButton", shown);
                 }
 
                 // The game's result: the winner's prize is the pool of both bets, counted up as the coins land.
                 shown = StartTests.WaitFor(host, "_playerViews0/PrizeView/_prizeAmountText \"200\"", 30);
-                Assert.Contains("_gameResultController/_playerViews0/Nickname \"You\"", shown);
-                Assert.Contains("_gameResultController/_playerViews1/Nickname \"" + opponent + "\"", shown);
+                Assert.Contains("_gameResultController/_gameViewAnimationHelper/_playerViews0/Nickname \"You\"", shown);
+                Assert.Contains("_gameResultController/_gameViewAnimationHelper/_playerViews1/Nickname \"" + opponent + "\"", shown);
                 Assert.Contains("_playerViews1/PrizeView/_prizeAmountText \"0\"", shown);
+                Assert.DoesNotContain("_roundNumText", shown);
+                // Once the prize is counted, the bottom panel with the rematch while its countdown runs.
+                shown = StartTests.WaitFor(host, "button _repeatButton", 5);
+                Assert.Contains("button _bottomPanelAnimation/_backButton", shown);
 
                 // Revenge: the same opponent is asked for and met again in a new game.
                 string game = Regex.Matches(_server.Log, "-> " + player + @" WordAccepted \{""GameId"":""(\w+)""").Last().Groups[1].Value;
@@ -153,7 +160,7 @@ namespace Tests
                     var timer = host.SceneContainer.Resolve<GameTimer>();
                     shown = StartTests.WaitMatch(host, Tile + @"\d+ ""[A-Z]""", 40, () => timer.IsRunning);
                     Assert.Contains("_tourNumberText \"" + stages[stage] + "\"", shown);
-                    Assert.Contains("PlayoffGameController/_prizeAmountText \"80\"", shown);
+                    Assert.Contains("_panelGO/_prizeAmountText \"80\"", shown);
                     string opponent = Regex.Match(shown, "_playersInitializer/_playerViews0/Nickname \"(.+)\"").Groups[1].Value;
                     string letters = string.Concat(Regex.Matches(shown, Tile + @"\d+ ""([A-Z])""").Select(m => m.Groups[1].Value));
                     Submit(host, _dictionary.Where(w => Fits(w, letters)).OrderByDescending(w => w.Length).First());
