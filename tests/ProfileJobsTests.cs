@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using Assets.Scripts.Network;
-using Assets.Scripts.Network.DataProviders;
 using Facebook.Unity;
 using Host;
 using I2.Loc;
@@ -33,12 +31,10 @@ namespace Tests
             try
             {
                 int logStart = _server.Log.Length;
-                // A guest of the server is named "Guest..." (the client tells guests by that name, UserInfo.IsGuest), so
-                // the profile answer is given here without a nickname.
-                var provider = (UserInfoProvider)host.SceneContainer.Resolve<IAsyncUserInfoProvider>();
-                provider.UserInfo.NickName = "";
-                typeof(UserInfoProvider).GetMethod("OnReceived", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(provider, new object[] { new UserInfoReceivedArgs(provider.UserInfo) });
+                // The server names its guests "Guest..."; its switch clears the name, and the profile dialog's request
+                // brings the profile without one.
+                _server.Admin("nickname", "{\"PlayerId\":\"" + host.SceneContainer.Resolve<IAuthService>().Token + "\",\"NickName\":\"\"}");
+                host.Execute("click ProfileController/_getButton");
                 StartTests.WaitFor(host, "dialog _enterNameDialog", 5);
                 Assert.StartsWith("not clickable", host.Execute("click _enterNameDialog/ConfirmButton"));
                 host.Execute("type _enterNameDialog/_inputField ab");

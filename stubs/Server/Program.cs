@@ -107,6 +107,18 @@ namespace GameServer
                     return WebApi.Json(p.Daily);
                 }
             });
+            // A player's nickname ("" answers the next profile without one, as the client's name dialog expects).
+            app.MapPost("/admin/nickname", async (HttpRequest request) =>
+            {
+                var body = await WebApi.Body(request);
+                lock (Store.Lock)
+                {
+                    var p = Store.Get(WebApi.Str(body, "PlayerId"));
+                    p.Nickname = WebApi.Str(body, "NickName");
+                    Log($"player {p.Id} now named '{p.Nickname}'");
+                    return WebApi.Json(Store.Profile(p));
+                }
+            });
             app.Run();
         }
 
