@@ -135,8 +135,8 @@ namespace Tests
         // The player picks the playoff arena (the carousel's last), reads its rules with the gem reward, is seated in
         // the bracket with seven stand-in opponents and wins the quarter-final, the semi-final and the final with the
         // longest word of the tiles: the playoff panel names the stage and the prize, the playoff result screen follows
-        // each game. A restart after the quarter-final restores the bracket. The player wins the prize, the eight entry
-        // fees, in gems.
+        // each game. A restart after the quarter-final restores the bracket, one during the semi-final its game. The
+        // player wins the prize, the eight entry fees, in gems.
         [Fact]
         public void ThePlayerWinsThePlayoffFromTheLobbyThroughARestart()
         {
@@ -164,6 +164,23 @@ namespace Tests
                     string opponent = Regex.Match(shown, "_playersInitializer/_playerViews0/Nickname \"(.+)\"").Groups[1].Value;
                     string letters = string.Concat(Regex.Matches(shown, Tile + @"\d+ ""([A-Z])""").Select(m => m.Groups[1].Value));
                     Submit(host, _dictionary.Where(w => Fits(w, letters)).OrderByDescending(w => w.Length).First());
+                    // The player's word takes the lead: the extra point's badge marks the player (in the quarter-final
+                    // the opponent's view not, then the round result's row); a restart then restores the semi-final.
+                    StartTests.WaitUntil(host, () => Badge(host, "_currentPlayer/ExtraPointController"), 5);
+                    if (stage == 1)
+                    {
+                        SceneManager.LoadSceneAsync(0);
+                        host.RunFrames(1);
+                        StartTests.WaitFor(host, "screen _gameCanvas", 20);
+                    }
+                    if (stage == 0)
+                    {
+                        Assert.False(Badge(host, "_playersInitializer/_playerViews0/ExtraPointController"));
+                        shown = StartTests.WaitFor(host, "_roundNumText", 20);
+                        Assert.Contains("_playerRoundStatView0/_nickname \"You\"", shown);
+                        Assert.True(Badge(host, "_playerRoundStatView0/_extraPointController"));
+                        Assert.False(Badge(host, "_playerRoundStatView1/_extraPointController"));
+                    }
                     shown = StartTests.WaitFor(host, "_gameViewAnimationHelper/_playerViews1/Nickname \"" + opponent + "\"", 40);
                     Assert.Contains("_gameViewAnimationHelper/_playerViews0/Nickname \"You\"", shown);
                     if (stage < 2)
@@ -212,6 +229,12 @@ namespace Tests
             }
             string enter = Regex.Match(shown, Tile + @"(\d+) ""ENTER""").Groups[1].Value;
             Assert.Equal("tapped " + Tile + enter, host.Execute("tap " + Tile + enter));
+        }
+
+        // The badge has no click handler: shown, clicking it finds nothing to click; hidden, it is not clickable.
+        private static bool Badge(GameHost host, string controller)
+        {
+            return host.Execute("click " + controller + "/_extraPointGO").StartsWith("nothing to click");
         }
 
         private static bool Fits(string word, string letters)

@@ -41,6 +41,8 @@ namespace GameServer
         public Tournament Tournament;
         public int PlayoffRound;
         public GameResult Result;
+        // How many times each player took a playoff round's extra point.
+        public readonly Dictionary<string, int> ExtraPointTakes = new Dictionary<string, int>();
         private readonly Stopwatch _clock = new Stopwatch();
 
         public Game(string id, ArenaResourceDto arena, string lang, List<Player> players, int betSoft)
@@ -290,6 +292,13 @@ namespace GameServer
             var factor = g.Arena.DisableRoundPart ? 1 : part == RoundPart.Start ? 3 : part == RoundPart.Middle ? 2 : 1;
             r.Words[p.Id].Add(new RoundResultWordInfo { Word = word, Score = Data.Score(g.Lang, word) * factor, RoundPart = part });
             var current = g.RoundScore(r, p.Id);
+            // Playoff: the extra point goes to the first to score and passes only to a player who goes above its holder.
+            var holder = r.Description.ExtraPointPlayerId;
+            if (g.Arena.IsPlayoffGameMode && holder != p.Id && current > (holder == null ? 0 : g.RoundScore(r, holder)))
+            {
+                r.Description.ExtraPointPlayerId = p.Id;
+                g.ExtraPointTakes[p.Id] = g.ExtraPointTakes.GetValueOrDefault(p.Id) + 1;
+            }
             var submitted = new SubmitedWord
             {
                 GameId = g.Id,
@@ -298,7 +307,8 @@ namespace GameServer
                 CurrentScore = current,
                 TotalScore = g.Total(p.Id, g.Rounds.Count - 1) + current,
                 RoundPart = part,
-                TimeSec = (float)g.Now
+                TimeSec = (float)g.Now,
+                ExtraPointPlayerId = r.Description.ExtraPointPlayerId
             };
             r.Latest[p.Id] = submitted;
             g.Broadcast("WordAccepted", submitted);
@@ -359,7 +369,8 @@ namespace GameServer
                     Player = Store.RoundInfo(p),
                     WordStats = g.Rounds.Select(x => g.WordStat(x, p.Id)).ToArray(),
                     ResultRank = g.Rank(p.Id, rounds),
-                    AcceptedWords = r.Words[p.Id].Select(w => w.Word).ToArray()
+                    AcceptedWords = r.Words[p.Id].Select(w => w.Word).ToArray(),
+                    ExtraPoint = r.Description.ExtraPointPlayerId == p.Id ? 1 : 0
                 }).ToArray()
             });
             g.Broadcast("GameStateSync", g.Sync(Math.Max(g.Now, r.End)));
@@ -382,6 +393,7 @@ namespace GameServer
                 {
                     PlayerInfo = Store.Info(p, g.BetSoft),
                     Rank = rank,
+                    ExtraPoint = g.ExtraPointTakes.GetValueOrDefault(p.Id),
                     Prize = new GamePrize { Money = new Money { TotalSoft = soft }, Exp = exp, Intelligence = words }
                 });
                 p.Results.Add((DateTime.UtcNow, words, soft));

@@ -95,10 +95,11 @@ namespace Assets.Scripts.Scenes.MainGame
                         // cleared, so the marker moves rather than piling up.
                         if (playerView.PlayerId == e.GameState.CurrentRound.ExtraPointPlayerId)
                         {
-                            // For the current player, the extra point is shown at the last entered
-                            // word's transform. This needs the user info to have arrived first,
+                            // For the current player, the extra point flies from the last entered
+                            // word's transform, if one was entered since the scene loaded (not after a
+                            // restore). This needs the user info to have arrived first,
                             // since _currentUserInfo is only set by the async provider.
-                            if (playerView.PlayerId == _currentUserInfo.PlayerId)
+                            if (playerView.PlayerId == _currentUserInfo.PlayerId && _wordController.LastEnterWordTransform != null)
                             {
                                 playerView.ShowExtraPoint(_wordController.LastEnterWordTransform);
                             }

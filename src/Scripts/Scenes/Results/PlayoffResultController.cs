@@ -162,11 +162,12 @@ namespace Assets.Scripts.Scenes.Results
                 }
             }
 
+            // Shown first: enabling the views' ExtraPointController clears the badge.
+            _gameViewAnimationHelper.Show();
+
             // Runs after the loop because it looks views up by the player data just assigned.
             CheckExtraPoint(state.GameResult);
             UpdateResultDescriptionText(state.GameResult.PlayerResults, state.SyncState.PlayoffRound);
-
-            _gameViewAnimationHelper.Show();
 
             // Total run time is 1 + 2.5 + 1.5 = 5 seconds before FinishPlayoffCycle is called.
             yield return new WaitForSeconds(GAME_DESCRIPTION_SHOW_DELAY);

@@ -158,9 +158,9 @@ namespace Assets.Scripts.Scenes.Results
                 }
             }
 
-            CheckExtraPoint(result);
-
             _roundViewAnimationHelper.Show();
+            // After the helper's Show: enabling the views' ExtraPointController clears the badge.
+            CheckExtraPoint(result);
             _bottomPanelAnimation.Show();
 
             // Ends 1.5 seconds before the server timeout, leaving room for the hide animation.
