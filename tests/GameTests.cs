@@ -167,12 +167,6 @@ namespace Tests
                     // The player's word takes the lead: the extra point's badge marks the player (in the quarter-final
                     // the opponent's view not, then the round result's row); a restart then restores the semi-final.
                     StartTests.WaitUntil(host, () => Badge(host, "_currentPlayer/ExtraPointController"), 5);
-                    if (stage == 1)
-                    {
-                        SceneManager.LoadSceneAsync(0);
-                        host.RunFrames(1);
-                        StartTests.WaitFor(host, "screen _gameCanvas", 20);
-                    }
                     if (stage == 0)
                     {
                         Assert.False(Badge(host, "_playersInitializer/_playerViews0/ExtraPointController"));
@@ -180,6 +174,12 @@ namespace Tests
                         Assert.Contains("_playerRoundStatView0/_nickname \"You\"", shown);
                         Assert.True(Badge(host, "_playerRoundStatView0/_extraPointController"));
                         Assert.False(Badge(host, "_playerRoundStatView1/_extraPointController"));
+                    }
+                    if (stage == 1)
+                    {
+                        SceneManager.LoadSceneAsync(0);
+                        host.RunFrames(1);
+                        StartTests.WaitFor(host, "screen _gameCanvas", 20);
                     }
                     shown = StartTests.WaitFor(host, "_gameViewAnimationHelper/_playerViews1/Nickname \"" + opponent + "\"", 40);
                     Assert.Contains("_gameViewAnimationHelper/_playerViews0/Nickname \"You\"", shown);
