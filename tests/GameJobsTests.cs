@@ -61,8 +61,11 @@ namespace Tests
                 Assert.Contains("_help/IconTextButton \"2\"", shown);
                 Assert.Matches("_wordController/_parent/Char0 \"[A-Z]\"", shown);
 
-                // Extra time, once it is allowed in the round, adds its seconds to the clock.
+                // Extra time, once it is allowed in the round, adds its seconds to the clock. The button can enable a
+                // frame before the round's clock passes the seconds it adds (the stand-in's 10), and the timer rejects
+                // a larger request whole, so the tap waits for the clock.
                 StartTests.WaitFor(host, "_addTime/IconTextButton \"3\"", 10);
+                StartTests.WaitUntil(host, () => timer.RoundSec * timer.Progress > 10, 1);
                 float left = timer.RoundSec * (1 - timer.Progress);
                 host.Execute("click _addTime/IconTextButton");
                 StartTests.WaitUntil(host, () => monitor.GetInfo(PowerUp.AddTime) == 2 && timer.RoundSec * (1 - timer.Progress) > left + 5, 5);
