@@ -110,7 +110,8 @@ namespace Tests
         private static string StartRound(GameHost host)
         {
             host.Start();
-            StartTests.WaitFor(host, "_nameText \"Guest", 30);
+            // The play button ignores clicks until the arenas have come, which fill the carousel.
+            StartTests.WaitFor(host, "button GameView(Clone)/_pressHandler", 30);
             host.Execute("click CarouselPlayButton/_button");
             var timer = host.SceneContainer.Resolve<GameTimer>();
             for (int i = 0; i < 60 && !timer.IsRunning; i++)

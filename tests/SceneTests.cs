@@ -55,7 +55,8 @@ namespace Tests
             try
             {
                 host.Start("bots");
-                StartTests.WaitFor(host, "_nameText \"Guest", 30);
+                // The play button ignores clicks until the arenas have come, which fill the carousel.
+                StartTests.WaitFor(host, "button GameView(Clone)/_pressHandler", 30);
                 host.Execute("click CarouselPlayButton/_button");
                 string label = "";
                 StartTests.WaitUntil(host, () => (label = Regex.Match(host.Execute("gui"), "Start Arena \\S+ from BOT_1_TOKEN_PLACEHOLDER").Value) != "", 5);
