@@ -181,6 +181,14 @@ namespace Assets.Scripts.Network.Client
             {
                 return;
             }
+            if (_webSocket != null)
+            {
+                _webSocket.OnOpen -= OnOpen;
+                _webSocket.OnClose -= OnClose;
+                _webSocket.OnError -= OnError;
+                _webSocket.OnMessage -= OnMessage;
+                _webSocket.CloseAsync(CloseStatusCode.Normal);
+            }
             var id = _authService.Token;
             Debug.LogFormat("set connection from GWMCLient with id = {0}", id);
             // The auth token is passed to the server as the identity query parameter.
