@@ -21,7 +21,10 @@ namespace Assets.Scripts.Network.Client
         public void OnStatusChanged(ConnectionStatusCode connectionStatusCode)
         {
             Debug.LogFormat("connection status changed: {0}", connectionStatusCode);
-            _statusQueue.Enqueue(connectionStatusCode);
+            lock (_statusQueue)
+            {
+                _statusQueue.Enqueue(connectionStatusCode);
+            }
         }
 
         public void OnEvent(EventData eventData)
@@ -30,7 +33,10 @@ namespace Assets.Scripts.Network.Client
             if (eventData != null)
             {
                 Debug.LogFormat("New event from socket: {0}", eventData.Event);
-                _eventQueue.Enqueue(eventData);
+                lock (_eventQueue)
+                {
+                    _eventQueue.Enqueue(eventData);
+                }
             }
         }
         #endregion
@@ -44,11 +50,27 @@ namespace Assets.Scripts.Network.Client
         /// </summary>
         private void Update()
         {
-            if (_eventQueue.Count > 0)
-                OnGameEventReceived(new GameEventArgs(_eventQueue.Dequeue()));
+            EventData eventData = null;
+            lock (_eventQueue)
+            {
+                if (_eventQueue.Count > 0)
+                    eventData = _eventQueue.Dequeue();
+            }
+            if (eventData != null)
+                OnGameEventReceived(new GameEventArgs(eventData));
 
-            if (_statusQueue.Count > 0)
-                OnConnectionStatusChanged(new ConnectionStatusArgs(_statusQueue.Dequeue()));
+            bool hasStatus = false;
+            ConnectionStatusCode status = default(ConnectionStatusCode);
+            lock (_statusQueue)
+            {
+                if (_statusQueue.Count > 0)
+                {
+                    status = _statusQueue.Dequeue();
+                    hasStatus = true;
+                }
+            }
+            if (hasStatus)
+                OnConnectionStatusChanged(new ConnectionStatusArgs(status));
         }
 
         protected virtual void OnGameEventReceived(GameEventArgs e)
