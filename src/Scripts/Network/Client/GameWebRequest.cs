@@ -104,8 +104,8 @@ namespace Assets.Scripts.Network.Client
             {
                 if (_waitData)
                 {
-                    // A deserialization exception is not caught here; finally still disposes the
-                    // request, and the exception leaves the coroutine.
+                    // A deserialization exception is reported through onError; finally still disposes the
+                    // request.
                     object data = JsonConvert.DeserializeObject(receivetText, _dataType);
                     if (data != null)
                         Debug.LogFormat("Received model = {0} with data = {1}", _dataType.Name, data);
@@ -115,6 +115,11 @@ namespace Assets.Scripts.Network.Client
                 {
                     OnSuccess(null);
                 }
+            }
+            catch (Exception e)
+            {
+                var text = string.Format("request to url = {0} returned body that could not be parsed: {1}", _request.url, e.Message);
+                OnError(new GameWebRequestException(responseCode, "Server error", text));
             }
             finally
             {
