@@ -244,11 +244,15 @@ namespace Assets.Scripts.Scenes.Collections
 
             int orderId =tile.GetOrderId();
             // Order ids are 1-based and the scroller pages are 0-based: an order id of 3 goes to
-            // page 2. Order ids of 0 or below skip the jump, and the anchor stays disabled.
+            // page 2. Order ids of 0 or below skip the jump, and the anchor is re-enabled at once.
             if (orderId > 0)
             {
                 _scroller.OnSelectionChangeEndEvent.AddListener(OnIntialPageSelected);
                 _scroller.GoToScreen(orderId - 1);
+            }
+            else
+            {
+                _tileActionAnchor.enabled = true;
             }
         }
 
