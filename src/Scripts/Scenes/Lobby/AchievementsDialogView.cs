@@ -64,11 +64,13 @@ namespace Assets.Scripts.Scenes.Lobby
             foreach (var graded in _gradedAchievementViews)
             {
                 graded.IsEnabled = false;
+                graded.onClick.RemoveAllListeners();
             }
             
             foreach (var graded in _regularAchievementViews)
             {
                 graded.IsEnabled = false;
+                graded.onClick.RemoveAllListeners();
             }
             
             // Order is counted from 1. An order outside the view array throws
@@ -84,8 +86,8 @@ namespace Assets.Scripts.Scenes.Lobby
                 view.SetData(achievement);
                 view.TooltipView = _tooltipView;
 
-                // Listeners are never removed here, so each call to Show adds another listener to
-                // the same view and one click is handled more times.
+                // Listeners from an earlier call to Show were removed above, so each view has
+                // one listener and one click is handled once.
                 view.onClick.AddListener(id =>
                 {
                     OnAchievementClicked(id, view);
