@@ -53,6 +53,14 @@ namespace Assets.Scripts.Scenes.Lobby
             Close();
         }
 
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            _profileManager.LoginWithGoogleFailed -= OnLoginStatusChanged;
+            _profileManager.GameUserLoggedIn -= OnLoginStatusChanged;
+            _profileManager.GameUserLogout -= OnLoginStatusChanged;
+        }
+
         void ConnectFacebook()
         {
             // The busy indicator starts immediately, because the login flow leaves the app.
