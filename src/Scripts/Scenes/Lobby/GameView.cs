@@ -106,7 +106,11 @@ namespace Assets.Scripts.Scenes.Lobby
             // Refetches the arena by id after a reload and keeps the current anchors, since
             // SetData requires them again.
             var newData = _resourceService.GetResourceById(_data.Info.Id) as ArenaResourceDto;
-            SetData(newData, _scalerAlpha.Anchor, _scalerAlpha.BaseAnchor);
+            Transform colorAnchor = _scalerAlpha != null ? _scalerAlpha.Anchor
+                                    : _scalerScale != null ? _scalerScale.Anchor : null;
+            Transform arenaAnchor = _scalerAlpha != null ? _scalerAlpha.BaseAnchor
+                                    : _scalerScale != null ? _scalerScale.BaseAnchor : null;
+            SetData(newData, colorAnchor, arenaAnchor);
         }
 
         private void OnUnlocked(object sender,
