@@ -220,14 +220,14 @@ namespace Assets.Scripts.Scenes.Lobby
 				.Permit(LobbyTrigger.ShowGames, LobbyState.SelectigGameMode)
 				.Permit(LobbyTrigger.CitySelected, LobbyState.SearchOpponent);
 
-			// The three permits cover the ways a search can end. A cancel returns to the arena
+			// These rules cover the ways a search can end. A cancel returns to the arena
 			// list. A finished game (GameStarted) goes to mode selection. A starting or restored
-			// game (ShowGames) goes back to the arena list.
+			// game (ShowGames) keeps the lobby in search until the game finishes.
 			_sm.Configure(LobbyState.SearchOpponent)
 				.OnEntry(() => { })
 				.Permit(LobbyTrigger.SearchOpponentCanceled, LobbyState.SelectingArena)
 				.Permit(LobbyTrigger.GameStarted, LobbyState.SelectigGameMode)
-				.Permit(LobbyTrigger.ShowGames, LobbyState.SelectingArena);
+				.Ignore(LobbyTrigger.ShowGames);
 		}
 
 		#endregion
@@ -287,8 +287,8 @@ namespace Assets.Scripts.Scenes.Lobby
 		}
 
 		/// <summary>
-		/// Both StartingGame and RestoringGame use this handler. In SearchOpponent, ShowGames moves
-		/// back to the arena list, not to mode selection.
+		/// Both StartingGame and RestoringGame use this handler. In SearchOpponent, ShowGames is
+		/// ignored, so the lobby stays in search until the game finishes.
 		/// </summary>
 		private void OnGameStarting(object sender, StartingGameArgs e)
 		{
