@@ -47,6 +47,17 @@ namespace Assets.Scripts.Scenes.Lobby
             _claimButton.onClick.AddListener(ShowDialog);
         }
 
+        private void OnDestroy()
+        {
+            if (_gameController != null)
+                _gameController.LobbyActivated -= OnLobbyActivated;
+            if (_rewardedActionProvider != null)
+            {
+                _rewardedActionProvider.ActionStatusReceived -= OnActionStatusReceived;
+                _rewardedActionProvider.RewardClaimResultReceived -= OnActionStatusReceived;
+            }
+        }
+
         private void ShowDialog()
         {
             // Clicks before any matching status are dropped.
