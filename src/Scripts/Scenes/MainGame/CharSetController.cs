@@ -357,7 +357,7 @@ namespace Assets.Scripts.Scenes.MainGame
         public void CheckedMix()
         {
             // Shuffles again until the available letters differ from their old order. The loop
-            // stops after one pass when there are zero or one letters, since those cannot change.
+            // stops after one pass when there are fewer than two distinct letters, since those cannot change.
             char[] oldCharSet = _chars.Where(c => c.State == CharState.Enabled).Select(c => c.CurrentChar).ToArray();
             do
             {
@@ -370,7 +370,7 @@ namespace Assets.Scripts.Scenes.MainGame
                        return;
                    }
                }
-            } while (oldCharSet.Length > 1);
+            } while (oldCharSet.Distinct().Count() > 1);
         }
 
         private void Mix()
