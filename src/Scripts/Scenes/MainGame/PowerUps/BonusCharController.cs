@@ -31,6 +31,7 @@ namespace Assets.Scripts.Scenes.MainGame.PowerUps
         protected override void OnDestroy()
         {
             _dataProvider.BonusCharActivated -= OnBonusCharActivated;
+            base.OnDestroy();
         }
 
         private void OnBonusCharActivated(object sender, BonusCharActivatedArgs args)
