@@ -20,6 +20,7 @@ namespace Assets.Scripts.Scenes.Maintenance
         private MaintenanceInfoDto _maintenanceInfo;
         private ServerTimeDto _serverTimeInfo;
         private bool _maintenanceInProgress;
+        private int _maintenancePlanId;
         public event EventHandler<MaintenanceStateReceivedArgs> MaintenanceStateReceived;
         public event EventHandler<MaintenanceIsCommingArgs> MaintenanceIsComming;
         public event EventHandler<MaintenanceStartedArgs> MaintenanceStarted;
@@ -89,6 +90,7 @@ namespace Assets.Scripts.Scenes.Maintenance
             
             Debug.LogFormat("Maintenance state: client deprecated ='{0}', is coming ='{1}', in process = '{2}'", isClientDeprecated, isMaintenanceComming, isMaintenanceInProgress);
             OnMaintenanceStateReceivedArgs(new MaintenanceStateReceivedArgs(isMaintenanceInProgress, isMaintenanceComming, isClientDeprecated));
+            _maintenancePlanId++;
 
             if (isClientDeprecated)
             {
@@ -98,8 +100,8 @@ namespace Assets.Scripts.Scenes.Maintenance
             if (isMaintenanceComming)
             {
                 var timeToStart = _maintenanceInfo.MaintenanceStart.Value - _serverTimeProvider.ServerTimeUtc;
-                // A coroutine is started on every check that finds maintenance coming, each
-                // raising MaintenanceStarted after its own delay.
+                // A coroutine is started on every check that finds maintenance coming; only the
+                // one from the latest check raises MaintenanceStarted after its delay.
                 _asyncProcessor.StartCoroutine(PlanMaintenanceStarting(timeToStart, isClientDeprecated));
                 OnMaintenanceIsComming(new MaintenanceIsCommingArgs(timeToStart, _maintenanceInfo.MaintenanceStart.Value,
                     isClientDeprecated));
@@ -122,9 +124,11 @@ namespace Assets.Scripts.Scenes.Maintenance
 
         private IEnumerator PlanMaintenanceStarting(TimeSpan timeToStart, bool isClientIsDeprecated)
         {
+            var planId = _maintenancePlanId;
             Debug.LogFormat("Maintenancing will be started after: {0}", timeToStart);
             // Waits in scaled game time for the seconds left, e.g. 90 minutes gives 5400 seconds.
             yield return new WaitForSeconds((float)timeToStart.TotalSeconds);
+            if (planId != _maintenancePlanId || _maintenanceInProgress) yield break;
             OnMaintenanceStarted(new MaintenanceStartedArgs(isClientIsDeprecated));
         }
 
