@@ -21,6 +21,8 @@ namespace Assets.Scripts.Scenes.Profile
 
         public AchievementClickedEvent onAchievementClick = new AchievementClickedEvent();
 
+        private readonly HashSet<AchievementView> _subscribedViews = new HashSet<AchievementView>();
+
         public void Show(UserInfo userInfo, UserStatistic userStatistic, IEnumerable<UserAchievement> achievements)
         {
             Show();
@@ -35,9 +37,9 @@ namespace Assets.Scripts.Scenes.Profile
                 view.IsEnabled = true;
                 view.SetData(userAchievement);
                 view.TooltipView = _tooltipView;
-                // Each slot gets a new listener on every Show, so repeated openings add more
-                // listeners to the same view.
-                view.onClick.AddListener(id => OnAchievementClicked(id, view));
+                // Each slot gets its listener only once, on the first Show that uses it.
+                if (_subscribedViews.Add(view))
+                    view.onClick.AddListener(id => OnAchievementClicked(id, view));
                 i++;
             }
 
