@@ -185,8 +185,7 @@ namespace Assets.Scripts.Scenes.Results
 			// of animation, 15 s timeout leaves 7 s.
 			float currentStateElapsed = state.CurrentStateTime + elapsed;
 			float timeLeft            = state.GameResult.ClientRevengeTimeout - currentStateElapsed;
-			// A second or less is too short for a countdown, so the cycle is marked finished
-			// without calling FinishGameCycle.
+			// A second or less is too short for a countdown, so the cycle is finished at once.
 			if(timeLeft > 1)
 			{
 				Debug.LogFormat("elapsed from receiving = {0}, total state elapsed = {1}, remainig = {2}, currentstateTime = {3}", 
@@ -201,7 +200,7 @@ namespace Assets.Scripts.Scenes.Results
 			}
 			else
 			{
-				_gameCycleFinished = true;
+				FinishGameCycle();
 			}
 
 		}
