@@ -71,13 +71,14 @@ namespace Assets.Scripts.Scenes.SearchOpponents {
         }
 
         /// <summary>
-        /// SearchGameCanceled is not unsubscribed here, so the game controller keeps a reference to
+        /// SearchGameCanceled is unsubscribed here, so the game controller keeps no reference to
         /// this object after it is destroyed.
         /// </summary>
         private void OnDestroy() {
             _nextHintButton.onClick.RemoveListener(OnClickNext);
             _searchScreenDataProvider.StartSearchPlayers -= OnStartSearchPlayers;
             _searchScreenDataProvider.StopSearchPlayers -= OnStopSearchPlayers;
+            _gameController.SearchGameCanceled -= SearchGameCanceled;
         }
 
         public void Show() {
