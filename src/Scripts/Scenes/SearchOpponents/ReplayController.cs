@@ -274,9 +274,10 @@ namespace Assets.Scripts.Scenes.SearchOpponents
                 return;
             }
 
-            // The count goes up even if this player was already counted, so a repeated connect
-            // event for the same id counts twice.
-            _currentUser++;
+            // The count goes up only if this player is not already counted, so a repeated connect
+            // event for the same id counts once.
+            if (playerView.CurrentMode != ReplayPlayerView.ViewMode.Full)
+                _currentUser++;
 
             playerView.Data = args.PlayerInfo;
             playerView.CurrentMode = ReplayPlayerView.ViewMode.Full;
