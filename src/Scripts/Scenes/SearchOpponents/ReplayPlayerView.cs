@@ -165,9 +165,9 @@ namespace Assets.Scripts.Scenes.SearchOpponents
 
         private void UpdateVisuals()
         {
-            // UpdateVisuals needs _data to be set when _authService is a guest; the "self" label
+            // Without _data the formatted nickname is shown; the "self" label
             // uses the same three-part check as the playoff slot.
-            _nicknameText.text = _authService != null && _authService.IsGuest && _data.PlayerId == _authService.Token && _data.IsGuest
+            _nicknameText.text = _authService != null && _authService.IsGuest && _data != null && _data.PlayerId == _authService.Token && _data.IsGuest
                 ? ScriptLocalization.player_self
                 : PlayerNameFormatter.Format(_nickname, MAX_NICK_NAME_LENGTH);
             _betValueController.NotAnimatedValue = _bet;
