@@ -159,7 +159,8 @@ namespace Assets.Scripts.Scenes.SearchOpponents
         private void OnPlayerSearchRestoring(object sender, EventArgs e)
         {
             // Replays do not restore a search screen.
-            if (_gameController.IsReplay || _gameController.LastSelectedArena.IsPlayoffGameMode)
+            if (_gameController.IsReplay || (_gameController.LastSelectedArena != null &&
+                                             _gameController.LastSelectedArena.IsPlayoffGameMode))
                 return;
 
             _sm.Fire(SearchScreenTrigger.RestoreSearch);
