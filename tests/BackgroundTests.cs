@@ -238,7 +238,8 @@ namespace Tests
         }
 
         // The back button closes the top dialog first, leaves the shop, the leaderboards and the quests for the lobby,
-        // and in the lobby asks to exit; the preloader shows for a long operation until it is finished.
+        // and in the lobby asks to exit; the preloader shows for a long operation until it is finished, and for the next
+        // one until its close button cancels it.
         [Fact]
         public void TheBackButtonLeavesEachScreenAndThePreloaderCoversALongOperation()
         {
@@ -272,6 +273,10 @@ namespace Tests
                 operations.StartLongOperationImmediately(LongOperationType.LobbyRestRequest);
                 StartTests.WaitFor(host, "dialog _preloaderDialog", 2);
                 operations.FinishLongOperation(LongOperationType.LobbyRestRequest);
+                StartTests.WaitUntil(host, () => !host.Execute("show").Contains("_preloaderDialog"), 5);
+                operations.StartLongOperationImmediately(LongOperationType.LobbyRestRequest);
+                StartTests.WaitFor(host, "dialog _preloaderDialog", 2);
+                Assert.Equal("clicked _preloaderDialog/CloseButton", host.Execute("click _preloaderDialog/CloseButton"));
                 StartTests.WaitUntil(host, () => !host.Execute("show").Contains("_preloaderDialog"), 5);
             }
             finally

@@ -76,6 +76,7 @@ namespace Assets.Scripts.UI
             StopDelayShowCoroutine();
             if (_preloaderDialog != null)
             {
+                _preloaderDialog.Canceled -= CanceledHandler;
                 _preloaderDialog.Close();
                 _preloaderDialog = null;
             }
