@@ -37,8 +37,8 @@ namespace Assets.Scripts.UI.Utils
 
         private void Awake()
         {
-            // Pushes the serialized value through the setter so the icon matches it at start.
-            PowerUp = _powerUp;
+            // Refreshes the visuals from the serialized value so the icon matches it at start.
+            UpdateVisuals();
         }
     }
 }
