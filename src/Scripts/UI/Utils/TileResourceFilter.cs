@@ -34,12 +34,13 @@ namespace Assets.Scripts.UI.Utils
         {
             if (string.IsNullOrEmpty(_category))
             {
+                item.GetComponentInChildren<Collider2D>().enabled = true;
                 return true;
             }
 
             var result = string.Equals(item.GetComponentInChildren<TileResourceView>().Data.Category, Category);
             // Hidden tiles also lose their collider so they stop taking input; with no category
-            // set, colliders are left unchanged.
+            // set, colliders are enabled again.
             item.GetComponentInChildren<Collider2D>().enabled = result;
             return result;
 
