@@ -73,7 +73,7 @@ namespace Assets.Scripts.Utils
         public void Clear(string region = null)
         {
             var allKeys = _data
-                .Where(ce => ce.Value.Region == region && (region == null || ce.Value.Region == region))
+                .Where(ce => region == null || ce.Value.Region == region)
                 .Select(ce => ce.Key)
                 .ToList();
             foreach (var key in allKeys)
