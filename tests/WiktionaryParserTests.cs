@@ -23,6 +23,19 @@ namespace Tests
         }
 
         [Fact]
+        public void GermanExamplesCountTheMeaningsOfTheirOwnWordClass()
+        {
+            var page = new WiktionaryPage { title = "Bank", missing = false };
+            page.revisions.Add(new WiktionaryPageRevision { contentformat = "text/x-wiki", contentmodel = "wikitext", content =
+                "== Bank ({{Sprache|Deutsch}}) ==\n=== {{Wortart|Substantiv|Deutsch}} ===\n{{Bedeutungen}}\n:[1] Sitzmöbel für mehrere Personen.\n{{Beispiele}}\n:[1] Wir sitzen auf der Bank.\n"
+                + "=== {{Wortart|Verb|Deutsch}} ===\n{{Bedeutungen}}\n:[1] Geld bei einer Bank anlegen.\n{{Beispiele}}\n:[1] Sie banken ihr Erspartes.\n" });
+            var entry = WiktionaryParserFactory.CreateParser("de").Parse(Extract(page));
+
+            Assert.Single(entry.definitions[0].examples);
+            Assert.Contains("Sie banken ihr Erspartes", entry.definitions[1].examples[0].example);
+        }
+
+        [Fact]
         public void RussianReadsTheMeaningListOfTheExtract()
         {
             var html = "<h4><span id=\".D0.97.D0.BD.D0.B0.D1.87.D0.B5.D0.BD.D0.B8.D0.B5\">Значение</span></h4><ol><li>главный город государства <span>◆ <span>Париж — столица Франции.</span></span></li></ol>";

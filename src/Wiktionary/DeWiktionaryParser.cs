@@ -83,6 +83,7 @@ namespace Wiktionary
 			string text4 = string.Empty;
 			StringBuilder stringBuilder = new StringBuilder();
 			int? definitionIndex = null;
+			int sectionStart = 0;
 			string[] array = text.Split('\n');
 			foreach (string text5 in array)
 			{
@@ -98,6 +99,7 @@ namespace Wiktionary
 				{
 					AddUsage(result, ref definitionIndex, stringBuilder, endDefinition: true);
 					text3 = Regex.Replace(text5, heading2Regex, "$2");
+					sectionStart = result.definitions.Count;
 					continue;
 				}
 				if (Regex.IsMatch(text5, heading3Regex))
@@ -136,10 +138,10 @@ namespace Wiktionary
 					if (match.Success)
 					{
 						AddUsage(result, ref definitionIndex, stringBuilder, endDefinition: true);
-						definitionIndex = int.Parse(match.Groups[1].Value);
-						// Numbers outside 1..Count drop the example. Its "::" continuation lines
+						definitionIndex = sectionStart + int.Parse(match.Groups[1].Value);
+						// Numbers count from the start of the current section; those outside it drop the example. Its "::" continuation lines
 						// still go into the buffer, but with no index AddUsage discards them.
-						if (definitionIndex <= 0 || definitionIndex > result.definitions.Count)
+						if (definitionIndex <= sectionStart || definitionIndex > result.definitions.Count)
 						{
 							definitionIndex = null;
 							continue;
