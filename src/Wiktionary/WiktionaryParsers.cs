@@ -201,7 +201,7 @@ namespace Wiktionary
         private static readonly string linkRegex = @"(\[{2})([\w\s\’\-]+?)(\]{2})";
         private static readonly string wikipediaArticleRegex = @"(\[{2})([\w\s\:]+?)\|([\w\s\\{\}]+?)(\]{2})";
         
-        private static readonly string wikipediaArticleRegex2 = @"\{\{\w+\|(.+?)}}";
+        private static readonly string wikipediaArticleRegex2 = @"\{\{w\|(.+?)}}";
         
         private static readonly string contextDataRegex =
             @"(\[{2})([\w\W]+?)(\]{2})|(\{\{)([\w\W]+?)(}}\:?\s*)"; // matches characters including line breaks
