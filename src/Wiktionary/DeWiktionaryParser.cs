@@ -78,66 +78,66 @@ namespace Wiktionary
 
 		private void ProcessLines(string text, string wordLanguage, string wordClass, WiktionaryEntry result)
 		{
-			string text2 = string.Empty;
-			string text3 = string.Empty;
-			string text4 = string.Empty;
-			StringBuilder stringBuilder = new StringBuilder();
+			string heading1 = string.Empty;
+			string heading2 = string.Empty;
+			string heading3 = string.Empty;
+			StringBuilder usageBuffer = new StringBuilder();
 			int? definitionIndex = null;
 			int sectionStart = 0;
-			string[] array = text.Split('\n');
-			foreach (string text5 in array)
+			string[] lines = text.Split('\n');
+			foreach (string line in lines)
 			{
-				if (Regex.IsMatch(text5, heading1Regex))
+				if (Regex.IsMatch(line, heading1Regex))
 				{
 					// Any heading ends the example being collected, so its text never runs into
 					// the next section.
-					AddUsage(result, ref definitionIndex, stringBuilder, endDefinition: true);
-					text2 = Regex.Replace(text5, heading1Regex, "$2");
+					AddUsage(result, ref definitionIndex, usageBuffer, endDefinition: true);
+					heading1 = Regex.Replace(line, heading1Regex, "$2");
 					continue;
 				}
-				if (Regex.IsMatch(text5, heading2Regex))
+				if (Regex.IsMatch(line, heading2Regex))
 				{
-					AddUsage(result, ref definitionIndex, stringBuilder, endDefinition: true);
-					text3 = Regex.Replace(text5, heading2Regex, "$2");
+					AddUsage(result, ref definitionIndex, usageBuffer, endDefinition: true);
+					heading2 = Regex.Replace(line, heading2Regex, "$2");
 					sectionStart = result.definitions.Count;
 					continue;
 				}
-				if (Regex.IsMatch(text5, heading3Regex))
+				if (Regex.IsMatch(line, heading3Regex))
 				{
-					AddUsage(result, ref definitionIndex, stringBuilder, endDefinition: true);
-					text4 = Regex.Replace(text5, heading3Regex, "$1");
+					AddUsage(result, ref definitionIndex, usageBuffer, endDefinition: true);
+					heading3 = Regex.Replace(line, heading3Regex, "$1");
 					continue;
 				}
-				string text6 = text3;
+				string context = heading2;
 				// This check sits after the heading checks, so headings of other languages still
 				// reset the section state before their lines are skipped.
-				if (!text2.Contains(wordLanguage))
+				if (!heading1.Contains(wordLanguage))
 				{
 					continue;
 				}
-				if (text5.StartsWith(":") && text4.Contains("Bedeutungen"))
+				if (line.StartsWith(":") && heading3.Contains("Bedeutungen"))
 				{
-					AddUsage(result, ref definitionIndex, stringBuilder, endDefinition: true);
-					if (wordClass == null || text6.Contains(wordClass))
+					AddUsage(result, ref definitionIndex, usageBuffer, endDefinition: true);
+					if (wordClass == null || context.Contains(wordClass))
 					{
-						string text7 = Regex.Replace(text5, ":\\[\\d+\\]\\s*", "");
-						text7 = NormalizeWikidata(text7);
+						string localDefinition = Regex.Replace(line, ":\\[\\d+\\]\\s*", "");
+						localDefinition = NormalizeWikidata(localDefinition);
 						// Lines left with no word character after cleanup, such as bare
 						// punctuation, are dropped.
-						if (Regex.IsMatch(text7, wordCharactersRegex))
+						if (Regex.IsMatch(localDefinition, wordCharactersRegex))
 						{
 							WordDefinition wordDefinition = new WordDefinition();
-							wordDefinition.definition = text7;
+							wordDefinition.definition = localDefinition;
 							result.definitions.Add(wordDefinition);
 						}
 					}
 				}
-				else if (text5.StartsWith(":") && text4.Contains("Beispiele"))
+				else if (line.StartsWith(":") && heading3.Contains("Beispiele"))
 				{
-					Match match = Regex.Match(text5, "^\\:\\[(\\d+)\\]\\s*(.*)$");
+					Match match = Regex.Match(line, "^\\:\\[(\\d+)\\]\\s*(.*)$");
 					if (match.Success)
 					{
-						AddUsage(result, ref definitionIndex, stringBuilder, endDefinition: true);
+						AddUsage(result, ref definitionIndex, usageBuffer, endDefinition: true);
 						definitionIndex = sectionStart + int.Parse(match.Groups[1].Value);
 						// Numbers count from the start of the current section; those outside it drop the example. Its "::" continuation lines
 						// still go into the buffer, but with no index AddUsage discards them.
@@ -146,32 +146,32 @@ namespace Wiktionary
 							definitionIndex = null;
 							continue;
 						}
-						stringBuilder.Append(match.Groups[2].Value);
+						usageBuffer.Append(match.Groups[2].Value);
 					}
-					else if (text5.StartsWith("::"))
+					else if (line.StartsWith("::"))
 					{
-						stringBuilder.Append(text5.Substring(2, text5.Length - 2));
+						usageBuffer.Append(line.Substring(2, line.Length - 2));
 					}
 				}
-				else if (text5.StartsWith("*") && text4.Contains("Grammatische Merkmale"))
+				else if (line.StartsWith("*") && heading3.Contains("Grammatische Merkmale"))
 				{
-					AddUsage(result, ref definitionIndex, stringBuilder, endDefinition: true);
-					if (wordClass == null || text6.Contains(wordClass))
+					AddUsage(result, ref definitionIndex, usageBuffer, endDefinition: true);
+					if (wordClass == null || context.Contains(wordClass))
 					{
 						// Grammar notes go into the same list as meanings, so example numbers
 						// count them as well.
-						string text8 = Regex.Replace(text5, "\\*\\s?\\d+\\.\\s*", "");
-						text8 = NormalizeWikidata(text8);
-						if (Regex.IsMatch(text8, wordCharactersRegex))
+						string grammarNote = Regex.Replace(line, "\\*\\s?\\d+\\.\\s*", "");
+						grammarNote = NormalizeWikidata(grammarNote);
+						if (Regex.IsMatch(grammarNote, wordCharactersRegex))
 						{
-							WordDefinition wordDefinition2 = new WordDefinition();
-							wordDefinition2.definition = text8;
-							result.definitions.Add(wordDefinition2);
+							WordDefinition grammarDefinition = new WordDefinition();
+							grammarDefinition.definition = grammarNote;
+							result.definitions.Add(grammarDefinition);
 						}
 					}
 				}
 			}
-			AddUsage(result, ref definitionIndex, stringBuilder, endDefinition: true);
+			AddUsage(result, ref definitionIndex, usageBuffer, endDefinition: true);
 		}
 
 		private void AddUsage(WiktionaryEntry entry, ref int? definitionIndex, StringBuilder buffer, bool endDefinition)
