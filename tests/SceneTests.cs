@@ -11,7 +11,7 @@ using Zenject;
 
 namespace Tests
 {
-    // The debug and test scenes as the host builds them from their argument (issue 15).
+    // The debug and test scenes as the host builds them from their argument.
     [Collection("server")]
     public class SceneTests
     {
