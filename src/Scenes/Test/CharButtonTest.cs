@@ -45,8 +45,8 @@ namespace Assets.Scenes.Test
         {
             // Copies the look and position of the first word tile into the ghost; throws if the
             // word has no tiles.
-            var test = _wordController.Chars.First();
-            _ghostChar.Show(test.CharText.text, test.CharText.color, test.gameObject.GetComponent<RectTransform>().sizeDelta, test.gameObject.transform.position, test.CharText.rectTransform.sizeDelta, test.TileSprite);
+            var firstChar = _wordController.Chars.First();
+            _ghostChar.Show(firstChar.CharText.text, firstChar.CharText.color, firstChar.gameObject.GetComponent<RectTransform>().sizeDelta, firstChar.gameObject.transform.position, firstChar.CharText.rectTransform.sizeDelta, firstChar.TileSprite);
         }
 
         public void ToCurrentState()

@@ -28,11 +28,11 @@ namespace Assets.Scenes.Test
             // StartRequest only builds the enumerator; nothing is sent until the coroutine is
             // started below. Success logs the result type and arena count, failure logs the
             // exception.
-            var stateSender = _request.StartRequest<AvailableArenas>(
+            var arenasRequest = _request.StartRequest<AvailableArenas>(
                 (res) => {Debug.LogFormat("size = {1}, Type = {0}", res.GetType(), res.Arenas.Length);},
                 Debug.LogException);
 
-            StartCoroutine(stateSender);
+            StartCoroutine(arenasRequest);
         }
     }
 }

@@ -37,9 +37,9 @@ namespace Assets.Scripts.UI
             {
                 letter.Hide();
             }
-            foreach (var letter in _bigEnterButtonGO)
+            foreach (var enterButton in _bigEnterButtonGO)
             {
-                letter.SetActive(false);
+                enterButton.SetActive(false);
             }
         }
 
@@ -72,9 +72,9 @@ namespace Assets.Scripts.UI
         public void EnterLetters()
         {
             _tapAnimator.SetTrigger("Show");
-            foreach (var letter in _bigEnterButtonGO)
+            foreach (var enterButton in _bigEnterButtonGO)
             {
-                letter.SetActive(false);
+                enterButton.SetActive(false);
             }
             foreach (var letter in _smallLettersAnimHelper)
             {

@@ -12,7 +12,7 @@ namespace Assets.Scenes.Test.Mocks
         /// <summary>
         /// Alternates between 0 and 12, tracking which reply the next GetBonus call gives.
         /// </summary>
-        private int i;
+        private int _lastWaitSec;
 
         private IEnumerator ReturnCoins(int waitSec)
         {
@@ -35,15 +35,15 @@ namespace Assets.Scenes.Test.Mocks
         {
             // Calls alternate: the first gives a 12 s wait, the second none, the third a wait
             // again.
-            if (i == 0)
+            if (_lastWaitSec == 0)
             {
                 StartCoroutine(ReturnCoins(12));
-                i = 12;
+                _lastWaitSec = 12;
                 return;
             }
 
             StartCoroutine(ReturnCoins(0));
-            i = 0;
+            _lastWaitSec = 0;
         }
 
         protected virtual void OnFreeCoinsInfoReceived(BonusInfoArgs e)

@@ -21,10 +21,10 @@ namespace Assets.Scenes.Test.Mocks
         {
             // Takes the immediate path: one synchronous event with the TestUtils state. The timed
             // coroutine below is not started from here.
-            SimulateGetting2();
+            SimulateGettingAtOnce();
         }
 
-        private void SimulateGetting2()
+        private void SimulateGettingAtOnce()
         {
             var state = TestUtils.GameState;
             GameTimeLineDetector detector = new GameTimeLineDetector(state);

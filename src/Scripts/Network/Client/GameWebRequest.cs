@@ -56,7 +56,7 @@ namespace Assets.Scripts.Network.Client
             _dataType = typeof(T);
             _onSuccess = (data) => onSuccess(data as T);
             _onError = onError;
-            yield return Getter();
+            yield return SendRequest();
         }
 
         /// <summary>
@@ -70,10 +70,10 @@ namespace Assets.Scripts.Network.Client
             else
                 _onSuccess = null;
             _onError = onError;
-            yield return Getter();
+            yield return SendRequest();
         }
 
-        private IEnumerator Getter() 
+        private IEnumerator SendRequest() 
         {
             yield return _request.Send();
             var responseCode = _request.responseCode;

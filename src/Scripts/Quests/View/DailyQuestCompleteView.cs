@@ -116,10 +116,10 @@ namespace Assets.Scripts.Quests.View
         /// </summary>
         public void MoveBaseReward(Transform parent, TargetMarkType markType)
         {
-            var obj = Instantiate(_rewardImage.gameObject, parent, true);
-            obj.transform.SetAsLastSibling();
+            var rewardIcon = Instantiate(_rewardImage.gameObject, parent, true);
+            rewardIcon.transform.SetAsLastSibling();
 
-            var movingObjView = obj.AddComponent<MovingObjectView>();
+            var movingObjView = rewardIcon.AddComponent<MovingObjectView>();
             movingObjView.MoveAndDestroy(markType, BASE_REWARD_TIME_FLY);
         }
 

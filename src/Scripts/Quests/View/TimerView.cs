@@ -32,16 +32,16 @@ namespace Assets.Scripts.Quests.View
                 _currentTimeRemaining -= Time.deltaTime;
                 // Once the count passes zero the text is no longer updated, so the last shown
                 // value stays.
-                var elapsedTime  = TimeSpan.FromSeconds(_currentTimeRemaining);
+                var timeRemaining  = TimeSpan.FromSeconds(_currentTimeRemaining);
                 // With a day or more, the text shows days, hours and minutes; otherwise hours,
                 // minutes and seconds.
-                if (elapsedTime.Days > 0)
+                if (timeRemaining.Days > 0)
                 {
-                    _timerText.text = _describeText + " " + string.Format(TIMER_COLOR, string.Format(ScriptLocalization.quest_timer_with_days, elapsedTime.Days, elapsedTime.Hours, elapsedTime.Minutes));
+                    _timerText.text = _describeText + " " + string.Format(TIMER_COLOR, string.Format(ScriptLocalization.quest_timer_with_days, timeRemaining.Days, timeRemaining.Hours, timeRemaining.Minutes));
                 }
                 else
                 {
-                    _timerText.text = _describeText + " " + string.Format(TIMER_COLOR, string.Format(ScriptLocalization.quest_timer, elapsedTime.Hours, elapsedTime.Minutes, elapsedTime.Seconds));
+                    _timerText.text = _describeText + " " + string.Format(TIMER_COLOR, string.Format(ScriptLocalization.quest_timer, timeRemaining.Hours, timeRemaining.Minutes, timeRemaining.Seconds));
                 }
             }
         }

@@ -78,15 +78,15 @@ namespace Assets.Scripts.Network.DataProviders.PowerupsProviders
 
             // True when AddTime has not been used in this round yet, so it is at most once per
             // round.
-            bool any = gameTimeLine.CurrentRound.UsedPowerUps.All(p => p.PowerUp != PowerUp.AddTime);
+            bool addTimeUnused = gameTimeLine.CurrentRound.UsedPowerUps.All(p => p.PowerUp != PowerUp.AddTime);
             if (gameTimeLine.CurrentState == ClientGameState.PreRound)
             {
                 // Treated as time left in the pre-round phase; the round timers are offset by it.
                 // Example: PreRoundTime 5, CurrentStateTime 2 gives 3.
-                float preRoundElapsedSec = gameTimeLine.CurrentRound.PreRoundTime - gameTimeLine.CurrentStateTime;
+                float preRoundLeftSec = gameTimeLine.CurrentRound.PreRoundTime - gameTimeLine.CurrentStateTime;
                 // Example: 3 s of pre-round left plus BonusTimeSec 10 enables adding time 13 s
                 // from now.
-                float bonusTimeEnableSec = preRoundElapsedSec + e.State.BonusTimeSec;
+                float bonusTimeEnableSec = preRoundLeftSec + e.State.BonusTimeSec;
                 Debug.LogFormat("ADD TIME WILL ENABLED AFTER: {0}", bonusTimeEnableSec);
 
                 // Replacing the timer drops any countdown still running from an earlier sync, so
@@ -99,7 +99,7 @@ namespace Assets.Scripts.Network.DataProviders.PowerupsProviders
 
                 // Example: 3 s of pre-round plus a 60 s round, minus 2, disables adding time after
                 // 61 s.
-                float bonusTimeDisableSec = preRoundElapsedSec + gameTimeLine.CurrentRound.TimeSec - 2;
+                float bonusTimeDisableSec = preRoundLeftSec + gameTimeLine.CurrentRound.TimeSec - 2;
                 Debug.LogFormat("ADD TIME WILL DISABLED AFTER: {0}", bonusTimeDisableSec);
 
                 _timerDisabler = new CountdownTimer(bonusTimeDisableSec, () =>
@@ -118,7 +118,7 @@ namespace Assets.Scripts.Network.DataProviders.PowerupsProviders
             // Past the bonus delay with more than 2 seconds left, so adding time can be enabled
             // right away.
             bool isRoundMiddle = gameTimeLine.CurrentStateTime < gameTimeLine.CurrentRound.TimeSec - 2 && !isReconnecting;
-            if (any)
+            if (addTimeUnused)
             {
                 if (isReconnecting)
                 {
