@@ -54,7 +54,7 @@ namespace Assets.Scripts.Analytics
 
             // The amount goes in as the event's value to sum, so for example 150 coins earned
             // sends value 150.0 with the source as a parameter.
-            _fbService.LogAppEvent("coins_income", (float) amount, parameters);
+            _fbService.LogAppEvent("coins_income", amount, parameters);
         }
 
         public void TrackCoinsSpending(ResourceBase resource, bool firstAfterPurchase)
@@ -223,7 +223,7 @@ namespace Assets.Scripts.Analytics
             var parameters = new Dictionary<string, object>();
             parameters.Add("source", source ?? "");
 
-            _fbService.LogAppEvent("gems_income", (float) amount, parameters);
+            _fbService.LogAppEvent("gems_income", amount, parameters);
         }
 
         public void TrackGemsSpending(ResourceBase resource, bool firstAfterPurchase)

@@ -126,7 +126,7 @@ namespace Assets.Scripts.UI
         public T Get<T>(Dialog dialogType) where T : MessageBoxBase
         {
             // The cast throws InvalidCastException when the registered dialog is not a T.
-            return (T)(object)_dialogs[dialogType];
+            return (T)_dialogs[dialogType];
         }
 
         /// <summary>

@@ -116,7 +116,7 @@ namespace Assets.Scripts.UI
                 return;
             }
 
-            float progress = ((float)_value / (float)_maxValue);
+            float progress = ((float)_value / _maxValue);
 
             SetFillerSprite(progress);
 

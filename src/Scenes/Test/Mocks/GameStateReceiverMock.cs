@@ -48,13 +48,13 @@ namespace Assets.Scenes.Test.Mocks
                 // wait before it is sent.
                 resultState.TotalGameTimeSec = resultState.Rounds.Last().PreRoundTime + resultState.Rounds.Last().TimeSec -
                                                state.TotalGameTimeSec;
-                yield return new WaitForSeconds((float) resultState.TotalGameTimeSec);
+                yield return new WaitForSeconds(resultState.TotalGameTimeSec);
 
                 OnGameStateReceived(new GameStateReceivedArgs(resultState, new GameTimeLineDetector(resultState)));
 
                 // After the result is sent, waits for the first round result's screen timeout
                 // before the next of two cycles.
-                yield return new WaitForSeconds((float) resultState.RoundResults.First().ResultScreenTimeout);
+                yield return new WaitForSeconds(resultState.RoundResults.First().ResultScreenTimeout);
 
                 i++;
             }
