@@ -39,19 +39,19 @@ namespace Assets.Scripts.Quests.View
             // sprite and crown objects as they were.
             switch (_data.CrownAmount)
             {
-                case 0:
+                case (int) DailyQuestCardCrownAmount.Base:
                     _backgroundImage.sprite = _backgrounds.PurpleBackgroundSprite;
                     _crownReward_3.SetActive(false);
                     _crownReward_1.SetActive(false);
                     break;
                 
-                case 1:
+                case (int) DailyQuestCardCrownAmount.One:
                     _backgroundImage.sprite = _backgrounds.SilverBackgroundSprite;
                     _crownReward_3.SetActive(false);
                     _crownReward_1.SetActive(true);
                     break;
                 
-                case 3:
+                case (int) DailyQuestCardCrownAmount.Three:
                     _backgroundImage.sprite = _backgrounds.GoldBackgroundSprite;
                     _crownReward_3.SetActive(true);
                     _crownReward_1.SetActive(false);
