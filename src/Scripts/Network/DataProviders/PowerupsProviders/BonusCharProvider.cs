@@ -38,8 +38,7 @@ namespace Assets.Scripts.Network.DataProviders.PowerupsProviders
             {
                 case EventCode.RequestGameState:
                 case EventCode.GameStateSync:
-                    var r = e.Event.GetData<Domain.Dto.GameStateSyncDto>();
-                    _gameId = r.GameId;
+                    _gameId = e.Event.GetData<Domain.Dto.GameStateSyncDto>().GameId;
                     break;
                 case EventCode.AckUsePowerUp:
                     var result = e.Event.GetData<UsedPowerUpResult>();
