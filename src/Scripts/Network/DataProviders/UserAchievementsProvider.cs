@@ -101,7 +101,7 @@ namespace Assets.Scripts.Network.DataProviders
         {
             CachedDataEntry<List<AchievementInfo>> cache;
             // ignoreCache is tested last, so TryGet still runs on a forced refresh. The stored
-            // entry then remains available as the failure fallback at 414.
+            // entry then remains available as the failure fallback in the error callback below.
             if (_allAchievementsCachedData.TryGet(string.Format(AllAchievementsPlayerPrefsKey, _authService.Token), out cache) && cache.ExpirationDate > _serverTimeProvider.ServerTimeUtc && !ignoreCache)
             {
                 OnAchievementsReceived(new AchievementsReceivedEventArgs(cache.Data));
