@@ -69,9 +69,9 @@ namespace Assets.Scripts.Scenes.Leaderboards
 
 	    private void OnStatisticTypeSwitchValueChanged(bool value)
 	    {
-		    // Off maps to StatisticType value 0 and on maps to 1, matching SetParams, which turns
-		    // the switch on only for Gold.
-		    _statisticType = (StatisticType)(value ? 1 : 0);
+		    // Off maps to Intelligence and on maps to Gold, matching SetParams, which turns the
+		    // switch on only for Gold.
+		    _statisticType = value ? StatisticType.Gold : StatisticType.Intelligence;
 		    OnStatisticChanged(_statisticType);
 	    }
 
@@ -158,11 +158,9 @@ namespace Assets.Scripts.Scenes.Leaderboards
 		    _dailyLeaderView.gameObject.SetActive(false);
 		    _playerEntryView.gameObject.SetActive(false);
 
-		    var tr = _leaderboardContentRoot as Transform;
-
 		    // Destroy is deferred to the end of the frame, so the children are still under the
 		    // root while the loop runs.
-		    foreach (Transform item in tr)
+		    foreach (Transform item in _leaderboardContentRoot)
 		    {
 			    Destroy(item.gameObject);
 		    }
