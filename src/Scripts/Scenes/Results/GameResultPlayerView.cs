@@ -39,9 +39,9 @@ namespace Assets.Scripts.Scenes.Results
 					// A guest sees the localized "self" label on their own slot instead of a
 					// generated nickname.
 					if (_authService.IsGuest && _data.PlayerInfo.PlayerId == _authService.Token && _data.PlayerInfo.IsGuest)
-						Nickname.text = Nickname.text = I2.Loc.ScriptLocalization.player_self;
+						Nickname.text = I2.Loc.ScriptLocalization.player_self;
 					else
-						Nickname.text = Nickname.text = PlayerNameFormatter.Format(_data.PlayerInfo.Nickname, MAX_NICKNAME_LENGTH);
+						Nickname.text = PlayerNameFormatter.Format(_data.PlayerInfo.Nickname, MAX_NICKNAME_LENGTH);
 					PrizeView.GamePrize = _data.Prize;
 					// Reset flags so a reused view does not keep a previous match's rematch or
 					// left state.

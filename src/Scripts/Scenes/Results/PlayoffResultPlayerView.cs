@@ -46,7 +46,7 @@ namespace Assets.Scripts.Scenes.Results
                     
                     // A guest sees the localized self label on their own row instead of a
                     // nickname.
-                    Nickname.text = Nickname.text = _authService.IsGuest &&
+                    Nickname.text = _authService.IsGuest &&
                                           _data.PlayerInfo.PlayerId == _authService.Token &&
                                           _data.PlayerInfo.IsGuest ? I2.Loc.ScriptLocalization.player_self : PlayerNameFormatter.Format(_data.PlayerInfo.Nickname, MAX_NICKNAME_LENGTH);
 
