@@ -24,7 +24,7 @@ namespace Assets.Scripts.Scenes.Collections
         private Button  _selectButton;
 
         private ITileOperationProvider              _tileOperationProvider;
-        private TileResourceView                    _tileDto;
+        private TileResourceView                    _tileView;
         private IResourceOwnershipService           _ownershipService;
         private IResourceActivityService            _activityService;
         private IResourceAvailabilityService        _availabilityService;
@@ -64,14 +64,14 @@ namespace Assets.Scripts.Scenes.Collections
 
         private void GameDataLoaderOnGameDataLoaded(object sender, System.EventArgs eventArgs)
         {
-            if (_tileDto == null)
+            if (_tileView == null)
             {
                 return;
             }
 
             // The resource is fetched again from the ownership service because a reload may have
             // replaced the cached DTO. A non-tile result becomes null.
-            var tileResourceDto = _ownershipService.GetResource(_tileDto.Data.Info.Id) as TileResourceDto;
+            var tileResourceDto = _ownershipService.GetResource(_tileView.Data.Info.Id) as TileResourceDto;
             UpdateButtons(tileResourceDto);
         }
 
@@ -84,12 +84,12 @@ namespace Assets.Scripts.Scenes.Collections
 
         private void OnResourceBought(object sender, ResourceBoughtArgs e)
         {
-            if (_tileDto == null)
+            if (_tileView == null)
             {
                 return;
             }
 
-            UpdateButtons(_tileDto.Data);
+            UpdateButtons(_tileView.Data);
         }
         
         private void OnTileSelected(object sender, TileSelectedArgs e)
@@ -97,29 +97,29 @@ namespace Assets.Scripts.Scenes.Collections
             // Always ends the wait started in Select, even when no tile is focused.
             _longOperationService.FinishLongOperation(LongOperationType.TileOperation);
             
-            if (_tileDto == null)
+            if (_tileView == null)
             {
                 return;
             }
 
-            UpdateButtons(_tileDto.Data);
+            UpdateButtons(_tileView.Data);
         }
 
         public void OnBuy()
         {
-            if (_tileDto != null)
+            if (_tileView != null)
             {
-                _shopOperationService.Buy(_tileDto.Data);
+                _shopOperationService.Buy(_tileView.Data);
             }
         }
         
         public void Select()
         {
-            if (_tileDto != null)
+            if (_tileView != null)
             {
                 // The long operation stays open until the provider raises TileSelected.
                 _longOperationService.StartLongOperation(LongOperationType.TileOperation);
-                _tileOperationProvider.SelectTile(_tileDto.Data.Info.Id);
+                _tileOperationProvider.SelectTile(_tileView.Data.Info.Id);
             }
         }
 
@@ -130,12 +130,12 @@ namespace Assets.Scripts.Scenes.Collections
 
         private void OnTileSet(Component tile)
         {
-            // Assumes the entering collider has a TileResourceView; without one, _tileDto becomes
+            // Assumes the entering collider has a TileResourceView; without one, _tileView becomes
             // null and the next line throws.
-            _tileDto = tile.GetComponent<TileResourceView>();
-            UpdateButtons(_tileDto.Data);
+            _tileView = tile.GetComponent<TileResourceView>();
+            UpdateButtons(_tileView.Data);
 
-            UpdateNewBadge(_tileDto.Data);
+            UpdateNewBadge(_tileView.Data);
         }
         
         private void UpdateNewBadge(ResourceBase tileResourceDto)

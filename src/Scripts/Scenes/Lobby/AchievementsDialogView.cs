@@ -67,10 +67,10 @@ namespace Assets.Scripts.Scenes.Lobby
                 graded.onClick.RemoveAllListeners();
             }
             
-            foreach (var graded in _regularAchievementViews)
+            foreach (var regular in _regularAchievementViews)
             {
-                graded.IsEnabled = false;
-                graded.onClick.RemoveAllListeners();
+                regular.IsEnabled = false;
+                regular.onClick.RemoveAllListeners();
             }
             
             // Order is counted from 1. An order outside the view array throws

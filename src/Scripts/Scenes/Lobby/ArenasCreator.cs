@@ -47,10 +47,10 @@ namespace Assets.Scripts.Scenes.Lobby
 
         IEnumerator LoadArenas(IEnumerable<ArenaResourceDto> arenas)
         {
-            foreach (var dataObj in arenas)
+            foreach (var arena in arenas)
             {
                 var view = _arenaViewFactory.Create();
-                view.SetData(dataObj, _arenaColorScaleAnchor, view.ArenaTransform);
+                view.SetData(arena, _arenaColorScaleAnchor, view.ArenaTransform);
                 _arenasScrollSnap.AddChild(view.gameObject);
 
                 // One view per frame spreads creation cost across frames.

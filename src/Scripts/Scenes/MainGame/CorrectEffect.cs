@@ -121,8 +121,8 @@ namespace Assets.Scripts.Scenes.MainGame
             if (stateInfo.Any(c => c.State == CharState.Enabled))
             {
                 // If the localized list is empty, this index is out of range.
-                int i = UnityEngine.Random.Range(0, _effectWords.Length);
-                EffectText.text = _effectWords[i];
+                int textIndex = UnityEngine.Random.Range(0, _effectWords.Length);
+                EffectText.text = _effectWords[textIndex];
                 if (AnimationHelper != null)
                 {
                     AnimationHelper.Show();

@@ -112,14 +112,14 @@ namespace Assets.Scripts.Scenes.MainGame
         /// </summary>
         private IEnumerator GrownTo(float grownFrom)
         {   
-            // tt counts the seconds spent growing, and tt / GrownTime is the share of the gap
-            // covered so far.
-            float tt = 0;
+            // growElapsed counts the seconds spent growing, and growElapsed / GrownTime is the share
+            // of the gap covered so far.
+            float growElapsed = 0;
             do
             {
-                var d = _timer.BackProgress -grownFrom;
-                _image.fillAmount = _lastValue + ((tt / GrownTime) * d);
-                tt += Time.deltaTime;
+                var gap = _timer.BackProgress -grownFrom;
+                _image.fillAmount = _lastValue + ((growElapsed / GrownTime) * gap);
+                growElapsed += Time.deltaTime;
                 yield return null;
             } while (_image.fillAmount < _timer.BackProgress);
 

@@ -92,12 +92,12 @@ namespace Assets.Scripts.Scenes.MainGame
             {
                 // Each pass picks one random letter that is still shown but not yet opened, so no
                 // letter is chosen twice.
-                var r = Chars.Where(c => c.State == OpponentCharController.CharState.Shown).
+                var charToOpen = Chars.Where(c => c.State == OpponentCharController.CharState.Shown).
                     OrderBy(c=>Random.value).
                     FirstOrDefault();
-                if (r != null)
+                if (charToOpen != null)
                 {
-                    r.State = OpponentCharController.CharState.Opened;
+                    charToOpen.State = OpponentCharController.CharState.Opened;
                 }
                 
             }

@@ -12,7 +12,7 @@ namespace Assets.Scripts.Scenes.Maintenance
     {
         private readonly AsyncProcessor _asyncProcessor;
         private readonly IMaintenanceService _maintenanceService;
-        private Coroutine _cr;
+        private Coroutine _checkingCoroutine;
         private MaintenanceStateReceivedArgs _state;
         private const float CheckIntervalSec = 600f;
         public event EventHandler<MaintenanceStateReceivedArgs> StateReceived;
@@ -43,7 +43,7 @@ namespace Assets.Scripts.Scenes.Maintenance
             // Any running loop is stopped first, so a repeated start never runs two loops or
             // subscribes twice.
             StopMonitoring();
-            _cr = _asyncProcessor.StartCoroutine(StartChecking());
+            _checkingCoroutine = _asyncProcessor.StartCoroutine(StartChecking());
         }
 
         private IEnumerator StartChecking()
@@ -63,10 +63,10 @@ namespace Assets.Scripts.Scenes.Maintenance
         {
             // Without a running loop there is nothing to stop, and the handler is not detached
             // either.
-            if (_cr == null) return;
-            _asyncProcessor.StopCoroutine(_cr);
+            if (_checkingCoroutine == null) return;
+            _asyncProcessor.StopCoroutine(_checkingCoroutine);
             _maintenanceService.MaintenanceStateReceived -= MaintenanceServiceOnMaintenanceStateReceived;
-            _cr = null;
+            _checkingCoroutine = null;
         }
 
         private void MaintenanceServiceOnMaintenanceStateReceived(object sender, MaintenanceStateReceivedArgs e)

@@ -148,9 +148,9 @@ namespace Assets.Scripts.Scenes.Results
             {
                 var view = _playerViews[i];
                 // Spare views are hidden and their data cleared so stale players do not linger.
-                var result = i < orderedPlayersResult.Length;
-                view.gameObject.SetActive(result);
-                if (result)
+                var visible = i < orderedPlayersResult.Length;
+                view.gameObject.SetActive(visible);
+                if (visible)
                 {
                     var playerState = orderedPlayersResult[i];
                     view.PlayerGameResultData = playerState;

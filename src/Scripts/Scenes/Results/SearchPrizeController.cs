@@ -32,25 +32,25 @@ namespace Assets.Scripts.Scenes.Results
         {
             for(int k = 1 ; k <= COIN_COUNT; ++k)
             {
-                foreach (var picture in fondPlayers)
+                foreach (var playerView in fondPlayers)
                 {
-                    picture.PrizeGO.SetActive(true);
+                    playerView.PrizeGO.SetActive(true);
                     // Each bet is split into 10 coins. Integer division drops the remainder: a bet
                     // of 95 sends 10 coins of 9, so 90.
-                    var amount = picture.GamePlayerInfoData.BetSoft / COIN_COUNT;
+                    var amount = playerView.GamePlayerInfoData.BetSoft / COIN_COUNT;
                     // The remaining bet shown after coin k, for example 95 - 3 * 9 = 68.
-                    picture.CurrentBetAmountText = NumberFormatter.ScaledThousands.Format(
-                        picture.GamePlayerInfoData.BetSoft - k * amount);
-                    var moveView = Instantiate(picture.PrizeGO, transform, true).AddComponent<MovingView>();
-                    moveView.transform.position = picture.PrizeGO.transform.position;
+                    playerView.CurrentBetAmountText = NumberFormatter.ScaledThousands.Format(
+                        playerView.GamePlayerInfoData.BetSoft - k * amount);
+                    var moveView = Instantiate(playerView.PrizeGO, transform, true).AddComponent<MovingView>();
+                    moveView.transform.position = playerView.PrizeGO.transform.position;
                     
                     moveView.PrizeAmount = amount;
                     moveView.MoveToAndDestroy(_prizeTransform, FOND_MOVING_TIME_PRIZE, DEVIATION_POWER, FondPrizeMoveFinishedHandler);
 
                     if(k == COIN_COUNT)
                     {
-                        picture.CurrentBetAmountText = string.Empty;
-                        picture.PrizeGO.SetActive(false);
+                        playerView.CurrentBetAmountText = string.Empty;
+                        playerView.PrizeGO.SetActive(false);
                     }
                 }
 

@@ -73,7 +73,7 @@ namespace Assets.Scripts.Scenes.SearchOpponents
 
         private DialogManager _dialogManager;
 
-        private int _currentUser = 0;
+        private int _connectedUsersCount = 0;
 
         /// <summary>
         /// The game starts only after both flags are set, the prize animation done and the server's
@@ -161,7 +161,7 @@ namespace Assets.Scripts.Scenes.SearchOpponents
                 {
                     // Counters and the game description from an earlier rematch are reset here,
                     // because this state is entered again for each repeat.
-                    _currentUser = 0;
+                    _connectedUsersCount = 0;
                     _gameStarted = false;
                     _fondIsReady = false;
                     _receivedGameDescription = null;
@@ -277,7 +277,7 @@ namespace Assets.Scripts.Scenes.SearchOpponents
             // The count goes up only if this player is not already counted, so a repeated connect
             // event for the same id counts once.
             if (playerView.CurrentMode != ReplayPlayerView.ViewMode.Full)
-                _currentUser++;
+                _connectedUsersCount++;
 
             playerView.Data = args.PlayerInfo;
             playerView.CurrentMode = ReplayPlayerView.ViewMode.Full;
@@ -322,10 +322,10 @@ namespace Assets.Scripts.Scenes.SearchOpponents
                 Debug.LogWarningFormat("Not found player for leaving room, id = {0}", e.LeftPlayerInfo.PlayerId);
                 return;
             }
-            _currentUser--;
+            _connectedUsersCount--;
             // Clamped at zero so a stray leave event cannot push the count negative.
-            if (_currentUser < 0)
-                _currentUser = 0;
+            if (_connectedUsersCount < 0)
+                _connectedUsersCount = 0;
             playerView.LeaveRoom();
             UpdateTimerAndBackButtonState();
         }
@@ -345,7 +345,7 @@ namespace Assets.Scripts.Scenes.SearchOpponents
         /// </summary>
         private void UpdateTimerAndBackButtonState()
         {
-            int playersConnected = _currentUser;
+            int playersConnected = _connectedUsersCount;
             if (playersConnected == _receivedGameDescription.MinPlayersCount)
                 _timerController.StartTimer(_receivedGameDescription.WaitOtherTimeoutSec, 0);
             bool isBackButtonEnabled = playersConnected < _receivedGameDescription.MinPlayersCount;

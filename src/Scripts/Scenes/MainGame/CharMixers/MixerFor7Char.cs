@@ -11,18 +11,18 @@ namespace Assets.Scripts.Scenes.MainGame.CharMixers
     {
         public override List<char> Mix(char[] toMix, string realWord)
         {
-            var c1 = realWord[0];
-            var c2 = realWord[3];
-            var c3 = realWord[6];
+            var firstChar = realWord[0];
+            var middleChar = realWord[3];
+            var lastChar = realWord[6];
 
-            var mostWantedChars = new List<char> {c1, c2, c3};
+            var mostWantedChars = new List<char> {firstChar, middleChar, lastChar};
 
             var restChars = new List<char>(realWord.ToCharArray());
             // Remove drops the first equal character, so repeated letters are handled one
             // occurrence at a time.
-            restChars.Remove(c1);
-            restChars.Remove(c2);
-            restChars.Remove(c3);
+            restChars.Remove(firstChar);
+            restChars.Remove(middleChar);
+            restChars.Remove(lastChar);
             
             var result = new List<char>(realWord.ToCharArray());
 

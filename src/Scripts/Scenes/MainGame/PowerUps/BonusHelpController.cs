@@ -61,9 +61,9 @@ namespace Assets.Scripts.Scenes.MainGame.PowerUps
             Interactable = false;
             // If the last suggestion is still in the entry, it is submitted and the coroutine runs
             // again. Otherwise the entry and letters are cleared before a new suggestion is typed.
-            var resetCharSet = !string.IsNullOrEmpty(_helpBonusController.LastHelpWord);
+            var hasLastHelpWord = !string.IsNullOrEmpty(_helpBonusController.LastHelpWord);
             var wordInProcess = string.Equals(_wordController.CurrentWord, _helpBonusController.LastHelpWord);
-            if (resetCharSet && wordInProcess)
+            if (hasLastHelpWord && wordInProcess)
             {
                 _charSetController.SimulateEnter();
                 // A short pause lets the submit settle before the next check.

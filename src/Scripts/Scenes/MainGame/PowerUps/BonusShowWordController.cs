@@ -65,14 +65,14 @@ namespace Assets.Scripts.Scenes.MainGame.PowerUps
             var opponentWord = words.Where(w => string.CompareOrdinal(w.PlayerId, currentUserId) != 0).OrderByDescending(w => w.TimeSec).FirstOrDefault();
             if (opponentWord != null)
             {
-                var activatedCheck = state.CurrentRound.UsedPowerUps
+                var lastShowWordsUse = state.CurrentRound.UsedPowerUps
                     .Where(p => p.PowerUp == PowerUp.ShowWords && string.Equals(p.PlayerId, currentUserId))
                     .OrderByDescending(p => p.TimeSec)
                     .FirstOrDefault();
-                bool control = activatedCheck == null;
+                bool neverUsed = lastShowWordsUse == null;
                 // Enabled if never used this round, or if the opponent's latest word came after
                 // the last use. With no opponent word it stays off.
-                Interactable = control || activatedCheck.TimeSec < opponentWord.TimeSec;
+                Interactable = neverUsed || lastShowWordsUse.TimeSec < opponentWord.TimeSec;
             }
         }
     }

@@ -15,17 +15,17 @@ namespace Assets.Scripts.Scenes.MainGame.TimeLiners
         
         private ICharInputController _charInputController;
         private IEnteredWordController _enteredWordController;
-        private IGameProcessController _gameController;
+        private IGameProcessController _gameProcessController;
         private UI.ScreenManager _screenManager;
 
         public float DurationSec { get; set; }
 
         [Inject]
-        private void Init(ICharInputController charInputController, IEnteredWordController enteredWordController, IGameProcessController gameController, UI.ScreenManager screenManager)
+        private void Init(ICharInputController charInputController, IEnteredWordController enteredWordController, IGameProcessController gameProcessController, UI.ScreenManager screenManager)
         {
             _enteredWordController = enteredWordController;
             _charInputController = charInputController;
-            _gameController = gameController;
+            _gameProcessController = gameProcessController;
             _screenManager = screenManager;
         }
         
@@ -34,7 +34,7 @@ namespace Assets.Scripts.Scenes.MainGame.TimeLiners
         {
             // The round is finished and the entry, input and buy panel are cleared before the
             // result screen opens.
-            _gameController.FinishGameRound();
+            _gameProcessController.FinishGameRound();
             _enteredWordController.Cleanup();
             _charInputController.Cleanup();
             _buyPanelVisibilityController.Cleanup();
