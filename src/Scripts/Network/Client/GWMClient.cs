@@ -181,14 +181,7 @@ namespace Assets.Scripts.Network.Client
             {
                 return;
             }
-            if (_webSocket != null)
-            {
-                _webSocket.OnOpen -= OnOpen;
-                _webSocket.OnClose -= OnClose;
-                _webSocket.OnError -= OnError;
-                _webSocket.OnMessage -= OnMessage;
-                _webSocket.CloseAsync(CloseStatusCode.Normal);
-            }
+            ReleaseSocket();
             var id = _authService.Token;
             Debug.LogFormat("set connection from GWMCLient with id = {0}", id);
             // The auth token is passed to the server as the identity query parameter.
@@ -212,6 +205,17 @@ namespace Assets.Scripts.Network.Client
         public void CloseConnection()
         {
             Debug.Log("closing connection by current client...");
+            ReleaseSocket();
+
+            _webSocket = null;
+            _peer.OnStatusChanged(ConnectionStatusCode.Disconnect);
+        }
+
+        /// <summary>
+        /// Handlers are removed before the close, so the old socket reaches none of them again.
+        /// </summary>
+        private void ReleaseSocket()
+        {
             if (_webSocket != null)
             {
                 _webSocket.OnOpen -= OnOpen;
@@ -220,9 +224,6 @@ namespace Assets.Scripts.Network.Client
                 _webSocket.OnMessage -= OnMessage;
                 _webSocket.CloseAsync(CloseStatusCode.Normal);
             }
-
-            _webSocket = null;
-            _peer.OnStatusChanged(ConnectionStatusCode.Disconnect);
         }
 
         public void SendEvent(EventCode code)
