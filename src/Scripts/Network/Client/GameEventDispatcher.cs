@@ -59,18 +59,14 @@ namespace Assets.Scripts.Network.Client
             if (eventData != null)
                 OnGameEventReceived(new GameEventArgs(eventData));
 
-            bool hasStatus = false;
-            ConnectionStatusCode status = default(ConnectionStatusCode);
+            ConnectionStatusCode? status = null;
             lock (_statusQueue)
             {
                 if (_statusQueue.Count > 0)
-                {
                     status = _statusQueue.Dequeue();
-                    hasStatus = true;
-                }
             }
-            if (hasStatus)
-                OnConnectionStatusChanged(new ConnectionStatusArgs(status));
+            if (status.HasValue)
+                OnConnectionStatusChanged(new ConnectionStatusArgs(status.Value));
         }
 
         protected virtual void OnGameEventReceived(GameEventArgs e)
