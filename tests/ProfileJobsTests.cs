@@ -182,9 +182,10 @@ namespace Tests
 
                 host.Execute("click SocialBindingButtonsController/_buttonBindFacebook");
                 WaitForLog("\"authNetwork\":\"Facebook\"", host);
+                // Each login and logout closes the settings dialog, when the server's answer comes.
+                StartTests.WaitUntil(host, () => !host.Execute("show").Contains("dialog SettingsDialogView"), 5);
                 host.Execute("call SettingsDialogView Show");
                 StartTests.WaitFor(host, "_buttonUnbindFacebook", 5);
-                // Each login and logout closes the settings dialog.
                 host.Execute("click SocialBindingButtonsController/_buttonUnbindFacebook");
                 StartTests.WaitUntil(host, () => !host.Execute("show").Contains("dialog SettingsDialogView"), 5);
                 host.Execute("call SettingsDialogView Show");
@@ -194,6 +195,7 @@ namespace Tests
                 StartTests.WaitFor(host, "button SocialBindingButtonsController/_buttonBindGoogle", 5);
                 host.Execute("click SocialBindingButtonsController/_buttonBindGoogle");
                 WaitForLog("\"authNetwork\":\"Google\"", host);
+                StartTests.WaitUntil(host, () => !host.Execute("show").Contains("dialog SettingsDialogView"), 5);
                 host.Execute("call SettingsDialogView Show");
                 StartTests.WaitFor(host, "_buttonUnbindGoogle", 5);
                 host.Execute("click SocialBindingButtonsController/_buttonUnbindGoogle");
