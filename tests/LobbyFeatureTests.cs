@@ -121,26 +121,40 @@ namespace Tests
         {
             var host = StartTests.StartInLobby();
             var requests = new List<string>();
+            int answers = 0;
             Application.LogCallback log = (text, stack, type) =>
             {
                 if (text.StartsWith("Full Url") && text.Contains("/leaderboard?"))
                 {
                     requests.Add(Regex.Match(text, "period=(\\w+)").Groups[1].Value);
                 }
+                if (text.StartsWith("GameWebRequest: received from") && text.Contains("/leaderboard?"))
+                {
+                    answers++;
+                }
+                if (type == LogType.Error)
+                {
+                    requests.Add(text);
+                }
             };
             Application.logMessageReceived += log;
             try
             {
+                // Closed and opened again before the board has come, the screen asks twice; each answer is cached under
+                // its own request, with no error.
+                host.Execute("click _leaderboardsButton");
+                host.Execute("back");
                 host.Execute("click _leaderboardsButton");
                 StartTests.WaitFor(host, "_playerEntryView/_nameText \"You\"", 10);
+                StartTests.WaitUntil(host, () => answers == 2, 10);
                 Assert.StartsWith("clicked", host.Execute("click _dayButton"));
                 // The period buttons stay locked until the day's board has come.
                 Assert.StartsWith("not clickable", host.Execute("click _weekButton"));
                 StartTests.WaitFor(host, "button _weekButton", 5);
                 Assert.StartsWith("clicked", host.Execute("click _weekButton"));
-                StartTests.WaitUntil(host, () => requests.Count == 3, 5);
+                StartTests.WaitUntil(host, () => requests.Count == 4, 5);
 
-                Assert.Equal(new[] { "all", "day", "week" }, requests);
+                Assert.Equal(new[] { "all", "all", "day", "week" }, requests);
                 StartTests.WaitFor(host, "button _allButton", 5);
             }
             finally

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Assets.Scripts.Leaderboard.Model;
 using Assets.Scripts.Leaderboard.Providers;
 using Assets.Scripts.Utils;
@@ -17,10 +18,10 @@ namespace Assets.Scripts.Leaderboard.Services
         private readonly MemoryCache<LeaderboardInfo> _cache = new MemoryCache<LeaderboardInfo>(100);
 
         /// <summary>
-        /// Only one request key is tracked. A second miss issued before the first reply arrives
-        /// overwrites it, and the first reply is then cached under the second key.
+        /// The keys of the misses still waiting for a reply, in the order they were requested;
+        /// each reply takes the oldest.
         /// </summary>
-        private string _requestKey;
+        private readonly Queue<string> _requestKeys = new Queue<string>();
 
         public LeaderboardService(ILeaderboardInfoProvider leaderboardInfoProvider)
         {
@@ -30,12 +31,12 @@ namespace Assets.Scripts.Leaderboard.Services
 
         private void OnLeaderboardInfoReceived(object sender, LeaderboardInfoReceivedArgs e)
         {
-            // A failed fetch (null Info) caches nothing and keeps the key, but the null is still
-            // passed on to listeners.
+            // A failed fetch (null Info) caches nothing, but the null is still passed on to
+            // listeners.
+            var requestKey = _requestKeys.Dequeue();
             if (e.Info != null)
             {
-                _cache.Set(_requestKey, e.Info);
-                _requestKey = null;
+                _cache.Set(requestKey, e.Info);
             }
             
             OnLeaderboardDataAvailable(new LeaderboardInfoReceivedArgs(e.Info));
@@ -51,7 +52,7 @@ namespace Assets.Scripts.Leaderboard.Services
             }
             else
             {
-                _requestKey = GetCacheKey(lang, region, statisticType, periodType);
+                _requestKeys.Enqueue(GetCacheKey(lang, region, statisticType, periodType));
                 _leaderboardInfoProvider.GetLeaderboardInfo(lang, region, statisticType, periodType);
             }
         }
