@@ -157,6 +157,10 @@ namespace Tests
                 Assert.DoesNotContain("_selectButton", host.Execute("show"));
 
                 host.Execute("back");
+                // From the set list, back to the tiles of the set selected last.
+                host.Execute("call _collectionController SelectTiles");
+                StartTests.WaitFor(host, "screen _tilesCanvas", 5);
+                host.Execute("back");
                 host.Execute("click _closeTileSetButton");
                 StartTests.WaitFor(host, "_softValueController/_text \"900\"", 5);
             }

@@ -144,6 +144,7 @@ namespace Assets.Scripts.Scenes.Collections
                     _helpButton.interactable = false;
                 })
                 .Permit(ScreenTransitionTriggers.SET_SELECTED, ScreenMode.Tiles)
+                .Permit(ScreenTransitionTriggers.SELECTED_TILES, ScreenMode.Tiles)
                 .Permit(ScreenTransitionTriggers.BACK_PRESSED, ScreenMode.CloseScene)
                 .Permit(ScreenTransitionTriggers.SCENE_IS_CLOSING, ScreenMode.CloseScene);
 
@@ -213,7 +214,7 @@ namespace Assets.Scripts.Scenes.Collections
 
         public void SelectTiles()
         {
-            // No state has a transition for SELECTED_TILES, so firing it makes Stateless throw.
+            // From the set list, back to the tiles of the set selected last.
             _stateMachine.Fire(ScreenTransitionTriggers.SELECTED_TILES);
         }
 
