@@ -183,6 +183,12 @@ namespace Tests
                     }
                     shown = StartTests.WaitFor(host, "_gameViewAnimationHelper/_playerViews1/Nickname \"" + opponent + "\"", 40);
                     Assert.Contains("_gameViewAnimationHelper/_playerViews0/Nickname \"You\"", shown);
+                    if (stage == 0)
+                    {
+                        // The playoff result marks the player, who ended the round holding the extra point.
+                        Assert.True(Badge(host, "_gameViewAnimationHelper/_playerViews0/_extraPointController"));
+                        Assert.False(Badge(host, "_gameViewAnimationHelper/_playerViews1/_extraPointController"));
+                    }
                     if (stage < 2)
                     {
                         // The description follows the views a second later.

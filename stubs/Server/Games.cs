@@ -41,8 +41,8 @@ namespace GameServer
         public Tournament Tournament;
         public int PlayoffRound;
         public GameResult Result;
-        // How many times each player took a playoff round's extra point.
-        public readonly Dictionary<string, int> ExtraPointTakes = new Dictionary<string, int>();
+        // How many playoff rounds each player ended holding the extra point.
+        public readonly Dictionary<string, int> ExtraPointsEarned = new Dictionary<string, int>();
         private readonly Stopwatch _clock = new Stopwatch();
 
         public Game(string id, ArenaResourceDto arena, string lang, List<Player> players, int betSoft)
@@ -297,7 +297,6 @@ namespace GameServer
             if (g.Arena.IsPlayoffGameMode && holder != p.Id && current > (holder == null ? 0 : g.RoundScore(r, holder)))
             {
                 r.Description.ExtraPointPlayerId = p.Id;
-                g.ExtraPointTakes[p.Id] = g.ExtraPointTakes.GetValueOrDefault(p.Id) + 1;
             }
             var submitted = new SubmitedWord
             {
@@ -360,6 +359,11 @@ namespace GameServer
         private static void FinishRound(Game g, Round r)
         {
             var rounds = g.Rounds.Count;
+            var holder = r.Description.ExtraPointPlayerId;
+            if (holder != null)
+            {
+                g.ExtraPointsEarned[holder] = g.ExtraPointsEarned.GetValueOrDefault(holder) + 1;
+            }
             g.Results.Add(new RoundResultDto
             {
                 Word = r.Description.Word,
@@ -393,7 +397,7 @@ namespace GameServer
                 {
                     PlayerInfo = Store.Info(p, g.BetSoft),
                     Rank = rank,
-                    ExtraPoint = g.ExtraPointTakes.GetValueOrDefault(p.Id),
+                    ExtraPoint = g.ExtraPointsEarned.GetValueOrDefault(p.Id),
                     Prize = new GamePrize { Money = new Money { TotalSoft = soft }, Exp = exp, Intelligence = words }
                 });
                 p.Results.Add((DateTime.UtcNow, words, soft));

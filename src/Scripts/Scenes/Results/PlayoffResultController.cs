@@ -91,9 +91,7 @@ namespace Assets.Scripts.Scenes.Results
             foreach (var playerState in result.PlayerResults)
             {
                 var view = _playerViews.Where(p => p.PlayerGameResultData.PlayerInfo.PlayerId == playerState.PlayerInfo.PlayerId).First();
-                // Two or more extra points count as earned here, while the round screen uses
-                // exactly one.
-                if(playerState.ExtraPoint >= 2)
+                if(playerState.ExtraPoint >= 1)
                     view.ShowExtraPoint();
                 else
                     view.HideExtraPoint();
