@@ -41,8 +41,6 @@ namespace GameServer
         public Tournament Tournament;
         public int PlayoffRound;
         public GameResult Result;
-        // How many playoff rounds each player ended holding the extra point.
-        public readonly Dictionary<string, int> ExtraPointsEarned = new Dictionary<string, int>();
         private readonly Stopwatch _clock = new Stopwatch();
 
         public Game(string id, ArenaResourceDto arena, string lang, List<Player> players, int betSoft)
@@ -359,11 +357,6 @@ namespace GameServer
         private static void FinishRound(Game g, Round r)
         {
             var rounds = g.Rounds.Count;
-            var holder = r.Description.ExtraPointPlayerId;
-            if (holder != null)
-            {
-                g.ExtraPointsEarned[holder] = g.ExtraPointsEarned.GetValueOrDefault(holder) + 1;
-            }
             g.Results.Add(new RoundResultDto
             {
                 Word = r.Description.Word,
@@ -397,7 +390,8 @@ namespace GameServer
                 {
                     PlayerInfo = Store.Info(p, g.BetSoft),
                     Rank = rank,
-                    ExtraPoint = g.ExtraPointsEarned.GetValueOrDefault(p.Id),
+                    // The playoff rounds the player ended holding the extra point.
+                    ExtraPoint = g.Rounds.Count(x => x.Description.ExtraPointPlayerId == p.Id),
                     Prize = new GamePrize { Money = new Money { TotalSoft = soft }, Exp = exp, Intelligence = words }
                 });
                 p.Results.Add((DateTime.UtcNow, words, soft));
